@@ -1,0 +1,6 @@
+namespace fendeVel.NordeVel.DataAccess
+{
+    internal partial class AsmxService : IServiceProxy
+    {
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using Csla;
+using System.Data;
+using System.Data.SqlClient;
+using fendeVel.Infrastructure;
+
+namespace fendeVel.PrincPrintBiz
+{
+    /// <summary>
+    /// Loads the detail lines of one PI sheet with current prices from dbo.fn_get_item_price for
+    /// the given branch, for label printing.
+    /// </summary>
+    [Serializable()]
+    public class PIItemInfoQuery:CommandBase 
+    {
+        string _sheetNos;
+        bool _isgetcolor;
+        private DataTable _iteminfos;
+        private string _branch_no;
+        public DataTable ItemInfos
+        {
+            get { return _iteminfos; }
+        }
+
+        public static DataTable GetItemInfos(string sheetNos, bool isGetColor, string branch_no) 
+        {
+            PIItemInfoQuery area = DataPortal.Execute<PIItemInfoQuery>(new PIItemInfoQuery(sheetNos, isGetColor, branch_no)); return area.ItemInfos;
+        }
+        /// <summary>
+        /// The first argument is matched exactly against a.sheet_no, so it must be a single full
+        /// sheet number.
+        /// </summary>
+        private PIItemInfoQuery(string 单号, bool isGetColor,string branch_no)
+        {
+            _sheetNos = 单号;
+            _isgetcolor  = isGetColor;
+            _branch_no = branch_no;
+        }
+
+        protected override void DataPortal_Execute()
+        {
+           
+            using (SqlConnection cn = new SqlConnection(Database.eltaFenFsConnection))
+            {
+                cn.Open();
+                using (SqlCommand cmm = cn.CreateCommand())
+                {
+                    using (SqlDataAdapter ad = new SqlDataAdapter(cmm))
+                    {
+                        cmm.CommandType = CommandType.Text;
+                        String sql = "";
+                        // In colour mode each barcode recorded in t_im_sheet_barcode_qty becomes
+                        // its own row, and print_num is that barcode's quantity converted to int.
+                        // Otherwise each detail line becomes a row, with print_num taken from
+                        // real_qty.
+                        if (_isgetcolor)
+                        {
+                            // There is no DISTINCT here, so repeated rows keep their own print
+                            // counts. An item missing a class, a supplier or a barcode-quantity
+                            // row is dropped by the joins.
+                            sql = @"select 
+        CONVERT(varchar(10),b.build_date,121) as build_date,
+        CONVERT(varchar(10),GETDATE(),121) as print_date,
+         b.item_clsno as item_clsno,
+         e.item_clsname as item_clsname,    
+         RTRIM(b.item_no) as item_no,   
+         b.item_subno as item_subno,   
+         b.item_name as item_name,
+         item_barcode = ltrim(rtrim(d.item_barcode)),
+        color_code = (select code_name from t_bd_base_code 
+                    where code_id = d.color_code
+                    and type_no='CO'), --花色
+         size_code = (select code_name from t_bd_base_code 
+                    where code_id = d.size_code
+                    and type_no='SI'), --尺码 
+         b.unit_no as unit_no,   
+         b.item_size as item_size,   
+         pifajz_price = dbo.fn_get_item_price(b.item_no,'vip_price',@branch_no,'0'),
+         price = dbo.fn_get_item_price(b.item_no,'price',@branch_no,'0'),  
+         base_price = dbo.fn_get_item_price(b.item_no,'base_price',@branch_no,'0'),  
+         sale_price = dbo.fn_get_item_price(b.item_no,'sale_price',@branch_no,'0'),  
+         b.item_brand as brand_type,   
+         b.item_brandname as brand_name, 
+	        b.item_subname as item_subname,   
+	        b.status,
+	        b.item_rem,
+         b.purchase_spec,   
+         b.shipment_spec,
+	        f.sup_name as main_supcust,
+  f.supcust_no as supcust_no,
+
+         b.product_area,
+         b.inside_metrial,
+         b.item_level,
+         b.exec_standard,
+         b.safe_standard,
+         b.model,
+         b.year_no,'' as memo,
+         item_brandname=(select s.item_brandname from  t_bd_item_brand s where s.item_brand=b.item_brand),
+        (select code_name from t_bd_base_code where type_no='ME' and code_id=b.metrial_no) as metrial_no,
+         print_num = convert(int,c.qty),
+spec_price = 0.00,
+vip_price = dbo.fn_get_item_price(b.item_no,'vip_price',@branch_no,'0')
+		 from t_pm_sheet_detail a,t_bd_item_info b,t_im_sheet_barcode_qty c,t_bd_item_barcode d,t_bd_item_cls e,t_bd_supcust_info f
+		 where a.item_no = b.item_no
+		 and a.sheet_no = c.sheet_no
+		 and a.item_no = c.item_no
+		 and c.item_barcode = d.item_barcode
+         and b.item_clsno=e.item_clsno
+         and b.main_supcust=f.supcust_no
+		 and a.sheet_no = @sheetNo";
+                        }
+                        else
+                        {
+                            // convert(int, real_qty) truncates a fractional quantity. For example,
+                            // 2.5 gives 2 labels.
+                            sql = @"select 
+        CONVERT(varchar(10),b.build_date,121) as build_date,
+        CONVERT(varchar(10),GETDATE(),121) as print_date,
+        b.item_clsno as item_clsno,
+        c.item_clsname as item_clsname,    
+         RTRIM(b.item_no) as item_no,   
+         b.item_subno as item_subno,   
+         b.item_name as item_name,
+         item_barcode = RTRIM(b.item_no),
+         color_code = '', --花色
+         size_code = '', --尺码
+         b.unit_no as unit_no,   
+         b.item_size as item_size,   
+         pifajz_price = dbo.fn_get_item_price(b.item_no,'vip_price',@branch_no,'0'),
+         price = dbo.fn_get_item_price(b.item_no,'price',@branch_no,'0'),  
+         base_price = dbo.fn_get_item_price(b.item_no,'base_price',@branch_no,'0'),  
+         sale_price = dbo.fn_get_item_price(b.item_no,'sale_price',@branch_no,'0'),  
+         b.item_brand as brand_type,   
+         b.item_brandname as brand_name, 
+	        b.item_subname as item_subname,   
+	        b.status,
+	        b.item_rem,
+         b.purchase_spec,   
+         b.shipment_spec,
+	        d.sup_name as main_supcust,
+  d.supcust_no as supcust_no,
+b.product_area,
+b.inside_metrial,
+b.item_level,
+b.exec_standard,
+b.safe_standard,
+b.model,
+b.year_no,'' as memo,
+item_brandname=(select s.item_brandname from  t_bd_item_brand s where s.item_brand=b.item_brand),
+(select code_name from t_bd_base_code where type_no='ME' and code_id=b.metrial_no) as metrial_no,
+print_num = convert(int,a.real_qty),
+spec_price = 0.00,
+vip_price = dbo.fn_get_item_price(b.item_no,'vip_price',@branch_no,'0')
+		 from t_pm_sheet_detail a,t_bd_item_info b,t_bd_item_cls c,t_bd_supcust_info d
+		 where a.item_no = b.item_no
+         and b.item_clsno=c.item_clsno
+         and b.main_supcust=d.supcust_no
+		 and a.sheet_no = @sheetNo";
+                        }
+                        cmm.Parameters.AddWithValue("@sheetNo", _sheetNos);
+                        cmm.Parameters.AddWithValue("@branch_no", _branch_no);
+                        cmm.CommandText = sql;
+                        _iteminfos = new DataTable();
+                        ad.Fill(_iteminfos);
+                    }
+                }
+            }
+        }
+    }
+}
