@@ -35,6 +35,14 @@ namespace JalviNo.eShop.Pos.ApiServiceClient
         }
 
 
+        /// <summary>
+        /// 增加或更新请求头，之后的每次请求都带上
+        /// </summary>
+        public void AddOrUpdateHeader(string key, string value)
+        {
+            service.AddHeader(key, value);
+        }
+
         public void SetEnvironmentForLocalDebug(string apiUrl = "http://localhost:56789/", string wsUrl = "http://localhost:60098")
         {
             this.webApiAddressForDebug = apiUrl;

@@ -256,6 +256,30 @@ namespace fendeVel.Infrastructure
             return ts;
         }
 
+        /// <summary>
+        /// 对象集合转换为DataTable，列为T的公共属性(可空类型取其基础类型)
+        /// </summary>
+        public static DataTable ToDataTable<T>(this List<T> list)
+        {
+            DataTable dt = new DataTable(typeof(T).Name);
+            PropertyInfo[] propertys = typeof(T).GetProperties();
+            foreach (PropertyInfo pi in propertys)
+            {
+                dt.Columns.Add(pi.Name, Nullable.GetUnderlyingType(pi.PropertyType) ?? pi.PropertyType);
+            }
+            if (list == null) return dt;
+            foreach (T item in list)
+            {
+                DataRow dr = dt.NewRow();
+                foreach (PropertyInfo pi in propertys)
+                {
+                    dr[pi.Name] = pi.GetValue(item, null) ?? DBNull.Value;
+                }
+                dt.Rows.Add(dr);
+            }
+            return dt;
+        }
+
         public static string Join(string separator, IEnumerable<string> values)
         {
             if (values == null || values.Count() == 0)

@@ -50,7 +50,9 @@ namespace fendeVel.Infrastructure
         WhenNoHaveContine = 2,
         ExcuteEffectRows = 3,
 
-        SolicitationEvent =4
+        SolicitationEvent =4,
+
+        SqlNoClearAndNoExecuteEqualZero = 5
 
 
     }

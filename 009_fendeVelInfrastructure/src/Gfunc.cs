@@ -271,6 +271,23 @@ namespace fendeVel.Infrastructure
         }
 
         /// <summary>
+        /// 设置系统参数(写入后台 t_sys_system)，并更新当前的系统变量.
+        /// </summary>
+        public static void SetSystemValue(string sys_var_id, string sys_var_value)
+        {
+            BaseResponseDTO response = RetailGlobal.ApiService.Create("UpdateSetting", "PricePrint")
+                .AddPostData(new PricePrintUpdateSettingRequest { sys_var_id = sys_var_id, sys_var_value = sys_var_value })
+                .Result<BaseResponseDTO>();
+            if (response == null || !response.success)
+                throw new Exception(response == null ? "设置系统参数失败" : response.message);
+            SystemVarDTO systemVar = RetailGlobal.SystemVars.Find(v => sys_var_id.Equals(v.sys_var_id == null ? null : v.sys_var_id.Trim(), StringComparison.CurrentCultureIgnoreCase));
+            if (systemVar == null)
+                RetailGlobal.SystemVars.Add(new SystemVarDTO { sys_var_id = sys_var_id, sys_var_value = sys_var_value });
+            else
+                systemVar.sys_var_value = sys_var_value;
+        }
+
+        /// <summary>
         /// 初始化测试检查
         /// </summary>
         /// <returns>存在管理员用户返回true，否则返回false</returns>
@@ -310,6 +327,7 @@ namespace fendeVel.Infrastructure
                 {
                     vesionType = EVesionType.None;
                 }
+                RetailGlobal.ProductType = (int)vesionType;
                 string url = CoreFactory.GetConfigValue("ServerUrl", "");
                 if (!string.IsNullOrWhiteSpace(url))
                 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Unity;
 
 namespace fendeVel.Infrastructure
 {
@@ -44,7 +45,7 @@ namespace fendeVel.Infrastructure
                             {
                                 // The registration name is the type full name, which Resolve later
                                 // expects as its argument.
-                                _container.RegisterType(typeof(IPlugin), type, type.FullName, new Microsoft.Practices.Unity.ExternallyControlledLifetimeManager());
+                                _container.RegisterType(typeof(IPlugin), type, type.FullName, new Unity.Lifetime.ExternallyControlledLifetimeManager());
                                 // Falls back to the type full name when the plugin reports a null
                                 // or empty display name.
                                 string pluginname = string.IsNullOrEmpty(plugin.PluginName) ? type.FullName : plugin.PluginName;
@@ -69,6 +70,6 @@ namespace fendeVel.Infrastructure
             System.GC.Collect();
             return _container.Resolve<IPlugin>(name);
         }
-        private static Microsoft.Practices.Unity.IUnityContainer _container = new Microsoft.Practices.Unity.UnityContainer();
+        private static Unity.IUnityContainer _container = new Unity.UnityContainer();
     }
 }
