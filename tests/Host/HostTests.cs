@@ -1,0 +1,59 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using fendeVel.Infrastructure;
+using fendeVel.Main;
+using Microsoft.CSharp;
+using Xunit;
+
+namespace fendeVel.Tests.Host
+{
+    public class HostTests
+    {
+        /// <summary>
+        /// Builds a one-class plug-in into the plugins folder the presenter scans.
+        /// </summary>
+        private static void WriteProbePlugin()
+        {
+            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "plugins");
+            Directory.CreateDirectory(dir);
+            var options = new CompilerParameters { OutputAssembly = Path.Combine(dir, "HostProbe.plg") };
+            options.ReferencedAssemblies.Add(typeof(IPlugin).Assembly.Location);
+            var result = new CSharpCodeProvider().CompileAssemblyFromSource(options,
+                "public class Probe : fendeVel.Infrastructure.IPlugin {" +
+                " public string PluginName { get { return \"探针\"; } }" +
+                " public void LoadPlugin() { System.AppDomain.CurrentDomain.SetData(\"probe\", \"loaded\"); } }");
+            Assert.False(result.Errors.HasErrors);
+        }
+
+        private static object Call(Form form, string name, params object[] args)
+        {
+            return form.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(form, args);
+        }
+
+        [Fact]
+        public void HostListsPluginsAndOpensOneByName()
+        {
+            WriteProbePlugin();
+            using (var form = new FrmMain())
+            {
+                Call(form, "FrmMain_Load", form, EventArgs.Empty);
+                var list = (ListBox)form.Controls["lstModules"];
+                Assert.Contains("探针", list.Items.Cast());
+                list.SelectedItem = "探针";
+                Call(form, "btnOpen_Click", form, EventArgs.Empty);
+                Assert.Equal("loaded", AppDomain.CurrentDomain.GetData("probe"));
+            }
+        }
+    }
+
+    internal static class ListExtensions
+    {
+        public static System.Collections.Generic.IEnumerable<object> Cast(this ListBox.ObjectCollection items)
+        {
+            foreach (object item in items) yield return item;
+        }
+    }
+}
