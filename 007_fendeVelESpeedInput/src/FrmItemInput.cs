@@ -404,7 +404,7 @@ namespace fendeVel.ESpeedInput
             {
                 if (autoSubNo != "0" && autoSubNo != "")
                 {
-                    if (string.IsNullOrEmpty(ucItemCls.Code.Trim()) && autoItemNo.StartsWith("cls/"))
+                    if (string.IsNullOrEmpty(ucItemCls.Code.Trim()) && autoSubNo.StartsWith("cls/"))
                     {
                         MessageBox.Show("设定了自编码按类别为前缀自动生成，请先选择类别！");
                         ucItemCls.Focus();
@@ -443,7 +443,7 @@ namespace fendeVel.ESpeedInput
                 return false;
             }
             decimal tmpNumber = 0.0m;
-            if (!decimal.TryParse(txtPurchaseTax.Text, out tmpNumber))
+            if (decimal.TryParse(txtPurchaseTax.Text, out tmpNumber))
             {
                 if (tmpNumber < 0 || tmpNumber > 1)
                 {
@@ -452,7 +452,7 @@ namespace fendeVel.ESpeedInput
                     return false;
                 }
             }
-            if (!decimal.TryParse(txtSaleTax.Text, out tmpNumber))
+            if (decimal.TryParse(txtSaleTax.Text, out tmpNumber))
             {
                 if (tmpNumber < 0 || tmpNumber > 1)
                 {
@@ -584,7 +584,7 @@ namespace fendeVel.ESpeedInput
         /// <param name="model"></param>
         private void ControlToModel(t_bd_item_info model)
         {
-            // Assumes SaveData has already checked the price boxes. Purchase spec, valid days, po
+            // Assumes SaveData has already checked the price boxes. Purchase spec, valid days, taxes, po
             // cycle and points are parsed without checks, so bad text there throws
             // FormatException, which btnSave_Click shows as a message. An empty txtRate gives 0.
             model.item_no = txtItemNo.Text.Trim();
@@ -637,8 +637,10 @@ namespace fendeVel.ESpeedInput
             model.new_oper_id = AppInfo.OperId;
             model.modify_date = DateTime.Now;
             model.modify_oper_id = AppInfo.OperId;
-            model.purchase_tax = (decimal?)0.17;
-            model.sale_tax = (decimal?)0.17;
+            model.purchase_tax = decimal.Parse(txtPurchaseTax.Text);
+            model.sale_tax = decimal.Parse(txtSaleTax.Text);
+            model.memo = txtItemMeao.Text.Trim();
+            model.other1 = txtOtherItemNo.Text.Trim();
             model.valid_days = Convert.ToDecimal(txtValideDate.Text);
             model.item_size = this.txtUnit.Text.Trim();
             model.purchase_spec = Convert.ToDecimal(txtPurchaseSpec.Text);
@@ -791,7 +793,7 @@ namespace fendeVel.ESpeedInput
                             client.Encoding = Encoding.UTF8;
                             string json = Newtonsoft.Json.JsonConvert.SerializeObject(t);//转换为json格式 
 
-                            string result = client.UploadString("http://goods.example/GetGoodsInfo.ashx?model=nossl", "POST", json);
+                            string result = client.UploadString(Gfunc.GetConfigValue("GoodsInfoUrl", "http://goods.example/GetGoodsInfo.ashx?model=nossl"), "POST", json);
 
                             resultjson = result;
                         }
@@ -1120,9 +1122,9 @@ namespace fendeVel.ESpeedInput
                 sqlParam[0].Value = itemCodeFixed;
                 object res = DbHelper.Instance.GetSingle(t_cmdText.ToString(), sqlParam);
                 bool isDCS = false;
-                if (TryInt(itemLength) >= TryInt(itemCodeFixed) && res != null)
+                if (TryInt(itemLength) >= itemCodeFixed.Length && res != null)
                 {
-                    if (TryInt(res).ToString().Length >= TryInt(itemLength) - TryInt(itemCodeFixed))
+                    if (TryInt(res).ToString().Length >= TryInt(itemLength) - itemCodeFixed.Length)
                     {
                         isDCS = true;
                     }
@@ -1130,7 +1132,7 @@ namespace fendeVel.ESpeedInput
                 if (res != null)
                 {
                     int num = TryInt(res) + TryInt(startNum);
-                    int autoLength = TryInt(itemLength) - TryInt(itemCodeFixed);
+                    int autoLength = TryInt(itemLength) - itemCodeFixed.Length;
                     string autoNum = num.ToString().PadLeft(TryInt(itemLength) - itemCodeFixed.Length, '0');
                     if (num.ToString().Length > autoLength)
                     {
@@ -1140,7 +1142,7 @@ namespace fendeVel.ESpeedInput
                         }
                         else
                         {
-                            autoNum = num.ToString().Substring(num.ToString().Length - TryInt(itemLength) - itemCodeFixed.Length, TryInt(itemLength) - itemCodeFixed.Length);
+                            autoNum = num.ToString().Substring(num.ToString().Length - autoLength, autoLength);
                         }
                     }
                     number1 = itemCodeFixed + autoNum;
@@ -2654,6 +2656,7 @@ namespace fendeVel.ESpeedInput
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "商品快速录入";
             this.Load += new System.EventHandler(this.FrmItemInput_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FrmItemInput_FormClosed);
             this.groupBox5.ResumeLayout(false);
             this.groupBox5.PerformLayout();
             this.groupBox6.ResumeLayout(false);

@@ -663,7 +663,7 @@ namespace fendeVel.EVipManager
         public static string GetSysParm(string sysVarId, string defaultStr)
         {
             string parmVal = defaultStr;
-            parmVal = RetailGlobal.ServerBll.GetDBSystemValue(sysVarId, "");
+            parmVal = RetailGlobal.ServerBll.GetDBSystemValue(sysVarId, defaultStr);
             return parmVal;
         }
 

@@ -19,7 +19,13 @@ namespace fendeVel.EVipManager
         public FrmStorage()
         {
             InitializeComponent();
-            //付款方式
+        }
+
+
+        #region form
+        private void FrmStorage_Load(object sender, EventArgs e)
+        {
+            //付款方式（在 Load 中加载：构造时不访问后台，插件扫描只读 PluginName）
             cbPayName.Items.Clear();
             // Lists only active payment types (pay_flag '0') that are either one of the four
             // listed codes or not a system default, excluding WZF. Results are ordered by code,
@@ -40,12 +46,6 @@ namespace fendeVel.EVipManager
             {
                 this.cbPayName.SelectedIndex = 0;
             } 
-        }
-
-
-        #region form
-        private void FrmStorage_Load(object sender, EventArgs e)
-        {
             lbCardNo.Text = "";
             lbFlowNo.Text = "";
             lbMemo.Text = "";

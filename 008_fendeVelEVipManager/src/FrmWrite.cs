@@ -495,10 +495,8 @@ namespace fendeVel.EVipManager
             if (string.IsNullOrEmpty(cardId))
                 return false;
 
-            //获取卡类型，CardType==1则为磁卡
-            string cardType = Gfunc.GetConfigValue("pos_save_cardtype", "0");
-            // This key is not the one TestWrite checks. Only this one decides between the magnetic
-            // and IC write paths.
+            //获取卡类型（与 TestWrite 同一系统参数），CardType==1则为磁卡
+            string cardType = ComFunc.GetSysParm("pos_save_card_type", "") == "磁卡或条码卡" ? "1" : "0";
             if (cardType == "1")
             {
                 // cardId is passed by ref, so the issued flag below is set for whatever value the
@@ -760,9 +758,8 @@ namespace fendeVel.EVipManager
             save.ShowDialog();
             A_dirStr = save.FileName;
 
-            // A chosen path contains the drive colon. On cancel, FileName stays the bare default
-            // name, which has none.
-            if (A_dirStr.IndexOf(":") < 0) return; //被点了取消 
+            // A chosen path is rooted. On cancel, FileName stays the bare default name.
+            if (!System.IO.Path.IsPathRooted(A_dirStr)) return; //被点了取消 
             Microsoft.Office.Interop.Excel.Application xlApp;
             try
             {

@@ -325,7 +325,8 @@ namespace fendeVel.Infrastructure
                 }
                 else
                 {
-                    vesionType = EVesionType.None;
+                    string version = GetConfigValue("Version", "");
+                    vesionType = string.IsNullOrWhiteSpace(version) ? EVesionType.None : GetVesionType(version);
                 }
                 RetailGlobal.ProductType = (int)vesionType;
                 string url = CoreFactory.GetConfigValue("ServerUrl", "");

@@ -34,7 +34,7 @@ namespace fendeVel.Infrastructure
         /// <summary>
         /// 读取DER编码的SubjectPublicKeyInfo中的模数与指数.
         /// </summary>
-        private static RSAParameters ReadPublicKey(byte[] der)
+        public static RSAParameters ReadPublicKey(byte[] der)
         {
             int pos = 0;
             ReadHeader(der, ref pos, 0x30);           // SubjectPublicKeyInfo

@@ -277,7 +277,7 @@ namespace fendeVel.SpeedInput {
             cmbColorGroup.ValueMember = "color_group_id";
             cmbColorGroup.DataSource = itemBll.GetColorGroup();
 
-            ucdmColor.Init(DataMoveType.ColorGroup);
+            ucdmColor.Init(DataMoveType.Color);
             // _changeSel rebuilds the barcode grid whenever the selection changes. The validators
             // return an empty string when the add is allowed, otherwise the message to show.
             ucdmColor._changeSel = ResetBardCode;
@@ -291,7 +291,7 @@ namespace fendeVel.SpeedInput {
             ucdmSize._changeSel = ResetBardCode;
             ucdmSize._validateBtnAdd = ValidateSizeSelSingel;
             ucdmSize._validateBtnAddAll = ValidateSizeSelAll;
-            ucSupply.chooseType = ChooseType.SupCust;
+            ucSupply.chooseType = ChooseType.ShopSell;
             dgvBarCodes.Columns.AddRange(
                 new DataGridViewColumn[] {
                     GetColumn("item_barcode", "子码", "item_barcode", 100),
@@ -330,7 +330,7 @@ namespace fendeVel.SpeedInput {
             uiItemCls.CodeName = "";
             cmbBrand.SelectedIndex = 0;
             cbStock.Checked = true;
-            cmbCodeType.SelectedValue = cmbCodeType.DataSource == null ? -1 : 0;
+            cmbCodeType.SelectedIndex = cmbCodeType.DataSource == null ? -1 : 0;
             txtUnitNo.Text = "";
             txtItemSize.Text = "";
             cmbSeason.SelectedIndex = (cmbSeason.DataSource == null ? -1 : 0);
@@ -525,7 +525,7 @@ namespace fendeVel.SpeedInput {
                 return false;
             }
 
-            if(string.IsNullOrEmpty(cmbSizeGroup.SelectedValue.ToString())) {
+            if(string.IsNullOrEmpty(Convert.ToString(cmbSizeGroup.SelectedValue))) {
                 MessageBox.Show("尺码组不能为空，请选择！", AppInfo.AppName);
                 return false;
             }
@@ -602,6 +602,7 @@ namespace fendeVel.SpeedInput {
             model.main_supcust = ucSupply.Code;
             model.item_counter = cmbItemCounter.SelectedValue == null ? "" : cmbItemCounter.SelectedValue.ToString().Trim();
             model.item_stock = cbStock.Checked ? "1" : "0";
+            model.vip_acc_flag = chkPoint.Checked ? "1" : "0";
             model.price = (txtPrice.Text.Trim() != "") ? decimal.Parse(txtPrice.Text) : 0.0m;
             model.sale_price = (txtSalePrice.Text.Trim() != "") ? decimal.Parse(txtSalePrice.Text) : 0.0m;
             model.base_price = (txtBasePrice.Text.Trim() != "") ? decimal.Parse(txtBasePrice.Text) : 0.0m;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
@@ -166,12 +167,8 @@ namespace fendeVel.ToolsUpdate
                 var localVersion = _localVersion;
                 var serverVersion = _dbVersion;
 
-                var localV = 0;
-                var serverV = 0;
-
-
-                int.TryParse(localVersion, out localV);
-                int.TryParse(serverVersion, out serverV);
+                var localV = ToVersion(localVersion);
+                var serverV = ToVersion(serverVersion);
 
 
                 ShowMessageProg(string.Format("当前版本{0},最新版本{1}.", localV, serverV), 0);
@@ -186,11 +183,11 @@ namespace fendeVel.ToolsUpdate
                     ShowMessageProg("开始升级...", 30);
 
                     Process p = null;
-                    Process[] processes = Process.GetProcessesByName(_operName);
+                    Process[] processes = GetProcesses(_operName);
 
                     foreach (Process temp in processes)
                     {
-                        if (temp.ProcessName == _operName)
+                        if (!temp.HasExited)
                         {
                             p = temp;
                             break;
@@ -202,10 +199,10 @@ namespace fendeVel.ToolsUpdate
                         var handle = p.Handle;
 
                         p.Kill();
-                        WaitForSingleObject(handle, TOM_INFINITE);
+                        while (!p.HasExited) Thread.Sleep(100);
                     }
 
-                    var _updateFile = _eltaFenFileParth;
+                    var _updateFile = _eltaFenFileParth + @"eltaFenTools\";
                     var _newVersionFilePath = _startParth + @"\";
 
                     var filesSkip = new List<string>() { "fendeVel.ToolsUpdate.exe" };//跳过自动更新程序本身
@@ -305,7 +302,7 @@ namespace fendeVel.ToolsUpdate
         /// </summary>
         private void CloseDependenciesExe()
         {
-            var _processes = Process.GetProcessesByName(_operName);
+            var _processes = GetProcesses(_operName);
             foreach (var _p in _processes)
             {
                 _p.Kill();
@@ -313,6 +310,28 @@ namespace fendeVel.ToolsUpdate
 
             }
             _processes = null;
+        }
+
+        /// <summary>
+        /// 按进程名查找；Mono 下进程名都是 mono，再按命令行中运行的程序(第一个非选项参数)查找
+        /// </summary>
+        private static Process[] GetProcesses(string operName)
+        {
+            var list = new List<Process>(Process.GetProcessesByName(operName));
+            foreach (var p in Process.GetProcesses())
+            {
+                try
+                {
+                    var cmdline = "/proc/" + p.Id + "/cmdline";
+                    if (!p.ProcessName.StartsWith("mono") || !File.Exists(cmdline))
+                        continue;
+                    var exe = File.ReadAllText(cmdline).Split('\0').Skip(1).FirstOrDefault(a => !a.StartsWith("-"));
+                    if (exe != null && Path.GetFileNameWithoutExtension(exe.Replace('\\', '/')) == operName)
+                        list.Add(p);
+                }
+                catch (Exception) { }//查找期间已退出的进程
+            }
+            return list.ToArray();
         }
 
         protected override void Dispose(bool disposing)
@@ -354,6 +373,18 @@ namespace fendeVel.ToolsUpdate
             return _f.Comments;
 
 
+        }
+
+        /// <summary>
+        /// 版本号转换：按 . - 等分段比较，如 "2"、"1.10"、"2024-05-01"；无法识别的段按0
+        /// </summary>
+        private static Version ToVersion(string version)
+        {
+            var n = new int[4];
+            var parts = (version ?? "").Split(new[] { '.', '-', '/', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            for (int i = 0; i < parts.Length && i < n.Length; i++)
+                int.TryParse(parts[i], out n[i]);
+            return new Version(n[0], n[1], n[2], n[3]);
         }
     }
 }

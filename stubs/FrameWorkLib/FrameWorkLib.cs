@@ -67,7 +67,7 @@ namespace JalviNo.eShop.FrameWorkLib.IO
             return ReadResponse(CreateRequest(url, "GET"));
         }
 
-        protected HttpWebRequest CreateRequest(string url, string method)
+        protected virtual HttpWebRequest CreateRequest(string url, string method)
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = method;

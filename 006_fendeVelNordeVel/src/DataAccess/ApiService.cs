@@ -329,12 +329,11 @@ namespace fendeVel.NordeVel.DataAccess
         public DataTable QueryPlanPriceAndDate(QueryPlanPriceRequest request)
         {
             var tb = new DataTable();
-            // This reuses the date-range DTO, so its table has the same columns as
-            // QueryPlanDateRange.
-            var response = this.ExecuteMethod<BaseListResponseDTO<QueryPlanDateRangeDTO>, QueryPlanPriceRequest>("QueryPlanPriceAndDate", request);
+            // Same columns as QueryPlanPrice: item_no, price, begin_date, end_date.
+            var response = this.ExecuteMethod<BaseListResponseDTO<QueryPlanPriceDTO>, QueryPlanPriceRequest>("QueryPlanPriceAndDate", request);
             if (response.success)
             {
-                var data = response.data as List<QueryPlanDateRangeDTO>;
+                var data = response.data as List<QueryPlanPriceDTO>;
                 tb = data.ToDataTable();
             }
             return tb;

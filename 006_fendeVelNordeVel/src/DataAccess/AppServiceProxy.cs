@@ -7,6 +7,36 @@ namespace fendeVel.NordeVel.DataAccess
     internal partial class AppServiceProxy : IServiceProxy
     {
         /// <summary>
+        /// 令牌、应用升级信息、产品信息和登录由后台服务器提供；本地数据库模式没有这些服务，返回失败及原因.
+        /// </summary>
+        public BaseOneResponseDTO<RequestTokenDTO> RequestToken(RequestTokenRequest request)
+        {
+            return new BaseOneResponseDTO<RequestTokenDTO> { success = false, message = "本地数据库模式不发放令牌" };
+        }
+
+        public BaseOneResponseDTO<QueryAppInfoDTO> QueryAppInfo(QueryAppInfoRequest request)
+        {
+            return new BaseOneResponseDTO<QueryAppInfoDTO> { success = false, message = "本地数据库模式无应用升级信息" };
+        }
+
+        public BaseOneResponseDTO<QueryProductInfoDTO> QueryProductInfo(QueryProductInfoRequest request)
+        {
+            return new BaseOneResponseDTO<QueryProductInfoDTO> { success = false, message = "本地数据库模式无企业产品信息" };
+        }
+
+        public BaseOneResponseDTO<LoginDTO> Login(LoginRequest request)
+        {
+            return new BaseOneResponseDTO<LoginDTO> { success = false, message = "本地数据库模式不提供登录" };
+        }
+
+        /// <summary>
+        /// 本地数据库模式没有登录会话，无需登出.
+        /// </summary>
+        public void Logout(LogoutRequest request)
+        {
+        }
+
+        /// <summary>
         /// Each call builds a fresh service object, so this proxy keeps no state between calls.
         /// Settings are read for the given branch number and setting id.
         /// </summary>

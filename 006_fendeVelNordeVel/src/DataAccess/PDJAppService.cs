@@ -10,7 +10,7 @@ namespace fendeVel.NordeVel.DataAccess
     /// 核对检验单
     /// </summary>
 
-    internal class PDJAppService : ISheetAppService.ISheetAppService
+    internal class PDJAppService : ISheetAppService
     {
         
         /// <summary>

@@ -32,7 +32,7 @@ namespace fendeVel.NordeVel.DataAccess
         //销售规格数量
         public decimal? shipment_spec { get; set; }
         //主要供应商
-        public decimal? main_supcust { get; set; }
+        public string main_supcust { get; set; }
         /// <summary>
         /// 产地
         /// </summary>

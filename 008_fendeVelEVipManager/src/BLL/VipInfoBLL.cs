@@ -5,7 +5,6 @@ using fendeVel.EVipManager.MOD;
 using System.Data;
 using JalviNo.eShop.PosModel.Rtm;
 using JalviNo.eShop.PosModel;
-using JalviNo.eShop.BaseLib;
 using fendeVel.EVipManager.DAL;
 using t_rm_vip_info = fendeVel.EVipManager.MOD.t_rm_vip_info;
 
@@ -13,17 +12,23 @@ namespace fendeVel.EVipManager.BLL
 {
     public class VipInfoBLL
     {
-        private IVipOperation vipOperator;        
+        private IVipOperation _vipOperator;
 
         /// <summary>
-        /// 构造函数，用于初始化IVipOperation 
+        /// IVipOperation，首次使用时初始化（构造时不访问后台：插件扫描只读 PluginName）
         /// </summary>
-        public VipInfoBLL()
+        private IVipOperation vipOperator
         {
-            // The implementation is chosen once, when the object is built, so a change to the
-            // product setting only takes effect for new instances.
-            if (Config.isXnProduct()) this.vipOperator = new XNVipOperation();
-            else vipOperator = new VipOperation();
+            get
+            {
+                // The implementation is chosen once per instance, on first use.
+                if (_vipOperator == null)
+                {
+                    if (Config.isXnProduct()) this._vipOperator = new XNVipOperation();
+                    else _vipOperator = new VipOperation();
+                }
+                return _vipOperator;
+            }
         }
 
         /// <summary>
@@ -585,13 +590,13 @@ namespace fendeVel.EVipManager.BLL
                 model.vip_tel = dt.Rows[0]["vip_tel"].ToString();
                 model.mobile = dt.Rows[0]["mobile"].ToString();
                 model.HomePlace = dt.Rows[0]["homeplace"].ToString();//籍贯
-                model.Vip_add = dt.Rows[0]["vip_add"].ToString();//联系地址
+                model.vip_add = dt.Rows[0]["vip_add"].ToString();//联系地址
                 model.RegPlace = dt.Rows[0]["reg_place"].ToString();//户籍地址
                 model.LivePlace = dt.Rows[0]["live_place"].ToString();//居住地址
-                model.Company = dt.Rows[0]["company"].ToString();
+                model.company = dt.Rows[0]["company"].ToString();
                 // TryStr is used here so that null cells become strings that can be trimmed.
                 model.card_pass = SIString.TryStr(dt.Rows[0]["card_pass"]).Trim(); ;//会员卡密码 
-                model.Memo = SIString.TryStr(dt.Rows[0]["memo"]).Trim(); ;//备注
+                model.memo = SIString.TryStr(dt.Rows[0]["memo"]).Trim(); ;//备注
                 model.social_id = SIString.TryStr(dt.Rows[0]["social_id"]); //身份证号码
                 model.change_amt = SIString.TryDec(dt.Rows[0]["change_amt"].ToString());//该卡可用储值金额标志 
                 model.item_flag = SIString.TryStr(dt.Rows[0]["item_flag"]).Trim(); ;//积次换物标志

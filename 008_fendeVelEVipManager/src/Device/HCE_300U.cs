@@ -67,7 +67,7 @@ namespace fendeVel.EVipManager.Device
             {
                 return -1;
             }
-            port = JalviNo.eShop.BaseLib.SIString.TryInt(_port.Substring(3));
+            port = fendeVel.Infrastructure.SIString.TryInt(_port.Substring(3));
             // Only a single-digit port from 1 to 9 is allowed, and a value that does not parse is
             // rejected here too.
             if (port < 1 || port>9) 

@@ -1,5 +1,12 @@
+using System.Windows.Forms;
+
 namespace fendeVel.EVipManager.Device
 {
+    /// <summary>
+    /// Lets device code ask the user something and act on the dialog result.
+    /// </summary>
+    public delegate DialogResult SetUserInfo(string MsgInfo);
+
     /// <summary>
     /// Card reader contract; Init must run first, with port, baud rate and device password.
     /// </summary>

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using fendeVel.Infrastructure;
-using JalviNo.eShop.BaseLib;
 
 namespace fendeVel.EVipManager.Device
 {

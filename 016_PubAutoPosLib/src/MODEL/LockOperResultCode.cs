@@ -5,7 +5,7 @@ namespace PubAutoPosLib.MODEL
     /// Result codes for license lock operations. Only 0 means success; each other value names a
     /// distinct failure reason.
     /// </summary>
-    public enum LockOperResultCode
+    public enum ErrorCode
     {
         /// <summary>
         /// 成功

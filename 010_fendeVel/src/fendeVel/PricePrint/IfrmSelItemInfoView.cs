@@ -1,5 +1,5 @@
 using System.Data;
-using fendeVel.PrincPrintBiz;
+using fendeVel.NordeVel;
 
 namespace fendeVel.PricePrint
 {

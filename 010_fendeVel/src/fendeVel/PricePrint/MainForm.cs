@@ -10,7 +10,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using fendeVel.Printe;
-using fendeVel.PrincPrintBiz;
+using fendeVel.NordeVel;
 using fendeVel.Infrastructure;
 using MivinorCommon;
 
@@ -513,7 +513,7 @@ namespace fendeVel.PricePrint
             // Prices are fetched for all returned rows before the duplicate check, one item number
             // per row in row order. setPirceForRow matches them back by position, so the price
             // list must not be longer than datarows.
-            setPirceForRow(PriceGet.GetItemPrices(AppInfo.BranchNo ?? "", getSheetNos(datarows), dtpTime.Value), datarows);
+            setPirceForRow(GetItemPrices(AppInfo.BranchNo ?? "", getSheetNos(datarows), dtpTime.Value), datarows);
             for (int i = 0; i < datarows.Length; i++)
             {
                 bool isExist = false;
@@ -576,6 +576,29 @@ namespace fendeVel.PricePrint
                 itemNos.Add((string)MivinorCommon.utility.GetValidateData(TypeCode.String, dvg.Rows[i].Cells[0].Value, ""));
             }
             return itemNos;
+        }
+
+        /// <summary>
+        /// 按款号顺序取特价：每个款号一个价格（没有特价为 0），与传入的款号一一对应
+        /// </summary>
+        private static List<decimal> GetItemPrices(string branchNo, List<string> itemNos, DateTime useTime)
+        {
+            List<decimal> prices = new List<decimal>();
+            DataTable dt = PriceGet.GetItemPriceAndDate(branchNo, itemNos, useTime);
+            if (dt == null)
+            {
+                return prices;
+            }
+            foreach (DataRow dr in dt.Rows)
+            {
+                decimal price = 0;
+                if (dr["price"] != DBNull.Value)
+                {
+                    decimal.TryParse(dr["price"].ToString(), out price);
+                }
+                prices.Add(price);
+            }
+            return prices;
         }
 
         /// <summary>
@@ -883,7 +906,7 @@ namespace fendeVel.PricePrint
                     sfd.Filter = "(*.txt)|*.txt";
                     if (sfd.ShowDialog() == DialogResult.OK)
                     {
-                        FileIO.SetTxtData(arrData, sfd.FileName);
+                        fendeVel.Infrastructure.FileIO.SetTxtData(arrData, sfd.FileName);
                     }
                 }
             }
@@ -961,7 +984,7 @@ namespace fendeVel.PricePrint
                     sfd.Filter = "(*.txt)|*.txt";
                     if (sfd.ShowDialog() == DialogResult.OK)
                     {
-                        FileIO.SetTxtData(arrData, sfd.FileName);
+                        fendeVel.Infrastructure.FileIO.SetTxtData(arrData, sfd.FileName);
                     }
                 }
             }
@@ -1148,7 +1171,7 @@ namespace fendeVel.PricePrint
                             if (arrLine.Length > 0 && arrLine[3].Length > 0)
                             {
                                 DataTable dtb = new DataTable();
-                                dtb = bll.GetItemInfoByBarCode(arrLine[3], AppInfo.BranchNo,dtpTime .Value );
+                                dtb = bll.GetItemInfoByBarCode(arrLine[3], AppInfo.BranchNo,dtpTime .Value , false);
                                 if (dtb != null && dtb.Rows.Count > 0)
                                 {
                                     // Renamed to the color_code and size_code names that
@@ -1193,7 +1216,7 @@ namespace fendeVel.PricePrint
                             if (arrLine.Length > 0 && arrLine[0].Length > 0)
                             {
                                 DataTable dtb = new DataTable();
-                                dtb = bll.GetItemInfo(arrLine[0], AppInfo.BranchNo, dtpTime.Value);
+                                dtb = bll.GetItemInfo(arrLine[0], AppInfo.BranchNo, dtpTime.Value, true);
                                 if (dtb != null && dtb.Rows.Count > 0)
                                 {
                                     dtb.Columns["color_name"].ColumnName = "color_code";
@@ -1225,7 +1248,7 @@ namespace fendeVel.PricePrint
                                 // The same first field is also tried as a barcode, so a value
                                 // found both as an item number and as a barcode is added twice.
                                 DataTable dtb1 = new DataTable();
-                                dtb1 = bll.GetItemInfoByBarCode(arrLine[0], AppInfo.BranchNo,dtpTime.Value );
+                                dtb1 = bll.GetItemInfoByBarCode(arrLine[0], AppInfo.BranchNo,dtpTime.Value , false);
                                 if (dtb1 != null && dtb1.Rows.Count > 0)
                                 {
                                     dtb1.Columns["color_name"].ColumnName = "color_code";
@@ -1331,7 +1354,7 @@ namespace fendeVel.PricePrint
 
             // Changing the price date re-fetches the special price for every grid row at the new
             // date.
-            setDGVPirceForRow(PriceGet.GetItemPrices(AppInfo.BranchNo ?? "",getDGVSheetNos(dataGridView1), dtpTime.Value), this.dataGridView1);
+            setDGVPirceForRow(GetItemPrices(AppInfo.BranchNo ?? "",getDGVSheetNos(dataGridView1), dtpTime.Value), this.dataGridView1);
         }
 
         #region 子菜单
@@ -1402,7 +1425,7 @@ namespace fendeVel.PricePrint
                         // Looked up by item number and barcode together at the price date. The
                         // first returned row overwrites the whole grid row, and rows with an empty
                         // item number are skipped.
-                        DataTable dt = bll.GetItemInfo(itemno.Trim(), itembarcode.Trim(), AppInfo.BranchNo, dtPrice);
+                        DataTable dt = bll.GetItemInfo(itemno.Trim(), AppInfo.BranchNo, dtPrice, true, itembarcode.Trim());
                         if (dt != null && dt.Rows.Count > 0)
                         {
                             setItemInfo(dgr, dt.Rows[0]);
@@ -1538,7 +1561,7 @@ namespace fendeVel.PricePrint
                         {
                             if (returnString == "ISBARCODE")
                             {
-                                DataTable dt = bll.GetItemInfoByBarCode(curValue, AppInfo.BranchNo,dtpTime.Value);
+                                DataTable dt = bll.GetItemInfoByBarCode(curValue, AppInfo.BranchNo,dtpTime.Value, false);
                                 if (dt != null && dt.Rows.Count > 0)
                                 {
                                     // Without sub-codes, duplicates are checked by item number;
@@ -1596,7 +1619,7 @@ namespace fendeVel.PricePrint
                                                         MessageBox.Show("第 " + existRow.ToString() + " 行已存在子码 " + itembarcode.Trim() + "，请重新录入！");
                                                         return;
                                                     }
-                                                    DataTable dt = bll.GetItemInfoByBarCode(itembarcode.Trim(), AppInfo.BranchNo,dtpTime.Value);
+                                                    DataTable dt = bll.GetItemInfoByBarCode(itembarcode.Trim(), AppInfo.BranchNo,dtpTime.Value, false);
                                                     if (dt != null && dt.Rows.Count > 0)
                                                     {
                                                         setItemInfo(curRow, dt.Rows[0]);
@@ -1622,7 +1645,7 @@ namespace fendeVel.PricePrint
                                                     MessageBox.Show("第 " + existRow.ToString() + " 行已存在款号 " + returnString.Trim() + "，请重新录入！");
                                                     return;
                                                 }
-                                                DataTable dt = bll.GetItemInfo(returnString.Trim(), AppInfo.BranchNo, dtpTime.Value);
+                                                DataTable dt = bll.GetItemInfo(returnString.Trim(), AppInfo.BranchNo, dtpTime.Value, true);
                                                 if (dt != null && dt.Rows.Count > 0)
                                                 {
                                                     setItemInfo(curRow, dt.Rows[0]);
@@ -1659,7 +1682,7 @@ namespace fendeVel.PricePrint
                                             MessageBox.Show("第 " + existRow.ToString() + " 行已存在子码 " + itembarcode.Trim() + "，请重新录入！");
                                             return;
                                         }
-                                        DataTable dt = bll.GetItemInfoByBarCode(itembarcode.Trim(), AppInfo.BranchNo, dtpTime.Value);
+                                        DataTable dt = bll.GetItemInfoByBarCode(itembarcode.Trim(), AppInfo.BranchNo, dtpTime.Value, false);
                                         if (dt != null && dt.Rows.Count > 0)
                                         {
                                             setItemInfo(curRow, dt.Rows[0]);
@@ -1675,7 +1698,7 @@ namespace fendeVel.PricePrint
                                         MessageBox.Show("第 " + existRow.ToString() + " 行已存在款号 " + returnString.Trim() + "，请重新录入！");
                                         return;
                                     }
-                                    DataTable dt = bll.GetItemInfo(returnString.Trim(), AppInfo.BranchNo, dtpTime.Value);
+                                    DataTable dt = bll.GetItemInfo(returnString.Trim(), AppInfo.BranchNo, dtpTime.Value, true);
                                     if (dt != null && dt.Rows.Count > 0)
                                     { setItemInfo(curRow, dt.Rows[0]); }
                                 }

@@ -1,5 +1,5 @@
 using System;
-using fendeVel.PrincPrintBiz;
+using fendeVel.NordeVel;
 using fendeVel.Infrastructure;
 
 namespace fendeVel.PricePrint
@@ -29,28 +29,28 @@ namespace fendeVel.PricePrint
             switch (currentSheet)
             {
                 case SelSheetEmnu.PC:
-                    iView.SetSheetTable(PCQuery.GetItemInfos(sheetNo,branchNo,begDateTime,endDateTime));
+                    iView.SetSheetTable(PCQuery.GetItemInfos(sheetNo,branchNo,begDateTime,endDateTime, false));
                     break;
                 case SelSheetEmnu.PI:
-                    iView.SetSheetTable(PIQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime));
+                    iView.SetSheetTable(PIQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime, false, false));
                     break;
                 case SelSheetEmnu.MI:
-                    iView.SetSheetTable(MIQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime));
+                    iView.SetSheetTable(MIQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime, false));
                     break;
                 case SelSheetEmnu.MO:
-                    iView.SetSheetTable(MOQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime));
+                    iView.SetSheetTable(MOQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime, false));
                     break;
                 case SelSheetEmnu.DI:
-                    iView.SetSheetTable(DIQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime));
+                    iView.SetSheetTable(DIQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime, false));
                     break;
                 case SelSheetEmnu.DO:
-                    iView.SetSheetTable(DOQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime));
+                    iView.SetSheetTable(DOQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime, false));
                     break;
                 case SelSheetEmnu.CR:
-                    iView.SetSheetTable(CRQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime));
+                    iView.SetSheetTable(CRQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime, false));
                     break;
                 case SelSheetEmnu.SO:
-                    iView.SetSheetTable(SOQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime));
+                    iView.SetSheetTable(SOQuery.GetItemInfos(sheetNo, branchNo, begDateTime, endDateTime, false));
                     break;
             }
             
@@ -66,28 +66,28 @@ namespace fendeVel.PricePrint
             switch (currentSheet)
             {
                 case SelSheetEmnu.PC:
-                    iView.SetItemInfos(PCItemInfoQuery.GetItemInfos(sheetNo,containColor,AppInfo.BranchNo));
+                    iView.SetItemInfos(PCItemInfoQuery.GetItemInfos(sheetNo,containColor,AppInfo.BranchNo, false));
                     break;
                 case SelSheetEmnu.PI:
-                    iView.SetItemInfos(PIItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo));
+                    iView.SetItemInfos(PIItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo, false));
                     break;
                 case SelSheetEmnu.MI:
-                    iView.SetItemInfos(MIItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo));
+                    iView.SetItemInfos(MIItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo, false));
                     break;
                 case SelSheetEmnu.MO:
-                    iView.SetItemInfos(MOItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo));
+                    iView.SetItemInfos(MOItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo, false));
                     break;
                 case SelSheetEmnu.DI:
-                    iView.SetItemInfos(DIItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo));
+                    iView.SetItemInfos(DIItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo, false));
                     break;
                 case SelSheetEmnu.DO:
-                    iView.SetItemInfos(DOItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo));
+                    iView.SetItemInfos(DOItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo, false));
                     break;
                 case SelSheetEmnu.CR:
-                    iView.SetItemInfos(CRItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo));
+                    iView.SetItemInfos(CRItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo, false));
                     break;
                 case SelSheetEmnu.SO:
-                    iView.SetItemInfos(SOItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo));
+                    iView.SetItemInfos(SOItemInfoQuery.GetItemInfos(sheetNo, containColor, AppInfo.BranchNo, false));
                     break;
             }
         }

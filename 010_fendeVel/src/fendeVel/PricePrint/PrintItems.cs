@@ -1,4 +1,4 @@
-using fendeVel.PrincPrintBiz;
+using fendeVel.NordeVel;
 
 namespace fendeVel.PricePrint
 {

@@ -1,7 +1,7 @@
 namespace fendeVel.PricePrint {
     using Guanjinke.Windows.Forms;
     using fendeVel.Infrastructure.UI;
-    using fendeVel.PrincPrintBiz;
+    using fendeVel.NordeVel;
     using System;
     using System.ComponentModel;
     using System.Data;

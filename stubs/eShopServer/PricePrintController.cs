@@ -1,0 +1,97 @@
+// Part of the web-API stand-in (stubs/eShopServer): the "PricePrint" controller, the server side of
+// 006 DataAccess/ApiService.cs (ApiServiceProxy, 25 actions). Each action deserialises the request DTO 006 posts and
+// calls the method of the same name on 006's local-mode AppServiceProxy (the same IServiceProxy over SQL), then
+// wraps the result as ApiService.cs reads it: {success, message, data} (data = the table's rows or the one value).
+using System;
+using System.Data;
+using fendeVel.NordeVel.DataAccess;
+
+namespace eShopServer
+{
+    public class PricePrintController
+    {
+        /// <summary>006's local-mode proxy (internal in 006, reached through its public interface).</summary>
+        static IServiceProxy Proxy()
+        {
+            Type type = typeof(IServiceProxy).Assembly.GetType("fendeVel.NordeVel.DataAccess.AppServiceProxy", true);
+            return (IServiceProxy)Activator.CreateInstance(type, true);
+        }
+
+        /// <summary>{success, message, data}; an exception becomes success=false with its message.</summary>
+        static object Reply(Func<object> work)
+        {
+            try
+            {
+                return new { success = true, message = "", data = work() };
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("PricePrint: " + ex);
+                return new { success = false, message = ex.Message, data = (object)null };
+            }
+        }
+
+        static object Done(Action work)
+        {
+            return Reply(() => { work(); return null; });
+        }
+
+        static object Flag(Func<bool> work)
+        {
+            try
+            {
+                bool ok = work();
+                return new { success = ok, message = ok ? "" : "操作失败" };
+            }
+            catch (Exception ex)
+            {
+                return new { success = false, message = ex.Message };
+            }
+        }
+
+        static object Table(Func<DataTable> work)
+        {
+            return Reply(() => work() ?? new DataTable());
+        }
+
+        public object RequestToken(RequestTokenRequest request) { return Proxy().RequestToken(request ?? new RequestTokenRequest()); }
+        public object QueryAppInfo(QueryAppInfoRequest request) { return Proxy().QueryAppInfo(request ?? new QueryAppInfoRequest()); }
+        public object QueryProductInfo(QueryProductInfoRequest request) { return Proxy().QueryProductInfo(request ?? new QueryProductInfoRequest()); }
+        public object Login(LoginRequest request) { return Proxy().Login(request ?? new LoginRequest()); }
+        public object Logout(LogoutRequest request) { return Done(() => Proxy().Logout(request ?? new LogoutRequest())); }
+
+        public object QuerySettings(QuerySettingsRequest request) { return Table(() => Proxy().QuerySettings(request ?? new QuerySettingsRequest())); }
+        public object UpdateSetting(UpdateSettingRequest request)
+        {
+            return Done(() =>
+            {
+                if (request == null || string.IsNullOrEmpty(request.sys_var_id)) throw new Exception("参数编号为空");
+                Proxy().UpdateSetting(request.sys_var_id, request.sys_var_value);
+            });
+        }
+
+        public object QueryBranchs(QueryBranchsRequest request) { return Table(() => Proxy().QueryBranchs(request ?? new QueryBranchsRequest())); }
+        public object QuerySupcusts(QuerySupcustsRequest request) { return Table(() => Proxy().QuerySupcusts(request ?? new QuerySupcustsRequest())); }
+        public object QueryPlanPrice(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanPrice(request ?? new QueryPlanPriceRequest())); }
+        public object QueryPlanDateRange(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanDateRange(request ?? new QueryPlanPriceRequest())); }
+        public object QueryPlanPriceAndDate(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanPriceAndDate(request ?? new QueryPlanPriceRequest())); }
+        public object QuerySheetMasters(QuerySheetMastersRequest request) { return Table(() => Proxy().QuerySheetMasters(request ?? new QuerySheetMastersRequest())); }
+        public object QuerySheetDetails(QuerySheetDetailsRequest request) { return Table(() => Proxy().QuerySheetDetails(request ?? new QuerySheetDetailsRequest())); }
+        public object QueryItemByItemNo(QueryItemByItemNoRequest request) { return Table(() => Proxy().QueryItemByItemNo(request ?? new QueryItemByItemNoRequest())); }
+        public object QueryItemByBarcode(QueryItemByBarcodeRequest request) { return Table(() => Proxy().QueryItemByBarcode(request ?? new QueryItemByBarcodeRequest())); }
+        public object QueryNewItems(QueryNewItemsRequest request) { return Table(() => Proxy().QueryNewItems(request ?? new QueryNewItemsRequest())); }
+        public object QueryItemNo(QueryItemNoRequest request) { return Reply(() => Proxy().QueryItemNo(request == null ? "" : request.keyword)); }
+        public object QueryItems(QueryItemsRequest request) { return Table(() => Proxy().QueryItems(request ?? new QueryItemsRequest())); }
+        public object QueryItemCls(QueryItemClsRequest request) { return Table(() => Proxy().QueryItemCls()); }
+        public object QueryItemBrands(QueryItemBrandsRequest request) { return Table(() => Proxy().QueryItemBrands()); }
+        public object QueryItemBarcode(QueryItemBarcodeRequest request) { return Table(() => Proxy().QueryItemBarcode(request ?? new QueryItemBarcodeRequest())); }
+        public object QueryBasecodeTypes() { return Table(() => Proxy().QueryBasecodeTypes()); }
+
+        public object UpdateSheetStatus(UpdateStatusRequest request)
+        {
+            return Flag(() => request != null && Proxy().UpdateSheetStatus(request.sheet_no, request.status_name, request.status));
+        }
+
+        public object IsExitUseFlag(UpdateStatusRequest request) { return Flag(() => Proxy().IsExitUseFlag()); }
+    }
+}

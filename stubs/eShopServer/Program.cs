@@ -1,0 +1,46 @@
+// Stand-in for the store system's back-office web-API server (the real one is not available).
+// Listens with HttpListener on the prefix in eShopServer.exe.config (Prefix, default http://127.0.0.1:8088/)
+// and hands each request to the Dispatcher: POST /api/{Controller}/{Action} → {Controller}Controller.{Action}(...).
+using System;
+using System.Configuration;
+using System.Net;
+using System.Text;
+using System.Threading;
+using fendeVel.Infrastructure;
+using JalviNo.eShop.FrameWorkLib.Autofac;
+using JalviNo.eShop.FrameWorkLib.JsonNet;
+
+namespace eShopServer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string prefix = ConfigurationManager.AppSettings["Prefix"];
+            if (string.IsNullOrEmpty(prefix)) prefix = "http://127.0.0.1:8088/";
+            if (!prefix.EndsWith("/")) prefix += "/";
+
+            // 006's local-mode data layer (PricePrint controller) runs in this process: its SQL goes to
+            // Database.eltaFenFsConnection (the "conn" setting of this exe's config), and its calls through
+            // RetailGlobal.ServerBll come back to this server.
+            Gfunc.SaveConfigValue("conn", Convert.ToBase64String(Encoding.ASCII.GetBytes(Db.ConnectionString)));
+            RetailGlobal.ServerUrl = prefix;
+            JalviNo.eShop.FrameWorkLib.Configurations.Configuration.Create().UseAutofac().RegisterCommonComponents().UseJsonNet().UseAutofacDefaultRegist().BuildContainer();
+
+            var listener = new HttpListener();
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            Console.WriteLine("eShopServer listening on " + prefix);
+            Console.Out.Flush();
+
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try { context = listener.GetContext(); }
+                catch (Exception ex) { Console.WriteLine("accept: " + ex.Message); continue; }
+                ThreadPool.QueueUserWorkItem(_ => Dispatcher.Handle(context));
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using Xunit;
+
+namespace fendeVel.Tests.ItemInput
+{
+    /// <summary>013 商品录入 (garment): colour/size matrix, barcodes by rule, save and modify, refusals.</summary>
+    [Collection("Global")]
+    public class SpeedInputTests : IDisposable
+    {
+        const string ItemNo = "ZT13A";
+        readonly ItemInputDriver d;
+
+        public SpeedInputTests()
+        {
+            ItemInputDriver.InitHost();
+            ItemInputDriver.Sql("delete from t_bd_item_barcode where item_no = @no", "@no", ItemNo);
+            ItemInputDriver.Sql("delete from t_bd_item_info where item_no = @no", "@no", ItemNo);
+            d = new ItemInputDriver("fendeVel.SpeedInput");
+        }
+
+        public void Dispose() { d.Dispose(); }
+
+        /// <summary>Fills the required fields and picks the test colour group (2 colours) and size group (2 sizes).</summary>
+        void FillItem(string itemNo, string name)
+        {
+            d.Text("txtItemNo", itemNo);
+            d.Text("txtItemName", name);
+            d.Text("txtSubNo", itemNo);
+            d.Search("uiItemCls", "ZT");
+            d.Get<ComboBox>("cmbColorGroup").SelectedValue = "ZG1";
+            d.Get<ComboBox>("cmbSizeGroup").SelectedValue = "ZS1";
+            d.Click(d.Get<object>("ucdmColor"), "btnAddAll_Click");
+            d.Click(d.Get<object>("ucdmSize"), "btnAddAll_Click");
+        }
+
+        [Fact]
+        public void NewItem_TwoColoursTwoSizes_SavedWithFourBarcodes_ThenModified()
+        {
+            FillItem(ItemNo, "测试T恤");
+            Assert.Equal("CSTX", d.Get<TextBox>("txtHelpCode").Text);
+            Assert.Equal(4, d.Get<DataGridView>("dgvBarCodes").Rows.Count);
+            Assert.Equal("保存成功！", d.Save());
+
+            Assert.Equal("测试T恤", ItemInputDriver.Sql("select item_name from t_bd_item_info where item_no = @no", "@no", ItemNo));
+            Assert.Equal("ZT", ItemInputDriver.Sql("select item_clsno from t_bd_item_info where item_no = @no", "@no", ItemNo));
+            foreach (string code in new[] { "ZT13AZ1ZS", "ZT13AZ1ZM", "ZT13AZ2ZS", "ZT13AZ2ZM" })
+                Assert.Equal(1, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no and item_barcode = @code", "@no", ItemNo, "@code", code)));
+
+            // Modify: now in Modify mode; a new sale price and one size less (rule 1 = item + size + colour).
+            d.Text("txtSalePrice", "88.50");
+            d.Get<ComboBox>("cmbCodeType").SelectedValue = "1";
+            var sizes = ItemInputDriver.Field<DataGridView>(d.Get<object>("ucdmSize"), "dgvSelected");
+            sizes.Rows[0].Selected = true;
+            d.Click(d.Get<object>("ucdmSize"), "btnRemove_Click");
+            Assert.Equal("保存成功！", d.Save());
+            Assert.Equal(88.50m, Convert.ToDecimal(ItemInputDriver.Sql("select sale_price from t_bd_item_info where item_no = @no", "@no", ItemNo)));
+            Assert.Equal("1", ItemInputDriver.Sql("select code_order from t_bd_item_info where item_no = @no", "@no", ItemNo));
+            Assert.Equal(2, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no", "@no", ItemNo)));
+            Assert.Equal(2, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no and item_barcode in ('ZT13AZMZ1', 'ZT13AZMZ2')", "@no", ItemNo)));
+        }
+
+        [Fact]
+        public void DuplicateItemNo_Refused()
+        {
+            string existing = ItemInputDriver.Sql("select top 1 item_no from t_bd_item_info order by item_no").ToString().Trim();
+            FillItem(existing, "重复款");
+            Assert.Equal("该款号已经存在,请重新输入！", d.Save());
+        }
+
+        [Fact]
+        public void MissingName_Refused()
+        {
+            FillItem(ItemNo, "");
+            Assert.Equal("商品名称不能为空，请输入！", d.Save());
+            Assert.Null(ItemInputDriver.Sql("select item_no from t_bd_item_info where item_no = @no", "@no", ItemNo));
+        }
+
+        [Fact]
+        public void BarcodeRules_LimitColoursAndSizes()
+        {
+            FillItem(ItemNo, "测试T恤");
+            var codeType = d.Get<ComboBox>("cmbCodeType");
+            codeType.SelectedValue = "2";   // item + size: refused while two colours are picked
+            Assert.Equal("0", codeType.SelectedValue);
+            Assert.Contains("不能直接修改子码规则为[款号+尺码]", d.Messages[d.Messages.Count - 1]);
+            Assert.Equal(4, d.Get<DataGridView>("dgvBarCodes").Rows.Count);
+        }
+    }
+}
