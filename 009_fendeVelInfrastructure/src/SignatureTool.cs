@@ -38,7 +38,8 @@ namespace fendeVel.Infrastructure
         {
             int pos = 0;
             ReadHeader(der, ref pos, 0x30);           // SubjectPublicKeyInfo
-            pos += ReadHeader(der, ref pos, 0x30);    // AlgorithmIdentifier (skipped)
+            int algorithmLength = ReadHeader(der, ref pos, 0x30);
+            pos += algorithmLength;                   // AlgorithmIdentifier (skipped)
             ReadHeader(der, ref pos, 0x03);           // BIT STRING
             pos++;                                    // unused bits
             ReadHeader(der, ref pos, 0x30);           // RSAPublicKey

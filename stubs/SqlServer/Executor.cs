@@ -114,8 +114,8 @@ namespace SqlServerStandIn
             }
         }
 
-        /// <summary>Runs one statement; string parameters go as 'unknown' so PostgreSQL types them from their use,
-        /// as SQL Server converts implicitly; where it cannot, the statement is tried again with typed parameters.</summary>
+        /// <summary>Runs one statement; text, date and bit parameters go as 'unknown' so PostgreSQL types them from
+        /// their use, as SQL Server converts implicitly; where it cannot, the statement is tried again with typed parameters.</summary>
         bool Exec(Stmt st, List<Param> ps, bool scalar, out object scalarValue)
         {
             scalarValue = null;
@@ -197,7 +197,9 @@ namespace SqlServerStandIn
             switch (p.Kind)
             {
                 case PKind.Bit: return (bool)p.Value ? "1" : "0";
-                case PKind.DateTime: return ((DateTime)p.Value).ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
+                case PKind.DateTime: // a midnight value reads as the bare date, so it also compares right with 'yyyy-MM-dd' texts
+                    var dt = (DateTime)p.Value;
+                    return dt.ToString(dt.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
                 case PKind.Date: return ((DateTime)p.Value).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                 default: return Convert.ToString(p.Value, CultureInfo.InvariantCulture);
             }
@@ -208,7 +210,8 @@ namespace SqlServerStandIn
             var np = new NpgsqlParameter();
             if (p.Value == null) { np.Value = DBNull.Value; np.NpgsqlDbType = typed ? TypeOf(p.Kind) : NpgsqlDbType.Unknown; return np; }
             if (p.Kind == PKind.Binary) { np.NpgsqlDbType = NpgsqlDbType.Bytea; np.Value = p.Value; return np; }
-            if (!typed) { np.NpgsqlDbType = NpgsqlDbType.Unknown; np.Value = Lit(p); return np; }
+            bool number = p.Kind == PKind.Int || p.Kind == PKind.Decimal || p.Kind == PKind.Float;
+            if (!typed && !number) { np.NpgsqlDbType = NpgsqlDbType.Unknown; np.Value = Lit(p); return np; }
             np.NpgsqlDbType = TypeOf(p.Kind);
             np.Value = p.Kind == PKind.Bit ? ((bool)p.Value ? 1 : 0) : p.Kind == PKind.Int ? (object)Convert.ToInt64(p.Value) : p.Value;
             if (p.Kind == PKind.Int && (long)np.Value >= int.MinValue && (long)np.Value <= int.MaxValue) { np.NpgsqlDbType = NpgsqlDbType.Integer; np.Value = (int)(long)np.Value; }

@@ -1,6 +1,7 @@
 -- Part of the SQL Server stand-in: the T-SQL built-in functions, operators and catalogue views the
 -- parts' SQL uses, written in PostgreSQL so the rewriter (TSqlRewriter.cs) can leave those calls as they are.
 -- Loaded into each database before schema.sql.
+SET client_min_messages = warning;
 
 -- ISNULL(a, b): b when a is null, in the common type of both.
 CREATE OR REPLACE FUNCTION "isnull"(anycompatible, anycompatible) RETURNS anycompatible
@@ -194,3 +195,17 @@ CREATE OR REPLACE VIEW syscolumns AS
          (CASE WHEN a.attnotnull THEN 0 ELSE 1 END) AS isnullable
     FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid JOIN pg_namespace s ON s.oid = c.relnamespace
    WHERE s.nspname = 'public' AND a.attnum > 0 AND NOT a.attisdropped AND c.relkind IN ('r', 'v', 'p');
+
+-- text = number: SQL Server converts the text to the number's type and compares numbers.
+CREATE OR REPLACE FUNCTION tsql_text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT trim($1)::numeric = $2';
+CREATE OR REPLACE FUNCTION tsql_int_eq_text(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 = trim($2)::numeric';
+CREATE OR REPLACE FUNCTION tsql_text_ne_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT trim($1)::numeric <> $2';
+CREATE OR REPLACE FUNCTION tsql_int_ne_text(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 <> trim($2)::numeric';
+DROP OPERATOR IF EXISTS = (text, integer);
+DROP OPERATOR IF EXISTS = (integer, text);
+DROP OPERATOR IF EXISTS <> (text, integer);
+DROP OPERATOR IF EXISTS <> (integer, text);
+CREATE OPERATOR = (LEFTARG = text, RIGHTARG = integer, FUNCTION = tsql_text_eq_int, COMMUTATOR = =, NEGATOR = <>);
+CREATE OPERATOR <> (LEFTARG = text, RIGHTARG = integer, FUNCTION = tsql_text_ne_int, COMMUTATOR = <>, NEGATOR = =);
+CREATE OPERATOR = (LEFTARG = integer, RIGHTARG = text, FUNCTION = tsql_int_eq_text, COMMUTATOR = =, NEGATOR = <>);
+CREATE OPERATOR <> (LEFTARG = integer, RIGHTARG = text, FUNCTION = tsql_int_ne_text, COMMUTATOR = <>, NEGATOR = =);

@@ -28,7 +28,7 @@ namespace eShopServer
             v.annex_property9, v.annex_property10, v.picture_type, v.vip_spec_date1, v.vip_spec_date2,
             v.vip_spec_date3, v.bth_flag, v.vip_credentials, v.vip_work, v.vip_intent,
             case when v.com_flag = '1' then '是' else '否' end as comflag,
-            v.pass as card_pass, t.type_name, t.sale_way, t.discount, t.price_type, t.acc_flag, t.saving_flag";
+            v.pass as card_pass, t.type_name, t.discount, t.acc_flag, t.saving_flag";
 
         static ResponseDto<T> Ok<T>(T result)
         {
@@ -165,14 +165,10 @@ namespace eShopServer
             return Ok(flag == DBNull.Value ? "0" : flag.ToString().Trim());
         }
 
-        /// <summary>积分折扣：会员类型在可用积分(now_acc_num，vipAccDctType 为 "1" 时用累计积分 acc_num)所达档位的折扣 acc_disc.</summary>
+        /// <summary>积分折扣：会员类型的折扣 acc_disc(库中会员类型只有一档折扣 t_rm_vip_type.discount).</summary>
         public DataTable GetVipTypeDiscountByCardNo(string cardType, string now_acc_num, string acc_num, string vipAccDctType)
         {
-            decimal points;
-            decimal.TryParse(vipAccDctType == "1" ? acc_num : now_acc_num, out points);
-            return Db.Query("t_rm_vip_acc_disc",
-                "select top 1 type_id, acc_num, acc_disc from t_rm_vip_acc_disc where type_id = @type and acc_num <= @points order by acc_num desc",
-                "@type", cardType ?? "", "@points", points);
+            return Db.Query("t_rm_vip_type", "select type_id, discount as acc_disc from t_rm_vip_type where type_id = @type", "@type", cardType ?? "");
         }
         #endregion
 
@@ -280,7 +276,7 @@ namespace eShopServer
         /// <summary>单卡查询(含会员类型)：vipFlag 2 = 正常卡；cardNo 为 True 时按卡面号，否则按卡号.</summary>
         public DataTable GetSingleAllVipCardOther(string cardId, string isManageByArea, int vipFlag, string vipAccDctType, string branch_no, bool cardNo, bool isTool)
         {
-            string sql = "select " + VipColumns + ", 0 as change_amt, '0' as item_flag from t_rm_vip_info v left join t_rm_vip_type t on t.type_id = v.card_type where "
+            string sql = "select " + VipColumns + ", null as sale_way, null as price_type, 0 as change_amt, '0' as item_flag from t_rm_vip_info v left join t_rm_vip_type t on t.type_id = v.card_type where "
                 + (cardNo ? "rtrim(v.card_no) = @card" : "rtrim(v.card_id) = @card");
             if (vipFlag == 2) sql += " and v.card_status = '0'";
             if (string.Equals(isManageByArea, "True", StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(branch_no))

@@ -13,8 +13,8 @@ namespace fendeVel.Tests.ItemInput
         public ESpeedInputTests()
         {
             ItemInputDriver.InitHost();
-            ItemInputDriver.Sql("delete from t_bd_item_info where item_no like 'ZT%'");
-            ItemInputDriver.Sql("delete from t_bd_auto_subno where item_clsno = 'ZT'");
+            ItemInputDriver.Sql("delete from t_bd_item_info where item_no like '0200%'");
+            ItemInputDriver.Sql("delete from t_bd_auto_subno where item_clsno = '02'");
             d = new ItemInputDriver("fendeVel.ESpeedInput");
         }
 
@@ -24,9 +24,9 @@ namespace fendeVel.Tests.ItemInput
         {
             d.Text("txtItemName", name);
             d.Text("txtSubNo", "ZS" + DateTime.Now.Ticks % 100000000);
-            d.Search("ucItemCls", "ZT");
-            d.Search("ucItemBrand", "ZB");
-            d.Search("ucSupNo", "ZSUP");
+            d.Search("ucItemCls", "0201");
+            d.Search("ucItemBrand", "B02");
+            d.Search("ucSupNo", "S001");
         }
 
         [Fact]
@@ -40,17 +40,17 @@ namespace fendeVel.Tests.ItemInput
             d.Text("txtPurchaseTax", "0.13");
             d.Text("txtItemMeao", "备注一");
             Assert.Equal("保存成功！", d.Save());
-            Assert.Equal("ZT000001", d.Get<TextBox>("txtItemNo").Text);
-            Assert.Equal("测试饮料", ItemInputDriver.Sql("select item_name from t_bd_item_info where item_no = 'ZT000001'"));
-            Assert.Equal("A", ItemInputDriver.Sql("select item_sup_flag from t_bd_item_info where item_no = 'ZT000001'"));
-            Assert.Equal(0.13m, Convert.ToDecimal(ItemInputDriver.Sql("select purchase_tax from t_bd_item_info where item_no = 'ZT000001'")));
-            Assert.Equal("备注一", ItemInputDriver.Sql("select memo from t_bd_item_info where item_no = 'ZT000001'"));
+            Assert.Equal("02000001", d.Get<TextBox>("txtItemNo").Text);
+            Assert.Equal("测试饮料", ItemInputDriver.Sql("select item_name from t_bd_item_info where item_no = '02000001'"));
+            Assert.Equal("A", ItemInputDriver.Sql("select item_sup_flag from t_bd_item_info where item_no = '02000001'"));
+            Assert.Equal(0.13m, Convert.ToDecimal(ItemInputDriver.Sql("select purchase_tax from t_bd_item_info where item_no = '02000001'")));
+            Assert.Equal("备注一", ItemInputDriver.Sql("select memo from t_bd_item_info where item_no = '02000001'"));
 
             d.Click(d.Form, "btnNew_Click");
             FillItem("测试饮料二");
             Assert.Equal("保存成功！", d.Save());
-            Assert.Equal("ZT000002", d.Get<TextBox>("txtItemNo").Text);
-            Assert.Equal(2, Convert.ToInt32(ItemInputDriver.Sql("select num1 from t_bd_auto_subno where item_clsno = 'ZT' and auto_num = 1")));
+            Assert.Equal("02000002", d.Get<TextBox>("txtItemNo").Text);
+            Assert.Equal(2, Convert.ToInt32(ItemInputDriver.Sql("select num1 from t_bd_auto_subno where item_clsno = '02' and auto_num = 1")));
         }
 
         [Fact]
@@ -79,9 +79,9 @@ namespace fendeVel.Tests.ItemInput
         public void EmptyName_Refused()
         {
             FillItem("");
-            d.Text("txtItemNo", "ZT999999");
+            d.Text("txtItemNo", "02009999");
             Assert.Equal("商品名称不能为空，请输入！", d.Save());
-            Assert.Null(ItemInputDriver.Sql("select item_no from t_bd_item_info where item_no = 'ZT999999'"));
+            Assert.Null(ItemInputDriver.Sql("select item_no from t_bd_item_info where item_no = '02009999'"));
         }
     }
 }

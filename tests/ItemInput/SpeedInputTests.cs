@@ -22,15 +22,15 @@ namespace fendeVel.Tests.ItemInput
 
         public void Dispose() { d.Dispose(); }
 
-        /// <summary>Fills the required fields and picks the test colour group (2 colours) and size group (2 sizes).</summary>
+        /// <summary>Fills the required fields and picks the seed colour group G1 (01, 02) and size group Z1 (01 M, 02 L).</summary>
         void FillItem(string itemNo, string name)
         {
             d.Text("txtItemNo", itemNo);
             d.Text("txtItemName", name);
             d.Text("txtSubNo", itemNo);
-            d.Search("uiItemCls", "ZT");
-            d.Get<ComboBox>("cmbColorGroup").SelectedValue = "ZG1";
-            d.Get<ComboBox>("cmbSizeGroup").SelectedValue = "ZS1";
+            d.Search("uiItemCls", "0101");
+            d.Get<ComboBox>("cmbColorGroup").SelectedValue = "G1";
+            d.Get<ComboBox>("cmbSizeGroup").SelectedValue = "Z1";
             d.Click(d.Get<object>("ucdmColor"), "btnAddAll_Click");
             d.Click(d.Get<object>("ucdmSize"), "btnAddAll_Click");
         }
@@ -44,21 +44,21 @@ namespace fendeVel.Tests.ItemInput
             Assert.Equal("保存成功！", d.Save());
 
             Assert.Equal("测试T恤", ItemInputDriver.Sql("select item_name from t_bd_item_info where item_no = @no", "@no", ItemNo));
-            Assert.Equal("ZT", ItemInputDriver.Sql("select item_clsno from t_bd_item_info where item_no = @no", "@no", ItemNo));
-            foreach (string code in new[] { "ZT13AZ1ZS", "ZT13AZ1ZM", "ZT13AZ2ZS", "ZT13AZ2ZM" })
+            Assert.Equal("0101", ItemInputDriver.Sql("select item_clsno from t_bd_item_info where item_no = @no", "@no", ItemNo));
+            foreach (string code in new[] { "ZT13A0101", "ZT13A0102", "ZT13A0201", "ZT13A0202" })
                 Assert.Equal(1, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no and item_barcode = @code", "@no", ItemNo, "@code", code)));
 
             // Modify: now in Modify mode; a new sale price and one size less (rule 1 = item + size + colour).
             d.Text("txtSalePrice", "88.50");
             d.Get<ComboBox>("cmbCodeType").SelectedValue = "1";
             var sizes = ItemInputDriver.Field<DataGridView>(d.Get<object>("ucdmSize"), "dgvSelected");
-            sizes.Rows[0].Selected = true;
+            sizes.Rows[0].Selected = true;   // M (01) out, L (02) stays
             d.Click(d.Get<object>("ucdmSize"), "btnRemove_Click");
             Assert.Equal("保存成功！", d.Save());
             Assert.Equal(88.50m, Convert.ToDecimal(ItemInputDriver.Sql("select sale_price from t_bd_item_info where item_no = @no", "@no", ItemNo)));
             Assert.Equal("1", ItemInputDriver.Sql("select code_order from t_bd_item_info where item_no = @no", "@no", ItemNo));
             Assert.Equal(2, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no", "@no", ItemNo)));
-            Assert.Equal(2, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no and item_barcode in ('ZT13AZMZ1', 'ZT13AZMZ2')", "@no", ItemNo)));
+            Assert.Equal(2, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no and size_id = '02' and (item_barcode = 'ZT13A0201' and color_id = '01' or item_barcode = 'ZT13A0202' and color_id = '02')", "@no", ItemNo)));
         }
 
         [Fact]

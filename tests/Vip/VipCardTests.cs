@@ -111,11 +111,10 @@ namespace fendeVel.Tests.Vip
                 d.Click("btnStorMoney_Click");
                 Assert.Contains("充值成功！", d.Messages);
             }
-            // The seed's bonus band for 100 (none when vip_sav_favouramt is "0"); spread over periods it is not added now.
+            // The seed's bonus band for 100 (none when vip_sav_favouramt is "0") is added to the balance.
             bool favour = SIString.TryStr(VipDriver.Sql("select sys_var_value from t_sys_system where sys_var_id = 'vip_sav_favouramt'")).Trim() != "0";
             decimal bonus = favour ? SIString.TryDec(VipDriver.Sql("select favourable_amt from t_rm_vip_amt_set where low_amt <= 100 and high_amt >= 100")) : 0;
-            decimal periods = SIString.TryDec(VipDriver.Sql("select send_cnt from t_rm_vip_amt_set where low_amt <= 100 and high_amt >= 100"), 1);
-            Assert.Equal(before + 100 + (periods > 1 ? 0 : bonus), Balance(id));
+            Assert.Equal(before + 100 + bonus, Balance(id));
             string flow = VipDriver.Sql("select max(flow_no) from t_rm_vip_savelist where card_id = @c", "@c", id).ToString();
             Assert.Equal(bonus, SIString.TryDec(VipDriver.Sql("select fav_amt from t_rm_vip_savelist where flow_no = @f", "@f", flow)));
             Assert.Equal("RMB", VipDriver.Sql("select pay_way from t_rm_payflow where flow_no = @f", "@f", flow).ToString().Trim());

@@ -212,7 +212,7 @@ item_brandname=(select s.item_brandname from  t_bd_item_brand s where s.item_bra
 print_num = 1,
 spec_price = 0.00,
 vip_price = dbo.fn_get_item_price(a.item_no,'vip_price',@branch_no,'0'),
-(case b.measure_flag when 1 then '计重' when 2 then '计数' else '普通' end) as measure_flag,
+(case a.measure_flag when 1 then '计重' when 2 then '计数' else '普通' end) as measure_flag,
 c.sub_no as sub_no,
 c.supcust_no as supcust_no,
 convert(varchar(10),a.build_date,121) as build_date,
@@ -758,7 +758,7 @@ where b1.approve_flag = '1' and b1.start_date <= GETDATE() and b1.end_date >= GE
                                          WHERE branch_no LIKE @branch_no+'%'  GROUP BY item_no) d
                                          ON a.item_no=d.item_no1
                                          left join (SELECT m.supcust_no,sup_name,m.item_no AS item_no1 FROM t_bd_branch_mainsup m left join t_bd_supcust_info i on i.supcust_no = m.supcust_no 
-                                         where branch_no=@branch_no) x  on a.item_no=x.item_no1
+                                         where branch_no=@branch_no) x  on a.item_no=x.item_no1 LEFT JOIN t_pc_branch_price k ON k.branch_no=@branch_no AND k.item_no=a.item_no LEFT JOIN t_bd_item_barcode ba ON ba.item_no=a.item_no
                                          ,t_bd_supcust_info b
                                      where  a.main_supcust=b.supcust_no and b.supcust_flag='S'  and   ";
                                 }

@@ -12,12 +12,13 @@ namespace fendeVel.SpeedInput.BLL
     public class ItemBLL
     {
         /// <summary>
-        /// 按状态获取专柜 (counter_id, counter_name)
+        /// 按状态获取专柜 (counter_id, counter_name); 状态 "正常" 即 status '1', "停用" 即 '0'
         /// </summary>
         public DataTable GetNormalCounterByStatus(string status)
         {
+            string flag = status == "正常" ? "1" : (status == "停用" ? "0" : status);
             string sql = "select counter_id,counter_name FROM t_bd_counter_info WHERE status = @status order by counter_id";
-            return DbHelper.Instance.GetData(sql, new SqlParameter("@status", status));
+            return DbHelper.Instance.GetData(sql, new SqlParameter("@status", flag));
         }
 
         /// <summary>
