@@ -72,3 +72,16 @@ if [ -x /usr/sbin/cupsd ]; then
   cupsenable PDF && cupsaccept PDF
   echo "CUPS queue PDF (output /var/spool/cups-pdf/$(id -un)/)"
 fi
+
+# ---------------------------------------------------------------- web-API stand-in (http://127.0.0.1:8088/)
+# stubs/eShopServer (net48 under Mono; Prefix and DbConnection in its eShopServer.exe.config); log /tmp/eshopserver.log
+ESHOP_EXE="$STUBS/eShopServer/bin/eShopServer.exe"
+dotnet build "$STUBS/eShopServer/eShopServer.csproj" -nologo -v q >/tmp/eshopserver-build.log 2>&1 \
+  || { cat /tmp/eshopserver-build.log; exit 1; }
+stop_pidfile /tmp/eshopserver.pid
+nohup mono "$ESHOP_EXE" >/tmp/eshopserver.log 2>&1 &
+echo $! >/tmp/eshopserver.pid
+wait_port 8088 60
+sleep 0.5
+kill -0 "$(cat /tmp/eshopserver.pid)" 2>/dev/null || { cat /tmp/eshopserver.log; exit 1; }  # e.g. port 8088 held by another process
+echo "web-API stand-in on http://127.0.0.1:8088/ (log /tmp/eshopserver.log)"

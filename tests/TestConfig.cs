@@ -15,9 +15,11 @@ namespace fendeVel.Tests
     /// - Gfunc.GetConfigValue/SaveConfigValue open Application.ExecutablePath + ".config". The entry assembly is
     ///   null in the test host, so that is the VSTest host's own file, e.g.
     ///   /usr/share/dotnet/sdk/&lt;version&gt;/TestHostNetFramework/testhost.net48.exe.config (GfuncConfigFile).
-    /// - CoreFactory.GetConfigValue opens the AppDomain's configuration file, tests/bin/testhost.net48.exe.config
-    ///   (CoreFactoryConfigFile; absent until written), and keeps the first file's settings for the process.
+    /// - CoreFactory.GetConfigValue opens the AppDomain's configuration file (CoreFactoryConfigFile): the test
+    ///   assembly's tests/bin/fendeVel.Tests.dll.config when the test project has an App.config, else
+    ///   tests/bin/testhost.net48.exe.config (absent until written); it keeps the first file's settings for the process.
     /// Set writes a key into both files and lets CoreFactory read again. Tests using it share [Collection("Global")].
+    /// The first file is shared by every `dotnet test` run on the machine: runs at the same time overwrite each other.
     /// </summary>
     public static class TestConfig
     {
@@ -43,20 +45,21 @@ namespace fendeVel.Tests
 
         static void Write(Configuration config, string key, string value)
         {
+            // Mono writes the file without its appSettings when a save changes nothing.
+            if (value == null && config.AppSettings.Settings[key] == null) return;
             config.AppSettings.Settings.Remove(key);
             if (value != null) config.AppSettings.Settings.Add(key, value);
             config.Save(ConfigurationSaveMode.Modified);
         }
 
         /// <summary>
-        /// Points the code at the stand-ins (stubs/start.sh): ServerUrl, VesionType eShop5, no Version, conn = the
+        /// Points the code at the stand-ins (stubs/start.sh): ServerUrl, VesionType eShop5, conn = the
         /// SQL Server stand-in; builds the FrameWorkLib container once and drops RetailGlobal's cached client.
         /// </summary>
         public static void UseStandIns()
         {
             Set("ServerUrl", ServerUrl);
             Set("VesionType", "eShop5");
-            Set("Version", null);
             Set("conn", Convert.ToBase64String(Encoding.ASCII.GetBytes(SqlConnection)));
             BuildContainer();
             RetailGlobal._ApiService = null;

@@ -103,6 +103,7 @@ namespace fendeVel.AutoPrint
             // 
             // is_sup_visible
             // 
+            this.is_sup_visible.DataPropertyName = "is_sup_visible";
             this.is_sup_visible.HeaderText = "is_sup_visible";
             this.is_sup_visible.Name = "is_sup_visible";
             this.is_sup_visible.Visible = false;

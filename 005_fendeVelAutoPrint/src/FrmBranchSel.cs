@@ -39,7 +39,8 @@ namespace fendeVel.AutoPrint
             var response = RetailGlobal.ApiService.Create("QueryBranchs", "PricePrint")
                 .AddPostData(request).Result<QueryListResponseDTO<PricePrintDTO>>();
             //只取门店
-            dataSource = response.data.Where(x => x.branch_no.Length == 6).ToList();
+            dataSource = (response == null || response.data == null ? new List<PricePrintDTO>() : response.data)
+                .Where(x => x.branch_no != null && x.branch_no.Length == 6).ToList();
 
             // Grid rows follow dataSource order, and btnOK_Click relies on row i matching
             // dataSource[i].

@@ -1,5 +1,6 @@
 using JalviNo.eShop.FrameWorkLib.Autofac;
 using JalviNo.eShop.FrameWorkLib.JsonNet;
+using fendeVel.Infrastructure;
 using System;
 using System.Windows.Forms;
 
@@ -25,6 +26,12 @@ namespace fendeVel.AutoPrint
             // Visual styles must be set before the first window exists.
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            string message = string.Empty;
+            if (!Gfunc.InitVar(ref message))
+            {
+                MessageBox.Show(message, "初始化失败", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             Application.Run(new FrmAutoPrint());
         }
     }

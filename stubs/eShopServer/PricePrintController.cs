@@ -8,7 +8,7 @@ using fendeVel.NordeVel.DataAccess;
 
 namespace eShopServer
 {
-    public class PricePrintController
+    public partial class PricePrintController
     {
         /// <summary>006's local-mode proxy (internal in 006, reached through its public interface).</summary>
         static IServiceProxy Proxy()

@@ -16,21 +16,24 @@ namespace eShopServer
     {
         public static int Main(string[] args)
         {
-            string prefix = ConfigurationManager.AppSettings["Prefix"];
-            if (string.IsNullOrEmpty(prefix)) prefix = "http://127.0.0.1:8088/";
-            if (!prefix.EndsWith("/")) prefix += "/";
+            // one or more prefixes, separated by ';'
+            string prefixes = ConfigurationManager.AppSettings["Prefix"];
+            if (string.IsNullOrEmpty(prefixes)) prefixes = "http://127.0.0.1:8088/";
 
             // 006's local-mode data layer (PricePrint controller) runs in this process: its SQL goes to
             // Database.eltaFenFsConnection (the "conn" setting of this exe's config), and its calls through
             // RetailGlobal.ServerBll come back to this server.
+            RetailGlobal.ServerUrl = prefixes.Split(';')[0].Trim();
             Gfunc.SaveConfigValue("conn", Convert.ToBase64String(Encoding.ASCII.GetBytes(Db.ConnectionString)));
-            RetailGlobal.ServerUrl = prefix;
             JalviNo.eShop.FrameWorkLib.Configurations.Configuration.Create().UseAutofac().RegisterCommonComponents().UseJsonNet().UseAutofacDefaultRegist().BuildContainer();
 
             var listener = new HttpListener();
-            listener.Prefixes.Add(prefix);
+            foreach (string p in prefixes.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                listener.Prefixes.Add(p.Trim().EndsWith("/") ? p.Trim() : p.Trim() + "/");
+            }
             listener.Start();
-            Console.WriteLine("eShopServer listening on " + prefix);
+            Console.WriteLine("eShopServer listening on " + prefixes);
             Console.Out.Flush();
 
             while (listener.IsListening)

@@ -97,12 +97,14 @@ namespace fendeVel.Tests.ItemInput
             }
         }
 
-        /// <summary>Starts as the host does (Gfunc.InitVar against the stand-ins).</summary>
+        /// <summary>Loads what the host's Gfunc.InitVar loads for these forms: the system parameters from the web-API stand-in.</summary>
         public static void InitHost()
         {
             TestConfig.UseStandIns();
+            RetailGlobal.ServerUrl = TestConfig.ServerUrl;
+            RetailGlobal.ProductType = (int)EVesionType.eShop5;
             string message = "";
-            if (!Gfunc.InitVar(ref message)) throw new Exception(message);
+            if (!Gfunc.LoadSystemValues(true, ref message)) throw new Exception(message);
         }
 
         /// <summary>Sets a system parameter in the loaded list only (reloaded by the next InitVar).</summary>

@@ -29,6 +29,7 @@ namespace fendeVel.Tests.ItemInput
             d.Text("txtItemName", name);
             d.Text("txtSubNo", itemNo);
             d.Search("uiItemCls", "0101");
+            d.Search("ucSupply", "S001");   // the seed requires a supplier (bd_need_supplier = 1)
             d.Get<ComboBox>("cmbColorGroup").SelectedValue = "G1";
             d.Get<ComboBox>("cmbSizeGroup").SelectedValue = "Z1";
             d.Click(d.Get<object>("ucdmColor"), "btnAddAll_Click");
@@ -45,6 +46,7 @@ namespace fendeVel.Tests.ItemInput
 
             Assert.Equal("测试T恤", ItemInputDriver.Sql("select item_name from t_bd_item_info where item_no = @no", "@no", ItemNo));
             Assert.Equal("0101", ItemInputDriver.Sql("select item_clsno from t_bd_item_info where item_no = @no", "@no", ItemNo));
+            Assert.Equal("S001", ItemInputDriver.Sql("select main_supcust from t_bd_item_info where item_no = @no", "@no", ItemNo));
             foreach (string code in new[] { "ZT13A0101", "ZT13A0102", "ZT13A0201", "ZT13A0202" })
                 Assert.Equal(1, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no and item_barcode = @code", "@no", ItemNo, "@code", code)));
 

@@ -17,24 +17,23 @@ namespace fendeVel.Tests.PriceBiz
     [Collection("Global")]
     public class PriceBizTests : IDisposable
     {
-        const string Conn = "Data Source=127.0.0.1,1433;Initial Catalog=fendevel;User ID=sa;Password=sa;Connect Timeout=20";
         const string Branch = "000101";
         static readonly DateTime Today = DateTime.Today;
-        readonly string _serverUrl = Gfunc.GetConfigValue("ServerUrl", "");
+        readonly string _serverUrl = Gfunc.GetConfigValue("ServerUrl", null);
 
         void Use(bool api)
         {
-            Gfunc.SaveConfigValue("conn", Convert.ToBase64String(Encoding.ASCII.GetBytes(Conn)));
-            Gfunc.SaveConfigValue("endpoint", "");
-            Gfunc.SaveConfigValue("ServerUrl", api ? "http://127.0.0.1:8088/" : "");
-            Gfunc.SaveConfigValue("version", "思迅eShop5商业管理系统");
+            TestConfig.Set("conn", Convert.ToBase64String(Encoding.ASCII.GetBytes(TestConfig.SqlConnection)));
+            TestConfig.Set("endpoint", null);
+            TestConfig.Set("ServerUrl", api ? TestConfig.ServerUrl : null);
+            TestConfig.Set("version", "思迅eShop5商业管理系统");
             RetailGlobal.BranchNo = Branch;
             RetailGlobal.ProductType = 5;
         }
 
         public void Dispose()
         {
-            Gfunc.SaveConfigValue("ServerUrl", _serverUrl);
+            TestConfig.Set("ServerUrl", _serverUrl);
             RetailGlobal.ProductType = 5;
         }
 
@@ -103,7 +102,7 @@ namespace fendeVel.Tests.PriceBiz
             Assert.NotEmpty(Col(PIQuery.GetItemInfos("", "0000", b, Today, false, false), "sheet_no"));
             RetailGlobal.BranchNo = Branch;
 
-            using (var c = new SqlConnection(Conn))
+            using (var c = new SqlConnection(TestConfig.SqlConnection))
             {
                 c.Open();
                 var cmd = new SqlCommand("insert into t_pm_sheet_master (sheet_no, trans_no, branch_no, d_branch_no, supcust_no, approve_flag, work_date, oper_date, oper_id, memo, other1) values (@no, 'PI', @br, @br, 'S001', '0', @d, @d, '1001', '', '')", c);

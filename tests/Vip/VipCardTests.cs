@@ -45,6 +45,7 @@ namespace fendeVel.Tests.Vip
             d.Get<TextBox>("txtKeyWord").Text = key;
             d.Click("btnSearch_Click");
             List<t_rm_vip_info> list = d.Get<List<t_rm_vip_info>>("_listVipInfo");
+            Assert.True(list != null, string.Join(" | ", d.Messages));
             if (tick != null) list.Single(v => v.card_id.Trim() == tick).IsChoose = "1";
             return list;
         }
@@ -104,7 +105,7 @@ namespace fendeVel.Tests.Vip
             using (var d = new VipDriver("储值卡充值"))
             {
                 d.Click("btnRead_Click");
-                Assert.Equal(id, d.Get<Label>("lbCardNo").Text.Trim());
+                Assert.True(id == d.Get<Label>("lbCardNo").Text.Trim(), string.Join(" | ", d.Messages));
                 d.Get<TextBox>("txtStorMoney").Text = "100";
                 d.Click("txtStorMoney_Leave");
                 d.Get<ComboBox>("cbPayName").SelectedValue = "RMB";

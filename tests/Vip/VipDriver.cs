@@ -46,6 +46,11 @@ namespace fendeVel.Tests.Vip
                 foreach (string f in new[] { "fendeVel.EVipManager.plg", "fendeVel.EVipManager.plg.config", "libcardreader.so" })
                     File.Copy(Path.Combine(bin, f), Path.Combine(dir, f), true);
                 plugins = PluginManage.Load(dir);
+                // xunit shadow-copies tests/bin's assemblies (with their .config, which holds the dllmap) but not the
+                // native library the dllmap names; Mono looks for it beside the loaded assembly.
+                string loaded = Path.GetDirectoryName(typeof(fendeVel.EVipManager.FrmWrite).Assembly.Location);
+                if (!File.Exists(Path.Combine(loaded, "libcardreader.so")))
+                    File.Copy(Path.Combine(bin, "libcardreader.so"), Path.Combine(loaded, "libcardreader.so"));
             }
             Form = form ?? (Form)PluginManage.Resolve(plugins[pluginName]);
             timer.Tick += delegate { Answer(); };

@@ -54,11 +54,20 @@ namespace fendeVel.Tests.WebApi
         [Fact]
         public void InitVar_ProductNameInVersion_GivesProductType()
         {
-            TestConfig.Set("VesionType", null);
-            TestConfig.Set("Version", "思迅eShop服装管理系统5");
-            string message = "";
-            Assert.True(Gfunc.InitVar(ref message), message);
-            Assert.Equal(ProductType.ColorAndSize, RetailGlobal.ProductType);
+            string version = Gfunc.GetConfigValue("Version", null);
+            try
+            {
+                TestConfig.Set("VesionType", null);
+                TestConfig.Set("Version", "思迅eShop服装管理系统5");
+                string message = "";
+                Assert.True(Gfunc.InitVar(ref message), message);
+                Assert.Equal(ProductType.ColorAndSize, RetailGlobal.ProductType);
+            }
+            finally
+            {
+                TestConfig.Set("Version", version);
+                TestConfig.UseStandIns();
+            }
         }
 
         [Fact]
@@ -82,11 +91,18 @@ namespace fendeVel.Tests.WebApi
         [Fact]
         public void InitVar_NothingListening_FailsNamingTheCall()
         {
-            TestConfig.Set("ServerUrl", "http://127.0.0.1:9/");
-            string message = "";
-            Assert.False(Gfunc.InitVar(ref message));
-            Assert.False(RetailGlobal.IsConnectonServer);
-            Assert.Contains("TestConnection", message);
+            try
+            {
+                TestConfig.Set("ServerUrl", "http://127.0.0.1:9/");
+                string message = "";
+                Assert.False(Gfunc.InitVar(ref message));
+                Assert.False(RetailGlobal.IsConnectonServer);
+                Assert.Contains("TestConnection", message);
+            }
+            finally
+            {
+                TestConfig.UseStandIns();
+            }
         }
 
         [Fact]

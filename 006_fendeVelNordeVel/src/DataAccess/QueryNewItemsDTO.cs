@@ -21,7 +21,7 @@ namespace fendeVel.NordeVel.DataAccess
         public decimal? sale_price { get; set; }
         public string brand_type { get; set; }
         public string brand_name { get; set; }
-        public string brand_subname { get; set; }
+        public string item_subname { get; set; }
         public string status { get; set; }
         /// <summary>
         /// 商品备注

@@ -22,7 +22,7 @@ namespace fendeVel.Printe
     public class RepeaterPrint
     {
         /// <summary>
-        /// Design of one label. Only PrintLines[0] is read when printing, and its MaxWidth,
+        /// Design of one label. The items of all its lines are printed; PrintLines[0] MaxWidth,
         /// MaxHeight, Width and MidNum set the grid pitch.
         /// </summary>
         private RepeatItemLines newprintLines;
@@ -138,9 +138,8 @@ namespace fendeVel.Printe
                             tmpHeight = (newprintLines.MaxHeight + lines.MidNum) * (i / columns);
                         }
 
-                        for (int j = 0; j < lines.text.Count; j++)
+                        foreach (var item in newprintLines.PrintLines.SelectMany(l => l.text))
                         {
-                            var item = lines.text[j];
                             //根据打印的行数和列数拼凑出数据的索引值
                             int m = dataSourceIndex % columns;
                             tmpWidth = lines.Width * m + lines.MidNum;

@@ -397,7 +397,8 @@ namespace fendeVel.PricePrint
                         {
                             DataRow dr = this.mprintSource.NewRow();
                             dr["item_no"] = (info.item_no ?? "").Trim();
-                            dr["item_barcode"] = (info.item_barcode ?? "").Trim();
+                            // 无子码条码的商品以款号作条码
+                            dr["item_barcode"] = string.IsNullOrEmpty(info.item_barcode) ? info.item_no.Trim() : info.item_barcode.Trim();
                             dr["color_code"] = (info.color_code ?? "").Trim();
                             dr["size_code"] = (info.size_code ?? "").Trim();
                             dr["item_name"] = (info.item_name ?? "").Trim();
@@ -420,8 +421,8 @@ namespace fendeVel.PricePrint
                             dr["supcust_no"] = (info.supcust_no ?? "").Trim();
                             dr["main_supcust"] = (info.main_supcust ?? "").Trim();
                             dr["print_num"] = Convert.ToInt32(info.print_num);
-                            dr["build_date"] = Convert.ToDateTime(info.build_date).ToString("yyyy-MM-dd");
-                            dr["print_date"] = Convert.ToDateTime(info.print_date).ToString("yyyy-MM-dd");
+                            dr["build_date"] = string.IsNullOrEmpty(info.build_date) ? "" : Convert.ToDateTime(info.build_date).ToString("yyyy-MM-dd");
+                            dr["print_date"] = string.IsNullOrEmpty(info.print_date) ? "" : Convert.ToDateTime(info.print_date).ToString("yyyy-MM-dd");
                             dr["memo"] = (info.memo ?? "").Trim();
                             dr["item_clsno"] = (info.item_clsno ?? "").Trim();
                             dr["item_clsname"] = (info.item_clsname ?? "").Trim();
@@ -522,10 +523,10 @@ namespace fendeVel.PricePrint
                 for (int count = PrintItems.Instance.CurrentPrintItemInfoList.Count, j = 0; j < count; j++)
                 {
                     PrintItemInfo info = PrintItems.Instance.CurrentPrintItemInfoList[j];
-                    string barcode = datarows[i][4].ToString();
-                    // This is an exact match with no trimming, against column 4 of the returned
-                    // row.
-                    if (info.item_barcode.ToString() == barcode)
+                    string barcode = datarows[i].Table.Columns.Contains("item_barcode") ? datarows[i]["item_barcode"].ToString() : "";
+                    // This is an exact match with no trimming, against the barcode of the returned
+                    // row; rows without a barcode (006 gives one only per sub-code) are not checked.
+                    if (barcode != "" && info.item_barcode.ToString() == barcode)
                     {
                         isExist = true;
                         existBarcodes = existBarcodes + "[" + info.item_barcode.ToString().Trim() + "],";
@@ -1165,13 +1166,12 @@ namespace fendeVel.PricePrint
                     {
                         if (checkIsColor.Checked)
                         {
-                            // In sub-code mode the barcode is taken from the fourth field. A line
-                            // with fewer than four fields throws; the message is shown and the
-                            // next line is read.
-                            if (arrLine.Length > 0 && arrLine[3].Length > 0)
+                            // In sub-code mode the barcode is taken from the first field, where
+                            // 导出款号 writes it.
+                            if (arrLine.Length > 0 && arrLine[0].Length > 0)
                             {
                                 DataTable dtb = new DataTable();
-                                dtb = bll.GetItemInfoByBarCode(arrLine[3], AppInfo.BranchNo,dtpTime .Value , false);
+                                dtb = bll.GetItemInfoByBarCode(arrLine[0], AppInfo.BranchNo,dtpTime .Value , false);
                                 if (dtb != null && dtb.Rows.Count > 0)
                                 {
                                     // Renamed to the color_code and size_code names that
@@ -2446,7 +2446,7 @@ namespace fendeVel.PricePrint
             this.tlsDesign.Text = "模板设计";
             this.tlsDesign.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
             this.tlsDesign.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.tlsDesign.DropDownOpened += new System.EventHandler(this.menuDropDown_Opened);
+            this.tlsDesign.DropDownOpening += new System.EventHandler(this.menuDropDown_Opened);
             // 
             // tlsPreview
             // 
@@ -2458,7 +2458,7 @@ namespace fendeVel.PricePrint
             this.tlsPreview.Text = "打印预览";
             this.tlsPreview.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
             this.tlsPreview.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.tlsPreview.DropDownOpened += new System.EventHandler(this.menuDropDown_Opened);
+            this.tlsPreview.DropDownOpening += new System.EventHandler(this.menuDropDown_Opened);
             // 
             // tlsPrint
             // 
@@ -2470,7 +2470,7 @@ namespace fendeVel.PricePrint
             this.tlsPrint.Text = "打印";
             this.tlsPrint.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
             this.tlsPrint.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.tlsPrint.DropDownOpened += new System.EventHandler(this.menuDropDown_Opened);
+            this.tlsPrint.DropDownOpening += new System.EventHandler(this.menuDropDown_Opened);
             // 
             // tlsPrintSetup
             // 
