@@ -116,7 +116,7 @@ CREATE TABLE t_sys_autoprint (
   create_date timestamp DEFAULT localtimestamp(3), oper_date timestamp DEFAULT localtimestamp(3), PRIMARY KEY (sheet_no, branch_no));
 
 -- ---------------------------------------------------------------- members
-CREATE TABLE t_rm_vip_type (type_id varchar(10) PRIMARY KEY, type_name varchar(40), saving_flag varchar(1) DEFAULT '0', acc_flag varchar(1) DEFAULT '1', discount numeric(16,4) DEFAULT 1);
+CREATE TABLE t_rm_vip_type (type_id varchar(10) PRIMARY KEY, type_name varchar(40), saving_flag varchar(1) DEFAULT '0', acc_flag varchar(1) DEFAULT '1', discount numeric(16,4) DEFAULT 1, sale_way varchar(2) DEFAULT '0', price_type varchar(2) DEFAULT '0');
 CREATE TABLE t_rm_vip_info (
   card_id varchar(40) PRIMARY KEY, card_no varchar(40), card_type varchar(10), vip_name varchar(60), vip_sex varchar(4), vip_add varchar(200),
   vip_zip varchar(20), vip_tel varchar(40), vip_email varchar(60), vip_tax numeric(16,4) DEFAULT 0, card_status varchar(1) DEFAULT '0',

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace fendeVel.Tests.Host
 {
+    [Collection("Global")]
     public class HostTests
     {
         /// <summary>
@@ -45,6 +46,45 @@ namespace fendeVel.Tests.Host
                 list.SelectedItem = "探针";
                 Call(form, "btnOpen_Click", form, EventArgs.Empty);
                 Assert.Equal("loaded", AppDomain.CurrentDomain.GetData("probe"));
+            }
+        }
+    }
+
+    [Collection("Global")]
+    public class HostStartTests
+    {
+        [Fact]
+        public void HostRefusesToStartWhenTheServerCannotBeReached()
+        {
+            TestConfig.UseStandIns();
+            TestConfig.Set("ServerUrl", "http://127.0.0.1:9/");
+            RetailGlobal.ServerUrl = null;
+            try
+            {
+                string shown = null;
+                var main = new System.Threading.Thread(() =>
+                    typeof(FrmMain).Assembly.GetType("fendeVel.Main.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
+                main.SetApartmentState(System.Threading.ApartmentState.STA);
+                main.Start();
+                for (int i = 0; i < 300 && shown == null && main.IsAlive; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    foreach (Form form in Application.OpenForms)
+                    {
+                        Assert.IsNotType<FrmMain>(form);
+                        if (form.Text == "初始化失败")
+                        {
+                            shown = form.Text;
+                            form.BeginInvoke(new Action(form.Close));
+                        }
+                    }
+                }
+                Assert.Equal("初始化失败", shown);
+                Assert.True(main.Join(10000));
+            }
+            finally
+            {
+                TestConfig.UseStandIns();
             }
         }
     }

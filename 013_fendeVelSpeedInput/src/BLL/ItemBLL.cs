@@ -101,18 +101,21 @@ namespace fendeVel.SpeedInput.BLL
         /// <summary>
         /// 按子码规则(EBarcodeRule 的值)由款号、已选花色和尺码生成子码表
         /// (item_barcode, color_id, color_name, size_id, size_name).
-        /// 规则未知或花色/尺码未选时返回空表.
+        /// 规则未知或花色/尺码表尚无(窗体加载时)返回 null, 花色或尺码未选时返回空表.
         /// 款号+尺码 取第一个花色, 款号+花色 取第一个尺码, 款号 取第一个花色和尺码.
         /// </summary>
         public DataTable GetBarCodeFromColorAndSize(string rule, string itemNo, DataTable colors, DataTable sizes)
         {
+            int iRule;
+            if (!int.TryParse(rule, out iRule) || !Enum.IsDefined(typeof(EBarcodeRule), iRule) || colors == null || sizes == null)
+            {
+                return null;
+            }
             DataTable dt = new DataTable();
             dt.Columns.AddRange(new DataColumn[] {
                 new DataColumn("item_barcode"), new DataColumn("color_id"), new DataColumn("color_name"),
                 new DataColumn("size_id"), new DataColumn("size_name") });
-            int iRule;
-            if (!int.TryParse(rule, out iRule) || !Enum.IsDefined(typeof(EBarcodeRule), iRule)
-                || colors == null || sizes == null || colors.Rows.Count == 0 || sizes.Rows.Count == 0)
+            if (colors.Rows.Count == 0 || sizes.Rows.Count == 0)
             {
                 return dt;
             }
