@@ -1,9 +1,10 @@
 using System;
-using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using fendeVel.Infrastructure;
 using JalviNo.eShop.FrameWorkLib.Autofac;
 using JalviNo.eShop.FrameWorkLib.JsonNet;
@@ -32,24 +33,32 @@ namespace fendeVel.Tests
 
         static bool containerBuilt;
 
-        /// <summary>Sets (or, with null, removes) an appSettings key in both config files.</summary>
+        /// <summary>Sets (or, with null, removes) an appSettings key, matched ignoring case, in both config files.</summary>
         public static void Set(string key, string value)
         {
-            Write(ConfigurationManager.OpenExeConfiguration(Application.ExecutablePath), key, value);
-            string file = CoreFactoryConfigFile;
-            if (!File.Exists(file))
-                File.WriteAllText(file, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <appSettings>\n  </appSettings>\n</configuration>\n");
-            Write(ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = file }, ConfigurationUserLevel.None), key, value);
+            Write(GfuncConfigFile, key, value);
+            Write(CoreFactoryConfigFile, key, value);
             typeof(CoreFactory).GetField("_dict", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
-        static void Write(Configuration config, string key, string value)
+        static void Write(string file, string key, string value)
         {
-            // Mono writes the file without its appSettings when a save changes nothing.
-            if (value == null && config.AppSettings.Settings[key] == null) return;
-            config.AppSettings.Settings.Remove(key);
-            if (value != null) config.AppSettings.Settings.Add(key, value);
-            config.Save(ConfigurationSaveMode.Modified);
+            XDocument doc = File.Exists(file) ? XDocument.Load(file) : new XDocument(new XElement("configuration"));
+            XElement settings = doc.Root.Element("appSettings");
+            if (settings == null) doc.Root.AddFirst(settings = new XElement("appSettings"));
+            settings.Elements("add").Where(e => key.Equals(((string)e.Attribute("key") ?? "").Trim(), StringComparison.OrdinalIgnoreCase)).Remove();
+            if (value != null) settings.Add(new XElement("add", new XAttribute("key", key), new XAttribute("value", value)));
+            doc.Save(file);
+        }
+
+        /// <summary>
+        /// The edition name that the code under test compares its `version` setting with, read from that
+        /// code (sourceFile relative to the repository root), so the tests write no product name themselves.
+        /// </summary>
+        public static string EditionName(string sourceFile)
+        {
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", sourceFile);
+            return System.Text.RegularExpressions.Regex.Match(File.ReadAllText(path), "version == \"([^\"]+)\"").Groups[1].Value;
         }
 
         /// <summary>

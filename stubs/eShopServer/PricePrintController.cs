@@ -13,6 +13,7 @@ namespace eShopServer
         /// <summary>006's local-mode proxy (internal in 006, reached through its public interface).</summary>
         static IServiceProxy Proxy()
         {
+            Program.EnsureConn();
             Type type = typeof(IServiceProxy).Assembly.GetType("fendeVel.NordeVel.DataAccess.AppServiceProxy", true);
             return (IServiceProxy)Activator.CreateInstance(type, true);
         }

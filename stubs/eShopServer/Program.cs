@@ -24,7 +24,7 @@ namespace eShopServer
             // Database.eltaFenFsConnection (the "conn" setting of this exe's config), and its calls through
             // RetailGlobal.ServerBll come back to this server.
             RetailGlobal.ServerUrl = prefixes.Split(';')[0].Trim();
-            Gfunc.SaveConfigValue("conn", Convert.ToBase64String(Encoding.ASCII.GetBytes(Db.ConnectionString)));
+            EnsureConn();
             JalviNo.eShop.FrameWorkLib.Configurations.Configuration.Create().UseAutofac().RegisterCommonComponents().UseJsonNet().UseAutofacDefaultRegist().BuildContainer();
 
             var listener = new HttpListener();
@@ -44,6 +44,16 @@ namespace eShopServer
                 ThreadPool.QueueUserWorkItem(_ => Dispatcher.Handle(context));
             }
             return 0;
+        }
+
+        /// <summary>
+        /// Writes "conn" (Base64 of DbConnection, the form Database.eltaFenFsConnection reads) into this exe's config
+        /// when it is not there: at start, and before 006's data layer runs (a rebuild replaces the config file).
+        /// </summary>
+        public static void EnsureConn()
+        {
+            string conn = Convert.ToBase64String(Encoding.ASCII.GetBytes(Db.ConnectionString));
+            if (Gfunc.GetConfigValue("conn", "") != conn) Gfunc.SaveConfigValue("conn", conn);
         }
     }
 }

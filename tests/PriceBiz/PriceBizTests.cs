@@ -26,7 +26,7 @@ namespace fendeVel.Tests.PriceBiz
             TestConfig.Set("conn", Convert.ToBase64String(Encoding.ASCII.GetBytes(TestConfig.SqlConnection)));
             TestConfig.Set("endpoint", null);
             TestConfig.Set("ServerUrl", api ? TestConfig.ServerUrl : null);
-            TestConfig.Set("version", "思迅eShop5商业管理系统");
+            TestConfig.Set("version", TestConfig.EditionName("006_fendeVelNordeVel/src/DataAccess/PlanAppService.cs"));
             RetailGlobal.BranchNo = Branch;
             RetailGlobal.ProductType = 5;
         }

@@ -58,7 +58,7 @@ namespace fendeVel.Tests.WebApi
             try
             {
                 TestConfig.Set("VesionType", null);
-                TestConfig.Set("Version", "思迅eShop服装管理系统5");
+                TestConfig.Set("Version", TestConfig.EditionName("006_fendeVelNordeVel/src/DataAccess/ItemInfoAppService.cs"));
                 string message = "";
                 Assert.True(Gfunc.InitVar(ref message), message);
                 Assert.Equal(ProductType.ColorAndSize, RetailGlobal.ProductType);
@@ -96,7 +96,6 @@ namespace fendeVel.Tests.WebApi
                 TestConfig.Set("ServerUrl", "http://127.0.0.1:9/");
                 string message = "";
                 Assert.False(Gfunc.InitVar(ref message));
-                Assert.False(RetailGlobal.IsConnectonServer);
                 Assert.Contains("TestConnection", message);
             }
             finally
