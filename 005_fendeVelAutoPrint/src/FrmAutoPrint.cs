@@ -68,7 +68,7 @@ namespace fendeVel.AutoPrint
             }
             catch (Exception ex)
             {
-                LogHelper.WriteLog("读取自动打印设置失败：" + ex.Message);
+                LogHelper.GetLogger("AutoPrint").Error(ex);
                 config = new Config();
             }
             finally
@@ -166,7 +166,7 @@ namespace fendeVel.AutoPrint
             }
             catch (Exception ex)
             {
-                LogHelper.WriteLog("自动打印失败：" + ex.Message);
+                LogHelper.GetLogger("AutoPrint").Error(ex);
                 lblStatus.Text = DateTime.Now.ToString("HH:mm:ss") + " 自动打印失败：" + ex.Message;
             }
             finally
@@ -196,7 +196,7 @@ namespace fendeVel.AutoPrint
                     // 不支持的单据类型或没有明细：留待下次
                     if (labels == null || labels.Rows.Count == 0)
                     {
-                        LogHelper.WriteLog("自动打印跳过单据：" + record.sheet_no + "(" + record.branch_no + ")");
+                        LogHelper.GetLogger("AutoPrint").Warn("自动打印跳过单据：" + record.sheet_no + "(" + record.branch_no + ")");
                         continue;
                     }
                     PrintLabels(repeater, labels, record.sheet_no + "-" + record.branch_no);

@@ -76,7 +76,8 @@ namespace eShopServer
         public object QueryPlanPrice(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanPrice(request ?? new QueryPlanPriceRequest())); }
         public object QueryPlanDateRange(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanDateRange(request ?? new QueryPlanPriceRequest())); }
         public object QueryPlanPriceAndDate(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanPriceAndDate(request ?? new QueryPlanPriceRequest())); }
-        public object QuerySheetMasters(QuerySheetMastersRequest request) { return Table(() => Proxy().QuerySheetMasters(request ?? new QuerySheetMastersRequest())); }
+        /// <summary>006's local proxy takes the branch of the sheet lists from RetailGlobal.BranchNo (the caller's branch there): here the caller's is the request's.</summary>
+        public object QuerySheetMasters(QuerySheetMastersRequest request) { return Table(() => { fendeVel.Infrastructure.RetailGlobal.BranchNo = request == null ? null : request.branch_no; return Proxy().QuerySheetMasters(request ?? new QuerySheetMastersRequest()); }); }
         public object QuerySheetDetails(QuerySheetDetailsRequest request) { return Table(() => Proxy().QuerySheetDetails(request ?? new QuerySheetDetailsRequest())); }
         public object QueryItemByItemNo(QueryItemByItemNoRequest request) { return Table(() => Proxy().QueryItemByItemNo(request ?? new QueryItemByItemNoRequest())); }
         public object QueryItemByBarcode(QueryItemByBarcodeRequest request) { return Table(() => Proxy().QueryItemByBarcode(request ?? new QueryItemByBarcodeRequest())); }

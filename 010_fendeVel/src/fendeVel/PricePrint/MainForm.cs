@@ -367,8 +367,9 @@ namespace fendeVel.PricePrint
 
 
             // Commits a cell still being edited, so the last typed value reaches the bound list
-            // before it is read.
-            this.dataGridView1.EndEdit();
+            // before it is read. (Mono commits the current cell on EndEdit even when it is unchanged,
+            // which would look the item up again.)
+            if (this.dataGridView1.IsCurrentCellDirty) this.dataGridView1.EndEdit();
             // With an empty list, mprintSource is left as it was: sample rows in preview, null in
             // print(), where pd_PrintPage then draws nothing.
             if (PrintItems.Instance.CurrentPrintItemInfoList.Count > 0)
@@ -511,6 +512,8 @@ namespace fendeVel.PricePrint
                 return;
             }
             string existBarcodes = "";
+            // 代码加入的行不触发款号查找(Mono 的表格在绑定的行变化时也引发 CellValueChanged)
+            _bManualChanged = false;
             // Prices are fetched for all returned rows before the duplicate check, one item number
             // per row in row order. setPirceForRow matches them back by position, so the price
             // list must not be longer than datarows.
@@ -547,6 +550,7 @@ namespace fendeVel.PricePrint
             }
             // Rebinding makes the grid show the rows added to the shared list.
             dataGridView1.DataSource = PrintItems.Instance.CurrentPrintItemInfoList;
+            _bManualChanged = true;
         }
 
         /// <summary>
@@ -827,8 +831,10 @@ namespace fendeVel.PricePrint
             {
                 return;
             }
+            _bManualChanged = false;
             PrintItems.Instance.CurrentPrintItemInfoList.AddDataTableToValue(inputTable);
             dataGridView1.DataSource = PrintItems.Instance.CurrentPrintItemInfoList;
+            _bManualChanged = true;
         }
         #endregion
 
@@ -845,8 +851,10 @@ namespace fendeVel.PricePrint
                     odlg.Filter = "(*.txt)|*.txt";
                     if (odlg.ShowDialog() == DialogResult.OK)
                     {
+                        _bManualChanged = false;
                         PrintItemInfoList lstData = GetTextData2(odlg.FileName);
                         this.dataGridView1.DataSource = lstData;
+                        _bManualChanged = true;
                     }
                 }
             }
