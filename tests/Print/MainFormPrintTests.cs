@@ -87,13 +87,10 @@ namespace fendeVel.Tests.Print
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                File.AppendAllText("/tmp/mft-trace.txt", DateTime.Now.ToString("HH:mm:ss.fff") + " " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Visible + ":" + f.Text)) + "\n");
-                if (Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.GetType().Name == "frmSelItemCode") && !File.Exists("/tmp/mft-stack.txt")) File.WriteAllText("/tmp/mft-stack.txt", Environment.StackTrace);
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.GetType().Name.Contains("MessageBox")).ToList())
                 {
                     FieldInfo text = f.GetType().GetField("msgbox_text", All);
                     messages.Add(text == null ? f.Text : (string)text.GetValue(f));
-                    File.AppendAllText("/tmp/mft-trace.txt", "MSG " + messages.Last() + "\n");
                     f.DialogResult = DialogResult.Yes;
                     f.Close();
                 }

@@ -184,7 +184,8 @@ namespace fendeVel.PricePrint
         {
             // The grid is unbound before the shared list is cleared. The list lives in
             // PrintItems.Instance beyond this form, so without clearing, the next form would start
-            // with these rows.
+            // with these rows. (Unbinding commits the current cell under Mono: no lookup then.)
+            _bManualChanged = false;
             this.dataGridView1.DataSource = null;
             PrintItems.Instance.CurrentPrintItemInfoList.Clear();
         }
