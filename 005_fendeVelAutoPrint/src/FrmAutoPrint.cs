@@ -283,6 +283,8 @@ namespace fendeVel.AutoPrint
                         else if (value is decimal) dr[col] = ((decimal)value).ToString("0.00");
                         else dr[col] = value.ToString().Trim();
                     }
+                    // 无条码时按货号打印条码, 同价签打印窗口
+                    if (string.IsNullOrEmpty(dr["item_barcode"].ToString())) dr["item_barcode"] = row["item_no"].ToString().Trim();
                     labels.Rows.Add(dr);
                 }
             }
@@ -311,7 +313,7 @@ namespace fendeVel.AutoPrint
                             ? new RepeaterPrint(repeater, (int)repeater.Body.Height, (int)repeater.Body.Width, labels, repeater.PrintColNums, repeater.PrintRowNums, 0)
                             : new RepeaterPrint(repeater, e.PageSettings.PaperSize.Height, e.PageSettings.PaperSize.Width, labels, repeater.PrintColNums, repeater.PrintRowNums, 0);
                     }
-                    e.HasMorePages = printer.printPagebyPage(e.Graphics, repeater.RotationAngles, repeater.PrintRowNums, repeater.PrintColNums);
+                    e.HasMorePages = printer.printPagebyPage(e, repeater.RotationAngles, repeater.PrintRowNums, repeater.PrintColNums);
                 };
                 pd.Print();
             }

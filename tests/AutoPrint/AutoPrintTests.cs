@@ -57,20 +57,6 @@ namespace fendeVel.Tests.AutoPrint
             return frm;
         }
 
-        static string[] PdfsSince(DateTime start)
-        {
-            return Directory.GetFiles(PdfDir, "*.pdf").Where(f => File.GetLastWriteTimeUtc(f) >= start).ToArray();
-        }
-
-        static string PdfText(string pdf)
-        {
-            using (Process p = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
-            {
-                string text = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return text;
-            }
-        }
 
         [Fact]
         public void OnlyPendingRecordsOfTheChosenStoresAreFetched()
@@ -102,7 +88,8 @@ namespace fendeVel.Tests.AutoPrint
         public void ARoundPrintsTheChosenStoresSheetsAndMarksThemTheNextPrintsNothing()
         {
             ResetStore("000102");
-            DateTime start = DateTime.UtcNow.AddSeconds(-1);
+            fendeVel.Tests.Print.MainFormPrintTests.WaitQueueIdle();
+            DateTime start = DateTime.UtcNow;
             using (FrmAutoPrint frm = Open())
             {
                 // 选择门店 → FrmBranchSel: tick 上海二店 (000102), OK
@@ -142,12 +129,9 @@ namespace fendeVel.Tests.AutoPrint
                 Assert.Equal("0", DbHelper.Instance.GetSingle("SELECT print_flag FROM t_sys_autoprint WHERE branch_no = @b AND trans_no = 'PI'", new SqlParameter("@b", "000101")).ToString());
 
                 // the PX sheet's labels (1001, 2001) and the DO sheet's (2001) reach the PDF queue
-                string[] pdfs = null;
-                for (int i = 0; i < 60 && (pdfs = PdfsSince(start)).Length < 2; i++) Thread.Sleep(500);
-                Assert.True(pdfs.Length >= 2);
-                string text = string.Join("\n", pdfs.Select(PdfText));
-                Assert.Contains("纯棉T恤", text);
-                Assert.Contains("矿泉水550ml", text);
+                string[] pdfs = fendeVel.Tests.Print.MainFormPrintTests.NewPdfs(start, 2);
+                Assert.Equal(2, pdfs.Length);
+                Assert.Equal(new[] { "1001", "2001" }, pdfs.SelectMany(fendeVel.Tests.Print.MainFormPrintTests.PdfBarcodes).Distinct().OrderBy(t => t).ToArray());
 
                 // the next round finds nothing left
                 Call(frm, "timerPrint_Tick", frm, EventArgs.Empty);

@@ -109,10 +109,35 @@ namespace fendeVel.Tests.Print
             item.PerformClick();
         }
 
+        /// <summary>Waits until the PDF queue has no job left, so earlier prints don't count as new.</summary>
+        internal static void WaitQueueIdle()
+        {
+            for (int i = 0; i < 120 && (Run("lpstat", "-o PDF").Trim().Length > 0
+                || Directory.Exists(PdfDir) && Directory.GetFiles(PdfDir).Any(f => File.GetLastWriteTimeUtc(f) > DateTime.UtcNow.AddSeconds(-2))); i++) Thread.Sleep(250);
+        }
+
+        /// <summary>The Code 128 values in the 60 x 40 mm label cells of the first page of a printed PDF, read at 150 dpi.</summary>
+        internal static string[] PdfBarcodes(string pdf)
+        {
+            string png = Path.Combine(Path.GetTempPath(), "labels-" + Guid.NewGuid().ToString("N"));
+            Run("pdftoppm", "-r 150 -f 1 -l 1 -png \"" + pdf + "\" " + png);
+            string page = Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(png) + "*.png").Single();
+            using (Bitmap bmp = new Bitmap(page))
+            {
+                List<string> codes = new List<string>();
+                for (int row = 0; row < 7; row++)
+                    for (int col = 0; col < 3; col++)
+                        codes.Add(DecodeCell(bmp, col, row));
+                File.Delete(page);
+                return codes.Where(c => c != null).Distinct().OrderBy(c => c).ToArray();
+            }
+        }
+
         internal static string[] NewPdfs(DateTime since, int expected)
         {
             string[] files = new string[0];
-            for (int i = 0; i < 120 && files.Length < expected; i++)
+            // cups-pdf writes a file in steps: it counts once it has not changed for a second
+            for (int i = 0; i < 120 && (files.Length < expected || files.Any(f => File.GetLastWriteTimeUtc(f) > DateTime.UtcNow.AddSeconds(-1))); i++)
             {
                 Thread.Sleep(250);
                 files = Directory.Exists(PdfDir) ? Directory.GetFiles(PdfDir, "*.pdf").Where(f => File.GetLastWriteTimeUtc(f) >= since).OrderBy(File.GetLastWriteTimeUtc).ToArray() : files;
@@ -140,10 +165,11 @@ namespace fendeVel.Tests.Print
         public void PurchaseSheetItemsArePrintedToThePdfQueueAndPreviewed()
         {
             Install();
+            WaitQueueIdle();
             List<string> messages = CatchMessages();
             List<string> names = new List<string>();
             int previewPages = -1;
-            DateTime start = DateTime.UtcNow.AddSeconds(-1);
+            DateTime start = DateTime.UtcNow;
             using (FrmMain host = new FrmMain())
             {
                 Call(host, "FrmMain_Load", host, EventArgs.Empty);
@@ -190,15 +216,10 @@ namespace fendeVel.Tests.Print
             string[] pdfs = NewPdfs(start, 1);
             Assert.Single(pdfs);
             string info = Run("pdfinfo", "\"" + pdfs[0] + "\"");
-            Assert.Contains("Pages:          2", info);
+            Assert.Matches("Pages: +2\\n", info);
             Assert.Equal(2, previewPages);
 
-            // page 1: the first 21 labels (3 of item 1001, then 2001) as text and Code 128 bars
-            string text = Run("pdftotext", "-layout \"" + pdfs[0] + "\" -");
-            Assert.Contains("纯棉T恤", text);
-            Assert.Contains("矿泉水550ml", text);
-            Assert.Contains("95.00", text);
-            Assert.Contains("2.00", text);
+            // page 1: the first 21 labels (3 of item 1001, then 2001), names and prices drawn on the page image, item numbers as Code 128 bars
             string png = Path.Combine(Path.GetTempPath(), "pricetag-" + Guid.NewGuid().ToString("N"));
             Run("pdftoppm", "-r 150 -f 1 -l 1 -png \"" + pdfs[0] + "\" " + png);
             string page = Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(png) + "*.png").Single();

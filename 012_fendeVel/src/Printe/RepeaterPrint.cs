@@ -79,6 +79,26 @@ namespace fendeVel.Printe
        
 
         /// <summary>
+        /// 打印机的一页: 标签先画在设计时96dpi的页面图上, 再把整页图画到打印页上.
+        /// Mono's printer graphics places text in points but shapes in its 300-dpi pixels, so labels
+        /// drawn on it directly lose their text; a page image keeps text and shapes together.
+        /// </summary>
+        public bool printPagebyPage(PrintPageEventArgs e, int angle, int rows, int columns)
+        {
+            using (Bitmap page = new Bitmap(e.PageBounds.Width * 96 / 100, e.PageBounds.Height * 96 / 100))
+            {
+                bool hasMorePages;
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    hasMorePages = printPagebyPage(g, angle, rows, columns);
+                }
+                e.Graphics.DrawImage(page, e.PageBounds);
+                return hasMorePages;
+            }
+        }
+
+        /// <summary>
         /// Draws one page of up to rows × columns labels, starting at the row where the previous
         /// page stopped. It returns true while rows remain, which the caller uses as HasMorePages.
         /// It returns false and rewinds to row 0 once the data is used up, so the next print run

@@ -1055,7 +1055,7 @@ namespace fendeVel.PricePrint
             if (printer != null)
             {
                 // PrintPage fires again while this returns true; false ends the job.
-                e.HasMorePages = printer.printPagebyPage(e.Graphics, mprintRepeater.RotationAngles, mprintRepeater.PrintRowNums, mprintRepeater.PrintColNums);
+                e.HasMorePages = printer.printPagebyPage(e, mprintRepeater.RotationAngles, mprintRepeater.PrintRowNums, mprintRepeater.PrintColNums);
             }
         }
 
