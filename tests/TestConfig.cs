@@ -41,6 +41,12 @@ namespace fendeVel.Tests
             typeof(CoreFactory).GetField("_dict", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
+        /// <summary>Sets (or removes) a key in the web-API stand-in's own settings, which it reads on each call.</summary>
+        public static void SetForServer(string key, string value)
+        {
+            Write(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "stubs", "eShopServer", "bin", "eShopServer.exe.config"), key, value);
+        }
+
         static void Write(string file, string key, string value)
         {
             XDocument doc = File.Exists(file) ? XDocument.Load(file) : new XDocument(new XElement("configuration"));

@@ -3,7 +3,9 @@
 // calls the method of the same name on 006's local-mode AppServiceProxy (the same IServiceProxy over SQL), then
 // wraps the result as ApiService.cs reads it: {success, message, data} (data = the table's rows or the one value).
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Reflection;
 using fendeVel.NordeVel.DataAccess;
 
 namespace eShopServer
@@ -14,6 +16,9 @@ namespace eShopServer
         static IServiceProxy Proxy()
         {
             Program.EnsureConn();
+            // the back office's own edition (its VesionType setting) decides the edition's queries, as the caller's does in local mode
+            fendeVel.Infrastructure.EVesionType edition;
+            if (Enum.TryParse(fendeVel.Infrastructure.Gfunc.GetConfigValue("VesionType", ""), out edition)) fendeVel.Infrastructure.RetailGlobal.ProductType = (int)edition;
             Type type = typeof(IServiceProxy).Assembly.GetType("fendeVel.NordeVel.DataAccess.AppServiceProxy", true);
             return (IServiceProxy)Activator.CreateInstance(type, true);
         }
@@ -55,13 +60,32 @@ namespace eShopServer
             return Reply(() => work() ?? new DataTable());
         }
 
+        /// <summary>The table's rows as the DTOs 006's client reads them, each column converted to its property's type.</summary>
+        static object Table<T>(Func<DataTable> work) where T : new()
+        {
+            return Reply(() =>
+            {
+                DataTable table = work() ?? new DataTable();
+                List<T> rows = new List<T>();
+                foreach (DataRow row in table.Rows)
+                {
+                    T item = new T();
+                    foreach (PropertyInfo p in typeof(T).GetProperties())
+                        if (p.CanWrite && table.Columns.Contains(p.Name) && row[p.Name] != DBNull.Value)
+                            p.SetValue(item, Convert.ChangeType(row[p.Name], Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType), null);
+                    rows.Add(item);
+                }
+                return rows;
+            });
+        }
+
         public object RequestToken(RequestTokenRequest request) { return Proxy().RequestToken(request ?? new RequestTokenRequest()); }
         public object QueryAppInfo(QueryAppInfoRequest request) { return Proxy().QueryAppInfo(request ?? new QueryAppInfoRequest()); }
         public object QueryProductInfo(QueryProductInfoRequest request) { return Proxy().QueryProductInfo(request ?? new QueryProductInfoRequest()); }
         public object Login(LoginRequest request) { return Proxy().Login(request ?? new LoginRequest()); }
         public object Logout(LogoutRequest request) { return Done(() => Proxy().Logout(request ?? new LogoutRequest())); }
 
-        public object QuerySettings(QuerySettingsRequest request) { return Table(() => Proxy().QuerySettings(request ?? new QuerySettingsRequest())); }
+        public object QuerySettings(QuerySettingsRequest request) { return Table<QuerySettingsDTO>(() => Proxy().QuerySettings(request ?? new QuerySettingsRequest())); }
         public object UpdateSetting(UpdateSettingRequest request)
         {
             return Done(() =>
@@ -71,22 +95,22 @@ namespace eShopServer
             });
         }
 
-        public object QueryBranchs(QueryBranchsRequest request) { return Table(() => Proxy().QueryBranchs(request ?? new QueryBranchsRequest())); }
-        public object QuerySupcusts(QuerySupcustsRequest request) { return Table(() => Proxy().QuerySupcusts(request ?? new QuerySupcustsRequest())); }
-        public object QueryPlanPrice(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanPrice(request ?? new QueryPlanPriceRequest())); }
-        public object QueryPlanDateRange(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanDateRange(request ?? new QueryPlanPriceRequest())); }
-        public object QueryPlanPriceAndDate(QueryPlanPriceRequest request) { return Table(() => Proxy().QueryPlanPriceAndDate(request ?? new QueryPlanPriceRequest())); }
+        public object QueryBranchs(QueryBranchsRequest request) { return Table<BranchDTO>(() => Proxy().QueryBranchs(request ?? new QueryBranchsRequest())); }
+        public object QuerySupcusts(QuerySupcustsRequest request) { return Table<SupcustsDTO>(() => Proxy().QuerySupcusts(request ?? new QuerySupcustsRequest())); }
+        public object QueryPlanPrice(QueryPlanPriceRequest request) { return Table<QueryPlanPriceDTO>(() => Proxy().QueryPlanPrice(request ?? new QueryPlanPriceRequest())); }
+        public object QueryPlanDateRange(QueryPlanPriceRequest request) { return Table<QueryPlanDateRangeDTO>(() => Proxy().QueryPlanDateRange(request ?? new QueryPlanPriceRequest())); }
+        public object QueryPlanPriceAndDate(QueryPlanPriceRequest request) { return Table<QueryPlanPriceDTO>(() => Proxy().QueryPlanPriceAndDate(request ?? new QueryPlanPriceRequest())); }
         /// <summary>006's local proxy takes the branch of the sheet lists from RetailGlobal.BranchNo (the caller's branch there): here the caller's is the request's.</summary>
-        public object QuerySheetMasters(QuerySheetMastersRequest request) { return Table(() => { fendeVel.Infrastructure.RetailGlobal.BranchNo = request == null ? null : request.branch_no; return Proxy().QuerySheetMasters(request ?? new QuerySheetMastersRequest()); }); }
-        public object QuerySheetDetails(QuerySheetDetailsRequest request) { return Table(() => Proxy().QuerySheetDetails(request ?? new QuerySheetDetailsRequest())); }
-        public object QueryItemByItemNo(QueryItemByItemNoRequest request) { return Table(() => Proxy().QueryItemByItemNo(request ?? new QueryItemByItemNoRequest())); }
-        public object QueryItemByBarcode(QueryItemByBarcodeRequest request) { return Table(() => Proxy().QueryItemByBarcode(request ?? new QueryItemByBarcodeRequest())); }
-        public object QueryNewItems(QueryNewItemsRequest request) { return Table(() => Proxy().QueryNewItems(request ?? new QueryNewItemsRequest())); }
+        public object QuerySheetMasters(QuerySheetMastersRequest request) { return Table<QuerySheetMastersDTO>(() => { fendeVel.Infrastructure.RetailGlobal.BranchNo = request == null ? null : request.branch_no; return Proxy().QuerySheetMasters(request ?? new QuerySheetMastersRequest()); }); }
+        public object QuerySheetDetails(QuerySheetDetailsRequest request) { return Table<QuerySheetDetailsDTO>(() => Proxy().QuerySheetDetails(request ?? new QuerySheetDetailsRequest())); }
+        public object QueryItemByItemNo(QueryItemByItemNoRequest request) { return Table<QueryItemByItemNoDTO>(() => Proxy().QueryItemByItemNo(request ?? new QueryItemByItemNoRequest())); }
+        public object QueryItemByBarcode(QueryItemByBarcodeRequest request) { return Table<QueryItemByBarcodeDTO>(() => Proxy().QueryItemByBarcode(request ?? new QueryItemByBarcodeRequest())); }
+        public object QueryNewItems(QueryNewItemsRequest request) { return Table<QueryNewItemsDTO>(() => Proxy().QueryNewItems(request ?? new QueryNewItemsRequest())); }
         public object QueryItemNo(QueryItemNoRequest request) { return Reply(() => Proxy().QueryItemNo(request == null ? "" : request.keyword)); }
-        public object QueryItems(QueryItemsRequest request) { return Table(() => Proxy().QueryItems(request ?? new QueryItemsRequest())); }
-        public object QueryItemCls(QueryItemClsRequest request) { return Table(() => Proxy().QueryItemCls()); }
-        public object QueryItemBrands(QueryItemBrandsRequest request) { return Table(() => Proxy().QueryItemBrands()); }
-        public object QueryItemBarcode(QueryItemBarcodeRequest request) { return Table(() => Proxy().QueryItemBarcode(request ?? new QueryItemBarcodeRequest())); }
+        public object QueryItems(QueryItemsRequest request) { return Table<QueryItemsDTO>(() => Proxy().QueryItems(request ?? new QueryItemsRequest())); }
+        public object QueryItemCls(QueryItemClsRequest request) { return Table<QueryItemClsDTO>(() => Proxy().QueryItemCls()); }
+        public object QueryItemBrands(QueryItemBrandsRequest request) { return Table<QueryItemBrandsDTO>(() => Proxy().QueryItemBrands()); }
+        public object QueryItemBarcode(QueryItemBarcodeRequest request) { return Table<QueryItemBarcodeDTO>(() => Proxy().QueryItemBarcode(request ?? new QueryItemBarcodeRequest())); }
         public object QueryBasecodeTypes() { return Table(() => Proxy().QueryBasecodeTypes()); }
 
         public object UpdateSheetStatus(UpdateStatusRequest request)

@@ -13,12 +13,17 @@ namespace fendeVel.Tests.ItemInput
         public ESpeedInputTests()
         {
             ItemInputDriver.InitHost();
-            ItemInputDriver.Sql("delete from t_bd_item_info where item_no like '0200%'");
-            ItemInputDriver.Sql("delete from t_bd_auto_subno where item_clsno = '02'");
+            Clean();
             d = new ItemInputDriver("fendeVel.ESpeedInput");
         }
 
-        public void Dispose() { d.Dispose(); }
+        static void Clean()
+        {
+            ItemInputDriver.Sql("delete from t_bd_item_info where item_no like '0200%'");
+            ItemInputDriver.Sql("delete from t_bd_auto_subno where item_clsno = '02'");
+        }
+
+        public void Dispose() { d.Dispose(); Clean(); }
 
         void FillItem(string name)
         {

@@ -15,12 +15,17 @@ namespace fendeVel.Tests.ItemInput
         public SpeedInputTests()
         {
             ItemInputDriver.InitHost();
-            ItemInputDriver.Sql("delete from t_bd_item_barcode where item_no = @no", "@no", ItemNo);
-            ItemInputDriver.Sql("delete from t_bd_item_info where item_no = @no", "@no", ItemNo);
+            Clean();
             d = new ItemInputDriver("fendeVel.SpeedInput");
         }
 
-        public void Dispose() { d.Dispose(); }
+        static void Clean()
+        {
+            ItemInputDriver.Sql("delete from t_bd_item_barcode where item_no = @no", "@no", ItemNo);
+            ItemInputDriver.Sql("delete from t_bd_item_info where item_no = @no", "@no", ItemNo);
+        }
+
+        public void Dispose() { d.Dispose(); Clean(); }
 
         /// <summary>Fills the required fields and picks the seed colour group G1 (01, 02) and size group Z1 (01 M, 02 L).</summary>
         void FillItem(string itemNo, string name)

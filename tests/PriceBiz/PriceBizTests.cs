@@ -26,7 +26,10 @@ namespace fendeVel.Tests.PriceBiz
             TestConfig.Set("conn", Convert.ToBase64String(Encoding.ASCII.GetBytes(TestConfig.SqlConnection)));
             TestConfig.Set("endpoint", null);
             TestConfig.Set("ServerUrl", api ? TestConfig.ServerUrl : null);
-            TestConfig.Set("version", TestConfig.EditionName("006_fendeVelNordeVel/src/DataAccess/PlanAppService.cs"));
+            string edition = TestConfig.EditionName("006_fendeVelNordeVel/src/DataAccess/PlanAppService.cs");
+            TestConfig.Set("version", edition);
+            // in API mode 006's queries run in the web-API stand-in: the back office of the same edition
+            TestConfig.SetForServer("version", api ? edition : null);
             RetailGlobal.BranchNo = Branch;
             RetailGlobal.ProductType = 5;
         }
@@ -34,6 +37,8 @@ namespace fendeVel.Tests.PriceBiz
         public void Dispose()
         {
             TestConfig.Set("ServerUrl", _serverUrl);
+            TestConfig.SetForServer("version", null);
+            TestConfig.SetForServer("VesionType", null);
             RetailGlobal.ProductType = 5;
         }
 
@@ -130,6 +135,7 @@ namespace fendeVel.Tests.PriceBiz
         {
             Use(api);
             RetailGlobal.ProductType = 6;
+            TestConfig.SetForServer("VesionType", api ? EVesionType.eShopFS5.ToString() : null);
             // one row per barcode counted on the sheet, print_num from that barcode's quantity
             var pi = PIItemInfoQuery.GetItemInfos("PI000101000001", true, Branch, false);
             Assert.Equal(new[] { "69010010101", "69010010201" }, Col(pi, "item_barcode"));
@@ -137,6 +143,7 @@ namespace fendeVel.Tests.PriceBiz
             Assert.Equal(new[] { "2", "1" }, Col(pi, "print_num"));
             Assert.Equal(2, Load(pi).Count);
             RetailGlobal.ProductType = 5;
+            TestConfig.SetForServer("VesionType", api ? EVesionType.eShop5.ToString() : null);
             var di = DIItemInfoQuery.GetItemInfos("DI000101000001", true, Branch, false);
             Assert.Equal(new[] { "69010020303" }, Col(di, "item_barcode"));
             Assert.Equal(new[] { "XL" }, Col(di, "size_code"));
@@ -203,7 +210,7 @@ namespace fendeVel.Tests.PriceBiz
             Assert.Equal(DBNull.Value, PriceGet.GetItemPriceAndDate(Branch, items, Today.AddDays(20)).Rows[0]["price"]);
             Assert.Equal(DBNull.Value, PriceGet.GetItemPriceAndDate("000201", items, Today).Rows[0]["price"]);
             // only the two named editions price at all
-            Gfunc.SaveConfigValue("version", "other");
+            if (api) TestConfig.SetForServer("version", "other"); else Gfunc.SaveConfigValue("version", "other");
             Assert.Equal(DBNull.Value, PriceGet.GetItemPriceAndDate(Branch, items, Today).Rows[0]["price"]);
         }
 
