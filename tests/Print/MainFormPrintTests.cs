@@ -81,9 +81,8 @@ namespace fendeVel.Tests.Print
         }
 
         /// <summary>Closes any message box the jobs show and keeps its text.</summary>
-        internal static List<string> CatchMessages()
+        internal static System.Windows.Forms.Timer CatchMessages(List<string> messages)
         {
-            List<string> messages = new List<string>();
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -96,7 +95,7 @@ namespace fendeVel.Tests.Print
                 }
             };
             timer.Start();
-            return messages;
+            return timer;
         }
 
         /// <summary>Opens a template menu (模板设计/打印预览/打印) the way a click does and picks 默认.</summary>
@@ -166,7 +165,8 @@ namespace fendeVel.Tests.Print
         {
             Install();
             WaitQueueIdle();
-            List<string> messages = CatchMessages();
+            List<string> messages = new List<string>();
+            System.Windows.Forms.Timer catcher = CatchMessages(messages);
             List<string> names = new List<string>();
             int previewPages = -1;
             DateTime start = DateTime.UtcNow;
@@ -210,6 +210,7 @@ namespace fendeVel.Tests.Print
                 });
                 Call(host, "btnOpen_Click", host, EventArgs.Empty);
             }
+            catcher.Dispose();
             Assert.True(messages.Count == 0, string.Join("\n", messages));
             Assert.Equal(new[] { "纯棉T恤|3", "矿泉水550ml|24" }, names);
 
