@@ -1456,16 +1456,19 @@ namespace fendeVel.PricePrint
             // dgvCellValueChanged returns at once, so writing column 0 here does not start a new
             // lookup.
             _bManualChanged = false;
+            // 006's item queries return fewer columns than the grid shows: a missing one reads as empty (a price as 0)
+            foreach (string name in new[] { "item_subno", "unit_no", "item_size", "product_area", "sale_price", "vip_price", "spec_price", "inside_metrial", "metrial_no", "item_brandname", "supcust_no", "main_supcust", "item_level", "exec_standard", "safe_standard", "model", "year_no", "item_barcode", "color_name", "size_name", "build_date", "print_date", "memo", "item_clsno", "item_clsname" })
+                if (!dr.Table.Columns.Contains(name)) dr.Table.Columns.Add(new DataColumn(name) { DefaultValue = name.EndsWith("_price") ? "0" : "" });
             dgr.Cells["款号"].Value = dr["item_no"] == null ? "" : dr["item_no"].ToString().Trim();
             dgr.Cells["自编码"].Value = dr["item_subno"] == null ? "" : dr["item_subno"].ToString().Trim();
             dgr.Cells["商品名称"].Value = dr["item_name"] == null ? "" : dr["item_name"].ToString().Trim();
             dgr.Cells["单位"].Value = dr["unit_no"] == null ? "" : dr["unit_no"].ToString().Trim();
             dgr.Cells["规格"].Value = dr["item_size"] == null ? "" : dr["item_size"].ToString().Trim();
             dgr.Cells["原产地"].Value = dr["product_area"] == null ? "" : dr["product_area"].ToString().Trim();
-            // "#0.00" keeps a leading zero and two decimals: 5 gives "5.00", 0.5 gives "0.50".
-            dgr.Cells["零售价"].Value = dr["sale_price"] == null ? "" : decimal.Parse(dr["sale_price"].ToString().Trim()).ToString("#0.00");
-            dgr.Cells["会员价"].Value = dr["vip_price"] == null ? "" : decimal.Parse(dr["vip_price"].ToString().Trim()).ToString("#0.00");
-            dgr.Cells["特价"].Value = dr["spec_price"] == null ? "" : decimal.Parse(dr["spec_price"].ToString().Trim()).ToString("#0.00");
+            // The price cells hold decimals; their column format "#0.00" shows 5 as "5.00".
+            dgr.Cells["零售价"].Value = dr["sale_price"] == null ? 0m : decimal.Parse(dr["sale_price"].ToString().Trim());
+            dgr.Cells["会员价"].Value = dr["vip_price"] == null ? 0m : decimal.Parse(dr["vip_price"].ToString().Trim());
+            dgr.Cells["特价"].Value = dr["spec_price"] == null ? 0m : decimal.Parse(dr["spec_price"].ToString().Trim());
             dgr.Cells["里料"].Value = dr["inside_metrial"] == null ? "" : dr["inside_metrial"].ToString().Trim();
             dgr.Cells["面料"].Value = dr["metrial_no"] == null ? "" : dr["metrial_no"].ToString().Trim();
             dgr.Cells["品牌"].Value = dr["item_brandname"] == null ? "" : dr["item_brandname"].ToString().Trim();
@@ -1495,9 +1498,9 @@ namespace fendeVel.PricePrint
             dgr.Cells["单位"].Value ="";
             dgr.Cells["规格"].Value ="";
             dgr.Cells["原产地"].Value ="";
-            dgr.Cells["零售价"].Value ="0.00";
-            dgr.Cells["会员价"].Value ="0.00";
-            dgr.Cells["特价"].Value = "0.00";
+            dgr.Cells["零售价"].Value = 0m;
+            dgr.Cells["会员价"].Value = 0m;
+            dgr.Cells["特价"].Value = 0m;
             dgr.Cells["里料"].Value = "";dgr.Cells["面料"].Value = "";
             dgr.Cells["品牌"].Value ="";
             dgr.Cells["供应商编码"].Value = "";
@@ -1509,7 +1512,7 @@ namespace fendeVel.PricePrint
             dgr.Cells["年份"].Value ="";
             dgr.Cells["备注"].Value ="";
             // A cleared row goes back to one copy and zero prices.
-            dgr.Cells["打印份数"].Value ="1";
+            dgr.Cells["打印份数"].Value = 1m;
             dgr.Cells["条码"].Value ="";
             dgr.Cells["花色"].Value ="";
             dgr.Cells["尺码"].Value ="";
@@ -1729,7 +1732,7 @@ namespace fendeVel.PricePrint
                     // event again, and it passes the check.
                     if (num > 99999)
                     {
-                        dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = 1;
+                        dgv.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = 1m;
                         MessageBox.Show("打印份数超出最大数量99999，请重新录入！");
                     }
                     return;
