@@ -44,8 +44,6 @@ namespace fendeVel.Main
             // 
             // lstModules
             // 
-            this.lstModules.Font = new System.Drawing.Font("宋体", 12F);
-            this.lstModules.ItemHeight = 16;
             this.lstModules.Location = new System.Drawing.Point(12, 28);
             this.lstModules.Name = "lstModules";
             this.lstModules.Size = new System.Drawing.Size(300, 228);
