@@ -18,7 +18,7 @@ namespace eShopServer
             Program.EnsureConn();
             // the back office's own edition (its VesionType setting) decides the edition's queries, as the caller's does in local mode
             fendeVel.Infrastructure.EVesionType edition;
-            if (Enum.TryParse(fendeVel.Infrastructure.Gfunc.GetConfigValue("VesionType", ""), out edition)) fendeVel.Infrastructure.RetailGlobal.ProductType = (int)edition;
+            fendeVel.Infrastructure.RetailGlobal.ProductType = Enum.TryParse(fendeVel.Infrastructure.Gfunc.GetConfigValue("VesionType", ""), out edition) ? (int)edition : 5; // 5: RetailGlobal's own default
             Type type = typeof(IServiceProxy).Assembly.GetType("fendeVel.NordeVel.DataAccess.AppServiceProxy", true);
             return (IServiceProxy)Activator.CreateInstance(type, true);
         }

@@ -38,6 +38,14 @@ namespace fendeVel.Tests.Print
             failure = null;
             List<string> messages = new List<string>();
             System.Windows.Forms.Timer catcher = CatchMessages(messages);
+            // a dialog nobody answers (the job took another path) is closed and counts as a failure
+            System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer { Interval = 30000 };
+            watchdog.Tick += (s, e) =>
+            {
+                failure = failure ?? new Exception("left open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)) + "\n" + Environment.StackTrace);
+                Application.OpenForms.Cast<Form>().Last().Close();
+            };
+            watchdog.Start();
             When("MainForm", main =>
             {
                 try { body(main, Field<DataGridView>(main, "dataGridView1")); }
@@ -45,6 +53,7 @@ namespace fendeVel.Tests.Print
             });
             new PricePrintPlugin().LoadPlugin();
             catcher.Dispose();
+            watchdog.Dispose();
             if (failure != null) throw new Exception("job failed", failure);
             return messages;
         }
@@ -81,7 +90,7 @@ namespace fendeVel.Tests.Print
 
         static string[] Rows(DataGridView grid, params string[] columns)
         {
-            return grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", columns.Select(c => Convert.ToString(r.Cells[c].Value).Trim()))).ToArray();
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", columns.Select(c => Convert.ToString(r.Cells[c].FormattedValue).Trim()))).ToArray();
         }
 
         static string[] Items(DataGridView grid)
@@ -125,42 +134,55 @@ namespace fendeVel.Tests.Print
         }
 
         /// <summary>
-        /// 导出款号 with counts, 全部删除, 从文件导入 with counts gives the same rows back, by item number or, in
-        /// sub-code mode, by barcode; 导出明细 with titles writes the headers and every cell of each row.
+        /// 从文件导入 a list of codes with counts (item numbers, or barcodes in sub-code mode) fills the grid; 导出款号
+        /// with counts writes the same list; 全部删除 and 从文件导入 of that file give the same rows back.
+        /// 导出明细 with titles writes the headers and every cell of each row.
         /// </summary>
-        [Theory, InlineData(false), InlineData(true)]
-        public void ExportedCodesImportBack(bool subCode)
+        [Theory]
+        [InlineData(false, "1001\t3", "2001\t24", "1001||3", "2001||24")]
+        [InlineData(true, "69010010102\t2", "6902001\t5", "1001|69010010102|2", "2001|6902001|5")]
+        public void ImportedCodesExportAndImportBack(bool subCode, string line1, string line2, string row1, string row2)
         {
-            string file = Path.Combine(Path.GetTempPath(), "codes-" + Guid.NewGuid().ToString("N") + ".txt");
-            string detail = Path.ChangeExtension(file, ".detail.txt");
-            string[] before = null, after = null, lines = null, expected = null;
-            List<string> messages = OnMain((main, grid) =>
+            string given = Path.Combine(Path.GetTempPath(), "codes-" + Guid.NewGuid().ToString("N") + ".txt");
+            string exported = Path.ChangeExtension(given, ".out.txt"), detail = Path.ChangeExtension(given, ".detail.txt");
+            File.WriteAllLines(given, new[] { line1, line2 });
+            string[] imported = null, again = null, lines = null, expected = null;
+            // a label row keeps its barcode, colour and size under the clothing edition only
+            if (subCode) TestConfig.Set("version", TestConfig.EditionName("006_fendeVelNordeVel/src/DataAccess/ItemInfoAppService.cs"));
+            List<string> messages;
+            try
             {
-                Field<CheckBox>(main, "checkIsColor").Checked = subCode;
-                FromSheet(main, "采购ToolStripMenuItem", "PI000101000001");
-                before = Rows(grid, "款号", "条码", "打印份数");
-                AnswerFileDialog(file);
-                Menu(main, "导出为文件ToolStripMenuItem");
-                if (!subCode)
+                messages = OnMain((main, grid) =>
                 {
+                    Field<CheckBox>(main, "checkIsColor").Checked = subCode;
+                    AnswerFileDialog(given);
+                    Menu(main, "pasteOLEToolStripMenuItem");
+                    imported = Rows(grid, "款号", "条码", "打印份数");
+                    AnswerFileDialog(exported);
+                    Menu(main, "导出为文件ToolStripMenuItem");
                     AnswerFileDialog(detail);
                     Menu(main, "导出明细ToolStripMenuItem");
                     lines = File.ReadAllLines(detail);
                     expected = new[] { string.Concat(grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText + "\t")) }
                         .Concat(grid.Rows.Cast<DataGridViewRow>().Select(r => string.Concat(r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value) + "\t")))).ToArray();
-                }
-                Menu(main, "tlsItemDeleteAll");
-                Assert.Equal(0, grid.Rows.Count);
-                AnswerFileDialog(file);
-                Menu(main, "pasteOLEToolStripMenuItem");
-                after = Rows(grid, "款号", "条码", "打印份数");
-            });
-            File.Delete(file);
-            File.Delete(detail);
+                    Menu(main, "tlsItemDeleteAll");
+                    Assert.Equal(0, grid.Rows.Count);
+                    AnswerFileDialog(exported);
+                    Menu(main, "pasteOLEToolStripMenuItem");
+                    again = Rows(grid, "款号", "条码", "打印份数");
+                });
+            }
+            finally
+            {
+                TestConfig.Set("version", null);
+            }
+            string[] written = File.ReadAllLines(exported);
+            foreach (string f in new[] { given, exported, detail }) File.Delete(f);
             Assert.True(messages.All(m => m.StartsWith("是否")), string.Join("\n", messages));
-            Assert.Equal(subCode ? 3 : 2, before.Length);
-            Assert.Equal(before, after);
-            if (!subCode) Assert.Equal(expected, lines);
+            Assert.Equal(new[] { row1, row2 }, imported);
+            Assert.Equal(new[] { line1, line2 }, written);
+            Assert.Equal(imported, again);
+            Assert.Equal(expected, lines);
         }
 
         /// <summary>

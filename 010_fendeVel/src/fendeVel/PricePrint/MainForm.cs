@@ -789,12 +789,14 @@ namespace fendeVel.PricePrint
         {
             try
             {
-                // Always removes the first selected row, because each removal changes
-                // SelectedRows; stepping through it by index would skip rows.
-                while (dataGridView1.SelectedRows.Count > 0)
-                {
-                    dataGridView1.Rows.Remove(dataGridView1.SelectedRows[0]);
-                }
+                // 先记下选中的商品，再从共享列表删除(表格随绑定更新)：Mono 的表格删行不改绑定的列表，
+                // 且删行后选中下一行并把当前格的值提交到下一行：先放下当前格，删除时不做款号查找
+                List<PrintItemInfo> chosen = new List<PrintItemInfo>();
+                foreach (DataGridViewRow row in dataGridView1.SelectedRows) chosen.Add((PrintItemInfo)row.DataBoundItem);
+                _bManualChanged = false;
+                dataGridView1.CurrentCell = null;
+                foreach (PrintItemInfo info in chosen) PrintItems.Instance.CurrentPrintItemInfoList.Remove(info);
+                _bManualChanged = true;
             }
             catch (Exception ex)
             {
@@ -805,7 +807,11 @@ namespace fendeVel.PricePrint
         // 清空
         void ribbonMenuButton5_Click(object sender, EventArgs e)
         {
+            // 清空共享列表(Mono 的表格清行不改绑定的列表)；清空时 Mono 的表格先提交当前格(引发 CellValueChanged)：不做款号查找
+            _bManualChanged = false;
+            PrintItems.Instance.CurrentPrintItemInfoList.Clear();
             this.dataGridView1.Rows.Clear();
+            _bManualChanged = true;
         }
         #endregion
 
@@ -1184,13 +1190,13 @@ namespace fendeVel.PricePrint
                                 if (dtb != null && dtb.Rows.Count > 0)
                                 {
                                     // Renamed to the color_code and size_code names that
-                                    // PrintItemInfo uses.
-                                    dtb.Columns["color_name"].ColumnName = "color_code";
-                                    dtb.Columns["size_name"].ColumnName = "size_code";
+                                    // PrintItemInfo uses (006's rows already carry them and print_num).
+                                    if (!dtb.Columns.Contains("color_code")) dtb.Columns["color_name"].ColumnName = "color_code";
+                                    if (!dtb.Columns.Contains("size_code")) dtb.Columns["size_name"].ColumnName = "size_code";
 
                                     // Only the first returned row gets a count; any other rows
-                                    // keep DBNull in print_num.
-                                    dtb.Columns.Add(new DataColumn("print_num", typeof(int)));
+                                    // keep DBNull (or 006's own value) in print_num.
+                                    if (!dtb.Columns.Contains("print_num")) dtb.Columns.Add(new DataColumn("print_num", typeof(int)));
 
                                     if (isImportPrintNum)
                                     {
@@ -1228,10 +1234,10 @@ namespace fendeVel.PricePrint
                                 dtb = bll.GetItemInfo(arrLine[0], AppInfo.BranchNo, dtpTime.Value, true);
                                 if (dtb != null && dtb.Rows.Count > 0)
                                 {
-                                    dtb.Columns["color_name"].ColumnName = "color_code";
-                                    dtb.Columns["size_name"].ColumnName = "size_code";
+                                    if (!dtb.Columns.Contains("color_code")) dtb.Columns["color_name"].ColumnName = "color_code";
+                                    if (!dtb.Columns.Contains("size_code")) dtb.Columns["size_name"].ColumnName = "size_code";
 
-                                    dtb.Columns.Add(new DataColumn("print_num", typeof(int)));
+                                    if (!dtb.Columns.Contains("print_num")) dtb.Columns.Add(new DataColumn("print_num", typeof(int)));
                                     if (isImportPrintNum)
                                     {
                                         if (arrLine.Length > 1)
@@ -1260,10 +1266,10 @@ namespace fendeVel.PricePrint
                                 dtb1 = bll.GetItemInfoByBarCode(arrLine[0], AppInfo.BranchNo,dtpTime.Value , false);
                                 if (dtb1 != null && dtb1.Rows.Count > 0)
                                 {
-                                    dtb1.Columns["color_name"].ColumnName = "color_code";
-                                    dtb1.Columns["size_name"].ColumnName = "size_code";
+                                    if (!dtb1.Columns.Contains("color_code")) dtb1.Columns["color_name"].ColumnName = "color_code";
+                                    if (!dtb1.Columns.Contains("size_code")) dtb1.Columns["size_name"].ColumnName = "size_code";
 
-                                    dtb1.Columns.Add(new DataColumn("print_num", typeof(int)));
+                                    if (!dtb1.Columns.Contains("print_num")) dtb1.Columns.Add(new DataColumn("print_num", typeof(int)));
                                     if (isImportPrintNum)
                                     {
                                         if (arrLine.Length > 1)
