@@ -85,3 +85,8 @@ wait_port 8088 60
 sleep 0.5
 kill -0 "$(cat /tmp/eshopserver.pid)" 2>/dev/null || { cat /tmp/eshopserver.log; exit 1; }  # e.g. port 8088 held by another process
 echo "web-API stand-in on http://127.0.0.1:8088/ (log /tmp/eshopserver.log)"
+
+# ---------------------------------------------------------------- Card reader stand-in (native library)
+# libcardreader.so beside the assemblies that P/Invoke the reader DLLs (see stubs/CardReader/build.sh).
+bash "$STUBS/CardReader/build.sh"
+echo "card reader stand-in libcardreader.so in bin/, bin/plugins/, tests/bin/"
