@@ -16,7 +16,7 @@ namespace fendeVel.VipManager
         private static void Main()
         {
             // As the host does: the container first (the web-API client resolves through it), then the
-            // settings and system parameters from the server; the member-card window opens after that.
+            // settings and system parameters from the server, then the operator logs in; the member-card window opens after that.
             JalviNo.eShop.FrameWorkLib.Configurations.Configuration.Create()
                 .UseAutofac()
                 .RegisterCommonComponents()
@@ -31,6 +31,10 @@ namespace fendeVel.VipManager
             {
                 MessageBox.Show(message, "初始化失败", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
+            }
+            using (FrmLogin login = new FrmLogin())
+            {
+                if (login.ShowDialog() != DialogResult.OK) return;
             }
             Application.Run(new FrmWrite());
         }

@@ -30,6 +30,10 @@ namespace fendeVel.Main
                 MessageBox.Show(message, "初始化失败", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
+            using (FrmLogin login = new FrmLogin())
+            {
+                if (login.ShowDialog() != DialogResult.OK) return;
+            }
             Application.Run(new FrmMain());
         }
     }

@@ -2,6 +2,7 @@
 // 006 DataAccess/ApiService.cs (ApiServiceProxy, 25 actions). Each action deserialises the request DTO 006 posts and
 // calls the method of the same name on 006's local-mode AppServiceProxy (the same IServiceProxy over SQL), then
 // wraps the result as ApiService.cs reads it: {success, message, data} (data = the table's rows or the one value).
+// Login alone answers from t_sys_operator (the local proxy has no login).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -82,7 +83,18 @@ namespace eShopServer
         public object RequestToken(RequestTokenRequest request) { return Proxy().RequestToken(request ?? new RequestTokenRequest()); }
         public object QueryAppInfo(QueryAppInfoRequest request) { return Proxy().QueryAppInfo(request ?? new QueryAppInfoRequest()); }
         public object QueryProductInfo(QueryProductInfoRequest request) { return Proxy().QueryProductInfo(request ?? new QueryProductInfoRequest()); }
-        public object Login(LoginRequest request) { return Proxy().Login(request ?? new LoginRequest()); }
+        /// <summary>The operator's row of t_sys_operator when the password matches and the operator is active, else a refusal.</summary>
+        public object Login(LoginRequest request)
+        {
+            request = request ?? new LoginRequest();
+            DataTable dt = Db.Query("t_sys_operator", "select oper_id, oper_name, oper_pw, branch_no, oper_status from t_sys_operator where oper_id = @id", "@id", request.oper_id ?? "");
+            if (dt.Rows.Count == 0 || (dt.Rows[0]["oper_pw"] as string ?? "") != (request.oper_pwd ?? ""))
+                return new { success = false, message = "操作员编号或密码错误", data = (object)null };
+            if (dt.Rows[0]["oper_status"] as string != "1")
+                return new { success = false, message = "操作员已停用", data = (object)null };
+            DataRow row = dt.Rows[0];
+            return new { success = true, message = "", data = new LoginDTO { oper_id = (string)row["oper_id"], oper_name = row["oper_name"] as string, branch_no = row["branch_no"] as string } };
+        }
         public object Logout(LogoutRequest request) { return Done(() => Proxy().Logout(request ?? new LogoutRequest())); }
 
         public object QuerySettings(QuerySettingsRequest request) { return Table<QuerySettingsDTO>(() => Proxy().QuerySettings(request ?? new QuerySettingsRequest())); }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.CodeDom.Compiler;
 using System.IO;
 using System.Reflection;
@@ -86,6 +87,60 @@ namespace fendeVel.Tests.Host
             {
                 TestConfig.UseStandIns();
             }
+        }
+    }
+
+    [Collection("Global")]
+    public class HostLoginTests
+    {
+        static T Find<T>(Func<T, bool> test) where T : Form
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                foreach (Form form in Application.OpenForms)
+                    if (form is T && test((T)form)) return (T)form;
+            }
+            throw new TimeoutException(typeof(T).Name);
+        }
+
+        static void LogIn(FrmLogin login, string operId, string pwd)
+        {
+            login.Invoke(new Action(() =>
+            {
+                login.Controls["txtOperId"].Text = operId;
+                login.Controls["txtPwd"].Text = pwd;
+            }));
+            login.BeginInvoke(new Action(((Button)login.Controls["btnOK"]).PerformClick));
+        }
+
+        /// <summary>
+        /// fendeVel.Main as started: a wrong password shows the server's refusal and no main window; the seed
+        /// operator 1002 then logs in, and the main window opens with that operator's branch and name.
+        /// </summary>
+        [Fact]
+        public void HostLogsInAnOperatorBeforeItsMainWindow()
+        {
+            TestConfig.UseStandIns();
+            RetailGlobal.BranchNo = RetailGlobal.OperId = RetailGlobal.OperName = null;
+            var main = new System.Threading.Thread(() =>
+                typeof(FrmMain).Assembly.GetType("fendeVel.Main.Program").GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
+            main.SetApartmentState(System.Threading.ApartmentState.STA);
+            main.Start();
+            FrmLogin login = Find<FrmLogin>(f => f.IsHandleCreated);
+            LogIn(login, "1002", "wrong");
+            Form refusal = Find<Form>(f => f.Text == "提示");
+            Assert.Contains("密码错误", Vip.VipDriver.Field<string>(refusal, "msgbox_text"));
+            Assert.Null(RetailGlobal.BranchNo);
+            refusal.BeginInvoke(new Action(refusal.Close));
+            Find<FrmLogin>(f => !Application.OpenForms.Cast<Form>().Any(o => o.Text == "提示"));
+            LogIn(login, "1002", "");
+            FrmMain host = Find<FrmMain>(f => f.Visible);
+            Assert.Equal("000101", RetailGlobal.BranchNo);
+            Assert.Equal("1002", RetailGlobal.OperId);
+            Assert.Equal("张店长", RetailGlobal.OperName);
+            host.BeginInvoke(new Action(host.Close));
+            Assert.True(main.Join(10000));
         }
     }
 
