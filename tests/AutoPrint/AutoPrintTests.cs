@@ -39,6 +39,12 @@ namespace fendeVel.Tests.AutoPrint
             return (T)target.GetType().GetField(name, All).GetValue(target);
         }
 
+        /// <summary>The settings FrmAutoPrint and ResetStore read (the stand-ins), the default templates and printer settings.</summary>
+        public AutoPrintTests()
+        {
+            MainFormPrintTests.Install();
+        }
+
         /// <summary>Seed state of one store's records: all pending again, except the DM sheet printed once.</summary>
         static void ResetStore(string branchNo)
         {
@@ -49,7 +55,6 @@ namespace fendeVel.Tests.AutoPrint
         /// <summary>A loaded window with no settings file yet.</summary>
         static FrmAutoPrint Open()
         {
-            MainFormPrintTests.Install();
             File.Delete(ConfigFile);
             FrmAutoPrint frm = new FrmAutoPrint();
             frm.Show();
