@@ -57,6 +57,7 @@ namespace fendeVel.AutoPrint
             this.dgvBranchList.Size = new System.Drawing.Size(327, 248);
             this.dgvBranchList.TabIndex = 1;
             this.dgvBranchList.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvBranchList_CellContentClick);
+            this.dgvBranchList.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.dgvBranchList_ColumnHeaderMouseClick);
             // 
             // btnCancel
             // 
@@ -80,11 +81,11 @@ namespace fendeVel.AutoPrint
             // 
             // col_select
             // 
-            this.col_select.FalseValue = "0";
+            this.col_select.FalseValue = false;
             this.col_select.HeaderText = "选择";
             this.col_select.Name = "col_select";
             this.col_select.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.col_select.TrueValue = "1";
+            this.col_select.TrueValue = true;
             this.col_select.Width = 60;
             // 
             // col_branch_no

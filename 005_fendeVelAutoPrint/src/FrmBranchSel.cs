@@ -56,16 +56,16 @@ namespace fendeVel.AutoPrint
             if (e.RowIndex >= 0)
             {
                 var checkBox = dgvBranchList.Rows[e.RowIndex].Cells["col_select"];
-                // The checkbox column stores "1" and "0" strings, not booleans, so a null cell
-                // counts as unticked.
+                // The checkbox column stores booleans, as the cell's own edit commits them, so a
+                // null cell counts as unticked.
                 if (checkBox.Value != null
-                   && dgvBranchList.Rows[e.RowIndex].Cells["col_select"].Value.ToString() == "1")
+                   && dgvBranchList.Rows[e.RowIndex].Cells["col_select"].Value.Equals(true))
                 {
-                    dgvBranchList.Rows[e.RowIndex].Cells["col_select"].Value = "0";
+                    dgvBranchList.Rows[e.RowIndex].Cells["col_select"].Value = false;
                 }
                 else
                 {
-                    dgvBranchList.Rows[e.RowIndex].Cells["col_select"].Value = "1";
+                    dgvBranchList.Rows[e.RowIndex].Cells["col_select"].Value = true;
                 }
             }
             // A click on the header of the first column toggles every row, based on the last
@@ -77,10 +77,18 @@ namespace fendeVel.AutoPrint
                 dgvBranchList.CurrentCell = null;
                 for (int i = 0; i < dgvBranchList.Rows.Count; i++)
                 {
-                    dgvBranchList.Rows[i].Cells["col_select"].Value = selectAll ? "0" : "1";
+                    dgvBranchList.Rows[i].Cells["col_select"].Value = !selectAll;
                 }
                 selectAll = !selectAll;
             }
+        }
+
+        /// <summary>
+        /// Under Mono a click on a column header raises no CellContentClick, only this event.
+        /// </summary>
+        private void dgvBranchList_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            dgvBranchList_CellContentClick(sender, new DataGridViewCellEventArgs(e.ColumnIndex, e.RowIndex));
         }
         #endregion
 
@@ -94,7 +102,7 @@ namespace fendeVel.AutoPrint
             {
                 var checkBox = dgvBranchList.Rows[i].Cells["col_select"];
                 if (checkBox.Value != null
-                   && dgvBranchList.Rows[i].Cells["col_select"].Value.ToString() == "1")
+                   && dgvBranchList.Rows[i].Cells["col_select"].Value.Equals(true))
                 {
                     SelectedData.Add(new PricePrintDTO
                     {
@@ -128,7 +136,7 @@ namespace fendeVel.AutoPrint
                 var branchNo = dgvBranchList.Rows[i].Cells["col_branch_no"].Value;
                 if (branchNo != null && SelectedData.Exists(x => x.branch_no == branchNo.ToString()))
                 {
-                    dgvBranchList.Rows[i].Cells["col_select"].Value = "1";
+                    dgvBranchList.Rows[i].Cells["col_select"].Value = true;
                 }
             }
         }

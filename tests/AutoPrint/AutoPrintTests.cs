@@ -63,6 +63,20 @@ namespace fendeVel.Tests.AutoPrint
         }
 
 
+        /// <summary>Opens 选择门店 and, inside its modal loop, clicks the given check boxes (store number, or null for
+        /// the column header) as a user does, then 确定.</summary>
+        static void ChooseStores(FrmAutoPrint frm, params string[] clicks)
+        {
+            MainFormPrintTests.OnForm(f => f is FrmBranchSel, form =>
+            {
+                DataGridView grid = Field<DataGridView>(form, "dgvBranchList");
+                foreach (string store in clicks)
+                    GridMouse.Click(grid, 0, store == null ? -1 : grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["col_branch_no"].Value == store).Index);
+                ((Button)form.Controls["btnOK"]).PerformClick();
+            });
+            Call(frm, "btnBranch_Click", frm, EventArgs.Empty);
+        }
+
         [Fact]
         public void OnlyPendingRecordsOfTheChosenStoresAreFetched()
         {
@@ -70,10 +84,15 @@ namespace fendeVel.Tests.AutoPrint
             ResetStore("000102");
             using (FrmAutoPrint frm = Open())
             {
-                Field<Config>(frm, "config").SelectedBranch = new List<PricePrintDTO> { new PricePrintDTO { branch_no = "000101" }, new PricePrintDTO { branch_no = "000201" } };
+                // the header ticks every store, a second click on 上海二店's box unticks it
+                ChooseStores(frm, null, "000102");
+                Assert.Equal("上海一店,广州一店", Field<TextBox>(frm, "txtBranch").Text);
                 List<AutoPrintDTO> records = (List<AutoPrintDTO>)Call(frm, "QueryAutoPrints");
                 Assert.Equal(new[] { "PI000101000001|PI|000101|0", "PX000101000001|PX|000101|0" },
                     records.Select(r => r.sheet_no + "|" + r.trans_no + "|" + r.branch_no + "|" + r.print_flag).OrderBy(s => s).ToArray());
+                // in a new dialog the header ticks all, and a second header click unticks all
+                ChooseStores(frm, null, null);
+                Assert.Equal("", Field<TextBox>(frm, "txtBranch").Text);
             }
         }
 
@@ -97,7 +116,7 @@ namespace fendeVel.Tests.AutoPrint
             DateTime start = DateTime.UtcNow;
             using (FrmAutoPrint frm = Open())
             {
-                // 选择门店 → FrmBranchSel: tick 上海二店 (000102), OK
+                // 选择门店 → FrmBranchSel: tick 上海二店 (000102) and 广州一店 (000201, nothing marked), OK
                 string[] stores = null;
                 int visibleColumns = 0;
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -109,9 +128,9 @@ namespace fendeVel.Tests.AutoPrint
                     DataGridView grid = Field<DataGridView>(sel, "dgvBranchList");
                     stores = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["col_branch_no"].Value).OrderBy(x => x).ToArray();
                     visibleColumns = grid.Columns.Cast<DataGridViewColumn>().Count(c => c.Visible);
-                    int row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["col_branch_no"].Value == "000102").Index;
-                    Call(sel, "dgvBranchList_CellContentClick", grid, new DataGridViewCellEventArgs(0, row));
-                    Call(sel, "btnOK_Click", sel, EventArgs.Empty);
+                    foreach (string store in new[] { "000102", "000201" })
+                        GridMouse.Click(grid, 0, grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["col_branch_no"].Value == store).Index);
+                    ((Button)sel.Controls["btnOK"]).PerformClick();
                 };
                 timer.Start();
                 Call(frm, "btnBranch_Click", frm, EventArgs.Empty);
@@ -119,7 +138,7 @@ namespace fendeVel.Tests.AutoPrint
                 // stores only (6-character numbers); the hidden is_sup_visible column is the bound one
                 Assert.Equal(new[] { "000101", "000102", "000201" }, stores);
                 Assert.Equal(3, visibleColumns);
-                Assert.Equal("上海二店", Field<TextBox>(frm, "txtBranch").Text);
+                Assert.Equal("上海二店,广州一店", Field<TextBox>(frm, "txtBranch").Text);
                 Field<ComboBox>(frm, "cboPrinter").SelectedItem = "PDF";
                 Field<NumericUpDown>(frm, "nudFrequent").Value = 1;
                 Field<CheckBox>(frm, "chkAuto").Checked = true;
@@ -149,10 +168,13 @@ namespace fendeVel.Tests.AutoPrint
             {
                 again.Show();
                 Application.DoEvents();
-                Assert.Equal("上海二店", Field<TextBox>(again, "txtBranch").Text);
+                Assert.Equal("上海二店,广州一店", Field<TextBox>(again, "txtBranch").Text);
                 Assert.Equal("PDF", Field<ComboBox>(again, "cboPrinter").SelectedItem);
                 Assert.True(Field<CheckBox>(again, "chkAuto").Checked);
                 Assert.Equal(1m, Field<NumericUpDown>(again, "nudFrequent").Value);
+                // unticking 广州一店 leaves one store
+                ChooseStores(again, "000201");
+                Assert.Equal("上海二店", Field<TextBox>(again, "txtBranch").Text);
             }
         }
     }
