@@ -81,6 +81,18 @@ namespace fendeVel.Tests
             RetailGlobal.ServerUrl = null;
         }
 
+        /// <summary>Logs an operator of the seed (empty password) in through the programs' login window.</summary>
+        public static void LogIn(string operId)
+        {
+            using (FrmLogin login = new FrmLogin())
+            {
+                login.Show();
+                login.Controls["txtOperId"].Text = operId;
+                ((Button)login.Controls["btnOK"]).PerformClick();
+                if (login.DialogResult != DialogResult.OK) throw new Exception("login refused: " + operId);
+            }
+        }
+
         /// <summary>The container 003's client resolves its HTTP and JSON services from (as 005's Main builds it).</summary>
         public static void BuildContainer()
         {

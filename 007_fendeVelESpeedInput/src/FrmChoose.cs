@@ -23,7 +23,8 @@ namespace fendeVel.ESpeedInput
 			this.chooseType = theChooseType;
 			this.InitializeComponent();
 			this.Text = (theChooseType == ChooseType.ItemCls) ? "选择商品类别" : (theChooseType == ChooseType.ItemBrand ? "选择品牌" : "选择供应商");
-			this.LoadData();
+			// Under Mono the grid makes its columns again when it is shown, so the heads are set from Load.
+			this.Load += delegate { this.LoadData(); };
 		}
 
 		/// <summary>

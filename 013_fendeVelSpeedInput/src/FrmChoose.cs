@@ -23,7 +23,8 @@ namespace fendeVel.SpeedInput
 			this.chooseType = theChooseType;
 			this.InitializeComponent();
 			this.Text = (theChooseType == ChooseType.ItemCls) ? "选择商品类别" : "选择供应商";
-			this.LoadData();
+			// Under Mono the grid makes its columns again when it is shown, so the heads are set from Load.
+			this.Load += delegate { this.LoadData(); };
 		}
 
 		/// <summary>

@@ -13,6 +13,7 @@ namespace fendeVel.Tests.ItemInput
         public ESpeedInputTests()
         {
             ItemInputDriver.InitHost();
+            TestConfig.LogIn("1002");
             Clean();
             d = new ItemInputDriver("fendeVel.ESpeedInput");
         }
@@ -50,6 +51,7 @@ namespace fendeVel.Tests.ItemInput
             Assert.Equal("A", ItemInputDriver.Sql("select item_sup_flag from t_bd_item_info where item_no = '02000001'"));
             Assert.Equal(0.13m, Convert.ToDecimal(ItemInputDriver.Sql("select purchase_tax from t_bd_item_info where item_no = '02000001'")));
             Assert.Equal("备注一", ItemInputDriver.Sql("select memo from t_bd_item_info where item_no = '02000001'"));
+            Assert.Equal("1002", ItemInputDriver.Sql("select new_oper_id from t_bd_item_info where item_no = '02000001'"));   // the logged-in operator
 
             d.Click(d.Form, "btnNew_Click");
             FillItem("测试饮料二");
@@ -87,6 +89,15 @@ namespace fendeVel.Tests.ItemInput
             d.Text("txtItemNo", "02009999");
             Assert.Equal("商品名称不能为空，请输入！", d.Save());
             Assert.Null(ItemInputDriver.Sql("select item_no from t_bd_item_info where item_no = '02009999'"));
+        }
+
+        [Fact]
+        public void Choosers_ShowTheirHeads_AndTheChosenRowFillsTheField()
+        {
+            Assert.Equal(new[] { "类别编码", "类别名称" }, d.Choose("ucItemCls", "0201"));
+            Assert.Equal("饮料", ItemInputDriver.Field<TextBox>(d.Get<object>("ucItemCls"), "txtName").Text);
+            Assert.Equal(new[] { "供应商编码", "供应商名称", "地址" }, d.Choose("ucSupNo", "S002"));
+            Assert.Equal("S002", ItemInputDriver.Field<TextBox>(d.Get<object>("ucSupNo"), "txtID").Text);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using fendeVel.Infrastructure;
@@ -68,6 +69,23 @@ namespace fendeVel.Tests.ItemInput
             object uc = Get<object>(control);
             Field<TextBox>(uc, "txtID").Text = code;
             Click(uc, "txtID_Leave");
+        }
+
+        /// <summary>Opens a UCSearchCede's chooser with its ".." button, chooses the row of the given code with 确定,
+        /// and returns the chooser's column heads.</summary>
+        public string[] Choose(string control, string code)
+        {
+            object uc = Get<object>(control);
+            string[] heads = null;
+            fendeVel.Tests.Print.MainFormPrintTests.OnForm(f => f.GetType().Name == "FrmChoose", f =>
+            {
+                DataGridView grid = Field<DataGridView>(f, "dgvData");
+                heads = grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString().Trim() == code).Cells[0];
+                Field<Button>(f, "btnOk").PerformClick();
+            });
+            Click(uc, "btnChoose_Click");
+            return heads;
         }
 
         public string Save()

@@ -15,6 +15,7 @@ namespace fendeVel.Tests.ItemInput
         public SpeedInputTests()
         {
             ItemInputDriver.InitHost();
+            TestConfig.LogIn("1002");
             Clean();
             d = new ItemInputDriver("fendeVel.SpeedInput");
         }
@@ -52,6 +53,7 @@ namespace fendeVel.Tests.ItemInput
             Assert.Equal("测试T恤", ItemInputDriver.Sql("select item_name from t_bd_item_info where item_no = @no", "@no", ItemNo));
             Assert.Equal("0101", ItemInputDriver.Sql("select item_clsno from t_bd_item_info where item_no = @no", "@no", ItemNo));
             Assert.Equal("S001", ItemInputDriver.Sql("select main_supcust from t_bd_item_info where item_no = @no", "@no", ItemNo));
+            Assert.Equal("1002", ItemInputDriver.Sql("select build_man from t_bd_item_info where item_no = @no", "@no", ItemNo));   // the logged-in operator
             foreach (string code in new[] { "ZT13A0101", "ZT13A0102", "ZT13A0201", "ZT13A0202" })
                 Assert.Equal(1, Convert.ToInt32(ItemInputDriver.Sql("select count(*) from t_bd_item_barcode where item_no = @no and item_barcode = @code", "@no", ItemNo, "@code", code)));
 
@@ -93,6 +95,15 @@ namespace fendeVel.Tests.ItemInput
             Assert.Equal("0", codeType.SelectedValue);
             Assert.Contains("不能直接修改子码规则为[款号+尺码]", d.Messages[d.Messages.Count - 1]);
             Assert.Equal(4, d.Get<DataGridView>("dgvBarCodes").Rows.Count);
+        }
+
+        [Fact]
+        public void Choosers_ShowTheirHeads_AndTheChosenRowFillsTheField()
+        {
+            Assert.Equal(new[] { "类别编码", "类别名称" }, d.Choose("uiItemCls", "0201"));
+            Assert.Equal("饮料", ItemInputDriver.Field<TextBox>(d.Get<object>("uiItemCls"), "txtName").Text);
+            Assert.Equal(new[] { "供应商编码", "供应商名称", "地址" }, d.Choose("ucSupply", "S002"));
+            Assert.Equal("S002", ItemInputDriver.Field<TextBox>(d.Get<object>("ucSupply"), "txtID").Text);
         }
     }
 }

@@ -57,7 +57,7 @@ namespace fendeVel.Tests.Print
             Directory.CreateDirectory(plugins);
             File.Copy(Path.Combine(RepoBin, "plugins", "fendeVel.PricePrint.plg"), Path.Combine(plugins, "fendeVel.PricePrint.plg"), true);
             TestConfig.UseStandIns();
-            RetailGlobal.BranchNo = "000101";
+            TestConfig.LogIn("1002");   // store 000101
         }
 
         /// <summary>Runs act once on the first visible open form that matches, from a timer inside the modal loops.</summary>
