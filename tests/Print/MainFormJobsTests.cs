@@ -230,9 +230,10 @@ namespace fendeVel.Tests.Print
             {
                 Field<CheckBox>(main, "checkIsColor").Checked = false;
                 FromSheet(main, "采购ToolStripMenuItem", "PI000101000001");
-                grid.ClearSelection();
-                grid.Rows[0].Selected = true;
+                GridMouse.Click(grid, 0, 1);    // into the second row's 款号 cell, then the first row's header
+                GridMouse.Click(grid, -1, 0);
                 Menu(main, "tlsItemDelete");
+                GridMouse.Click(grid, 2, 0);    // the next click in the grid commits whatever cell was left open
                 left = Items(grid);
                 grid.Rows[0].Cells["商品名称"].Value = "";
                 Menu(main, "tlsRefresh");
@@ -246,6 +247,121 @@ namespace fendeVel.Tests.Print
             Assert.Equal(new[] { "2001|矿泉水550ml" }, refreshed);
             Assert.Equal(0, cleared);
             Assert.Equal(0, listed);
+        }
+
+        /// <summary>
+        /// Sub-code lists come from the back office's clothing edition (its VesionType eShopFS5 and the edition name
+        /// in version; the rows keep their barcodes under the same name here).
+        /// </summary>
+        static void InClothingEdition(Action body)
+        {
+            string edition = TestConfig.EditionName("006_fendeVelNordeVel/src/DataAccess/ItemInfoAppService.cs");
+            TestConfig.Set("version", edition);
+            TestConfig.SetForServer("version", edition);
+            TestConfig.SetForServer("VesionType", "eShopFS5");
+            try { body(); }
+            finally
+            {
+                TestConfig.Set("version", null);
+                TestConfig.SetForServer("version", null);
+                TestConfig.SetForServer("VesionType", null);
+            }
+        }
+
+        /// <summary>增加, then a code typed into the new row's 款号 cell and Enter.</summary>
+        static void Type(Form main, DataGridView grid, string code)
+        {
+            Menu(main, "tlsItemAdd");
+            grid.EditingControl.Text = code;
+            grid.EndEdit();
+        }
+
+        /// <summary>
+        /// In sub-code mode: a new item's number opens 选择子码 with its one barcode and fills the row; an item
+        /// number with several barcodes shows them in 选择商品 and the chosen one fills the row; an unknown code
+        /// shows the message.
+        /// </summary>
+        [Fact]
+        public void TypedCodesFillTheirRowsInSubCodeMode()
+        {
+            // a new item of the clothing class with one barcode (red, M)
+            ItemInput.ItemInputDriver.Sql("insert into t_bd_item_info (item_no, item_name, item_subno, item_clsno, main_supcust, sale_flag, status, sale_price, unit_no, build_date) values ('UT990', '测试新款', 'UT990', '0101', 'S001', '0', '1', 29.9, '件', getdate())");
+            ItemInput.ItemInputDriver.Sql("insert into t_bd_item_barcode (item_no, item_barcode, color_id, size_id) values ('UT990', 'UT9900101', '01', '01')");
+            string[] rows = null, chooser = null;
+            List<string> messages = null;
+            try
+            {
+                InClothingEdition(() => messages = OnMain((main, grid) =>
+                {
+                    Field<CheckBox>(main, "checkIsColor").Checked = true;
+                    When("frmSelItemCode", frm =>
+                    {
+                        DataGridView codes = Field<DataGridView>(frm, "dgvCode");
+                        chooser = Rows(codes, "条码");
+                        Call(frm, "btnOk_Click", frm, EventArgs.Empty);
+                    });
+                    Type(main, grid, "UT990");
+                    When("frmSelItemCode", frm =>
+                    {
+                        DataGridView codes = Field<DataGridView>(frm, "dgvCode");
+                        codes.CurrentCell = codes.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells["条码"].Value == "69010020303").Cells[0];
+                        Call(frm, "btnOk_Click", frm, EventArgs.Empty);
+                    });
+                    Type(main, grid, "1002");
+                    Type(main, grid, "UT404");
+                    rows = Rows(grid, "款号", "商品名称", "条码", "零售价");
+                }));
+            }
+            finally
+            {
+                ItemInput.ItemInputDriver.Sql("delete from t_bd_item_barcode where item_no = 'UT990'");
+                ItemInput.ItemInputDriver.Sql("delete from t_bd_item_info where item_no = 'UT990'");
+            }
+            Assert.Equal(new[] { "UT9900101" }, chooser);
+            Assert.Equal(new[] { "UT990|测试新款|UT9900101|29.90", "1002|休闲长裤|69010020303|199.00", "|||0.00" }, rows);
+            Assert.Equal(new[] { "商品 UT404 不存在或商品状态不正常(停售,淘汰)，请重新输入!" }, messages);
+        }
+
+        /// <summary>
+        /// 从商品档案 in sub-code mode: the rows of a class come with their barcodes; 增加 then opens no chooser
+        /// for them; 导出款号 and 导入 give the same rows back.
+        /// </summary>
+        [Fact]
+        public void CatalogueRowsCarryBarcodesThroughExportAndImport()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "catalogue-" + Guid.NewGuid().ToString("N") + ".txt");
+            string[] picked = null, listed = null, again = null;
+            List<string> messages = null;
+            InClothingEdition(() => messages = OnMain((main, grid) =>
+            {
+                Field<CheckBox>(main, "checkIsColor").Checked = true;
+                When("frmSelItemInfo", frm =>
+                {
+                    TreeView tree = Field<TreeView>(frm, "tvCls");
+                    tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "[01]服装");
+                    DataGridView items = Field<DataGridView>(frm, "dgvItem");
+                    picked = Rows(items, "款号", "条码");
+                    items.SelectAll();
+                    Call(frm, "btnOk_Click", frm, EventArgs.Empty);
+                });
+                Menu(main, "pasteImageToolStripMenuItem");
+                listed = Rows(grid, "款号", "条码");
+                Menu(main, "tlsItemAdd");
+                grid.CancelEdit();
+                Menu(main, "tlsItemDelete");
+                AnswerFileDialog(file);
+                Menu(main, "导出为文件ToolStripMenuItem");
+                Menu(main, "tlsItemDeleteAll");
+                AnswerFileDialog(file);
+                Menu(main, "pasteOLEToolStripMenuItem");
+                again = Rows(grid, "款号", "条码");
+            }));
+            File.Delete(file);
+            Assert.True(messages.All(m => m.StartsWith("是否")), string.Join("\n", messages));
+            Assert.Contains("1001|69010010102", picked);
+            Assert.DoesNotContain(picked, r => r.EndsWith("|"));
+            Assert.Equal(picked, listed);
+            Assert.Equal(picked, again);
         }
     }
 }

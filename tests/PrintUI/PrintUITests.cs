@@ -60,40 +60,6 @@ namespace fendeVel.Tests.PrintUI
         }
 
         [Fact]
-        public void CatalogueItemsOfAClassReachTheGrid()
-        {
-            MainForm main = OpenMain();
-            try
-            {
-                using (frmSelItemInfo frm = new frmSelItemInfo(true))
-                {
-                    frm.SelectItemBackEvent += (SendData.SelectItemBack)Delegate.CreateDelegate(typeof(SendData.SelectItemBack), main, "selItemInfo_SelectItemBackEvent");
-                    frm.Show();
-                    TreeView tree = Get<TreeView>(frm, "tvCls");
-                    DataGridView items = Get<DataGridView>(frm, "dgvItem");
-                    // the first class holding at least two items
-                    TreeNode cls = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n =>
-                    {
-                        Call(frm, "tvCls_AfterSelect", tree, new TreeViewEventArgs(n));
-                        return items.Rows.Count >= 2;
-                    });
-                    items.ClearSelection();
-                    items.Rows[0].Selected = true;
-                    items.Rows[1].Selected = true;
-                    string[] chosen = { items.Rows[0].Cells["条码"].Value.ToString(), items.Rows[1].Cells["条码"].Value.ToString() };
-                    Call(frm, "btnOk_Click", frm, EventArgs.Empty);
-
-                    DataGridView grid = Get<DataGridView>(main, "dataGridView1");
-                    Assert.Equal(chosen, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["条码"].Value.ToString()).ToArray());
-                }
-            }
-            finally
-            {
-                main.Close();
-            }
-        }
-
-        [Fact]
         public void PartialItemNumberTypedInTheGridIsChosenInTheCodeChooser()
         {
             MainForm main = OpenMain();
@@ -190,7 +156,9 @@ namespace fendeVel.Tests.PrintUI
                 Call(frm, "Item_MouseMove", item, new MouseEventArgs(MouseButtons.Left, 0, 90, 41, 0));
                 Call(frm, "Item_MouseUp", item, new MouseEventArgs(MouseButtons.Left, 1, 90, 41, 0));
                 line = item.Bounds;
-                Get<ToolStripTextBox>(frm, "txtName").Text = name;
+                ToolStripTextBox box = Get<ToolStripTextBox>(frm, "txtName");
+                Assert.True(box.Bounds.Width >= 100);   // laid out where a click reaches it, so typing goes in
+                box.Text = name;
                 Call(frm, "tsbSaveAs_Click", frm, EventArgs.Empty);
                 Assert.Equal("条码模板设计 - " + name, frm.Text);
             }
@@ -222,6 +190,26 @@ namespace fendeVel.Tests.PrintUI
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        /// <summary>The default 价签 template's text fields (name, 零售价, price, item number) show on the design surface.</summary>
+        [Fact]
+        public void DefaultTemplateTextFieldsAreDrawnOnTheDesignSurface()
+        {
+            fendeVel.Tests.Print.MainFormPrintTests.Install();
+            using (frmPrintDesignV2 frm = new frmPrintDesignV2(PrintType.价签, "默认"))
+            {
+                frm.Show();
+                List<fendeVel.PrintDesign.UserEdit> texts = Get<List<Control>>(frm, "items").OfType<fendeVel.PrintDesign.UserEdit>()
+                    .Where(u => u.EditValue.repeatItemType == RepeatItemType.Text).ToList();
+                Assert.Equal(4, texts.Count);
+                foreach (fendeVel.PrintDesign.UserEdit edit in texts)
+                    using (Bitmap drawn = new Bitmap(edit.Width, edit.Height))
+                    {
+                        edit.DrawToBitmap(drawn, new Rectangle(0, 0, edit.Width, edit.Height));
+                        Assert.Contains(Enumerable.Range(0, edit.Width * edit.Height), i => Dark(drawn, i % edit.Width, i / edit.Width));
+                    }
             }
         }
 

@@ -549,8 +549,10 @@ namespace fendeVel.PricePrint
                 // The Substring drops the trailing comma, so "[A],[B]," is shown as "[A],[B]".
                 MessageBox.Show("条码：" + existBarcodes.Substring(0, existBarcodes.Length - 1) + "已经存在列表中，请重新选择！");
             }
-            // Rebinding makes the grid show the rows added to the shared list.
+            // Rebinding makes the grid show the rows added to the shared list. Under Mono the current
+            // cell is then open for editing, and its later commit would look the row's item up again.
             dataGridView1.DataSource = PrintItems.Instance.CurrentPrintItemInfoList;
+            dataGridView1.CancelEdit();
             _bManualChanged = true;
         }
 
@@ -796,6 +798,8 @@ namespace fendeVel.PricePrint
                 _bManualChanged = false;
                 dataGridView1.CurrentCell = null;
                 foreach (PrintItemInfo info in chosen) PrintItems.Instance.CurrentPrintItemInfoList.Remove(info);
+                // Mono opens the cell that becomes current for editing, with an empty box whose later commit blanked that row
+                dataGridView1.CancelEdit();
                 _bManualChanged = true;
             }
             catch (Exception ex)
@@ -841,6 +845,7 @@ namespace fendeVel.PricePrint
             _bManualChanged = false;
             PrintItems.Instance.CurrentPrintItemInfoList.AddDataTableToValue(inputTable);
             dataGridView1.DataSource = PrintItems.Instance.CurrentPrintItemInfoList;
+            dataGridView1.CancelEdit();
             _bManualChanged = true;
         }
         #endregion
@@ -861,6 +866,7 @@ namespace fendeVel.PricePrint
                         _bManualChanged = false;
                         PrintItemInfoList lstData = GetTextData2(odlg.FileName);
                         this.dataGridView1.DataSource = lstData;
+                        this.dataGridView1.CancelEdit();
                         _bManualChanged = true;
                     }
                 }

@@ -100,6 +100,8 @@ namespace fendeVel.PrintDesignV2
             // 
             this.txtName.Name = "txtName";
             this.txtName.Size = new System.Drawing.Size(100, 25);
+            // Mono lays the box out at its text box's own (zero) width, where no click reaches it
+            this.txtName.TextBox.MinimumSize = new System.Drawing.Size(100, 0);
             // 
             // toolStripSeparator1
             // 
