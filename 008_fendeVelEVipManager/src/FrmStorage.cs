@@ -258,7 +258,7 @@ namespace fendeVel.EVipManager
                         _model.residual_amt = (decimal.Parse(_model.residual_amt) + yuqsendAmt).ToString();
                     }
                 }
-                lbLeftMoney.Text = _model.residual_amt.ToString();
+                lbLeftMoney.Text = _model.residual_amt;
                 lbMoney.Text = sumMoney.ToString("#0.00");
                 lbTime.Text = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 lbMemo.Text = txtMemo.Text;

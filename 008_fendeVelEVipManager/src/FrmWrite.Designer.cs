@@ -350,12 +350,12 @@ namespace fendeVel.EVipManager
             // colChoose
             // 
             this.colChoose.DataPropertyName = "IsChoose";
-            this.colChoose.FalseValue = "0";
+            this.colChoose.FalseValue = false;
             this.colChoose.HeaderText = "选择";
             this.colChoose.Name = "colChoose";
             this.colChoose.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             this.colChoose.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
-            this.colChoose.TrueValue = "1";
+            this.colChoose.TrueValue = true;
             this.colChoose.Width = 60;
             // 
             // comflag

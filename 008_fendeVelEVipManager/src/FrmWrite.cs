@@ -109,6 +109,8 @@ namespace fendeVel.EVipManager
             tvVipType.Nodes.Add(rootNode);
 
             tvVipType.ExpandAll();
+            // As the Windows tree does on its own, the root starts selected (its AfterSelect only sets count).
+            tvVipType.SelectedNode = rootNode;
         }
 
         private void tvVipType_AfterSelect(object sender, TreeViewEventArgs e)
@@ -257,9 +259,9 @@ namespace fendeVel.EVipManager
             string cardNo = "";
             for (int i = 0; i < dgvVipInfo.RowCount; i++)
             {
-                // Only the first ticked row is written. Its cell must hold "1", which is the check
+                // Only the first ticked row is written. Its cell must hold true, which is the check
                 // column's TrueValue.
-                if (dgvVipInfo.Rows[i].Cells["colChoose"].Value.ToString() == "1")
+                if (dgvVipInfo.Rows[i].Cells["colChoose"].Value.Equals(true))
                 {
                     cardId = dgvVipInfo.Rows[i].Cells["colCardId"].Value.ToString();
                     cardNo = dgvVipInfo.Rows[i].Cells["colCardFlowno"].Value.ToString();
@@ -297,7 +299,7 @@ namespace fendeVel.EVipManager
             for (int i = 0; i < ListVipInfo.Count; i++)
             {
                 t_rm_vip_info vipInfo = ListVipInfo[i];
-                if (vipInfo.IsChoose.Equals("1"))
+                if (vipInfo.IsChoose)
                     return true;
 
             }
@@ -351,7 +353,7 @@ namespace fendeVel.EVipManager
             for (int i = 0; i < ListVipInfo.Count; i++)
             {
                 t_rm_vip_info vipInfo = ListVipInfo[i];
-                if (vipInfo.IsChoose.Equals("1"))
+                if (vipInfo.IsChoose)
                 {
                     // The list index is used as the grid row index. This and the select-all
                     // handler rely on grid row i being ListVipInfo[i].
@@ -413,7 +415,8 @@ namespace fendeVel.EVipManager
 
         private void SetTipText(string text)
         {
-            if (lbTipText.InvokeRequired)
+            // The form's own handle decides: a hidden child's handle may first be made on the load thread.
+            if (this.InvokeRequired)
             {
                 SetControlTextDelegate delgate = new SetControlTextDelegate(SetTipText);
                 this.Invoke(delgate,new object[]{text});
@@ -424,7 +427,7 @@ namespace fendeVel.EVipManager
         }
         private void SetControlVisible(bool value)
         {
-            if (pnShowTip.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 SetControlVisibleDelegate delgate = new SetControlVisibleDelegate(SetControlVisible);
                 this.Invoke(delgate, new object[] { value });
@@ -452,7 +455,7 @@ namespace fendeVel.EVipManager
                     break;
             }
             if (control == null) return;
-            if (control.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 SetControlEnableDelegate delgate = new SetControlEnableDelegate(SetControlEnable);
                 this.Invoke(delgate, new object[] { controlName,value });
@@ -559,7 +562,7 @@ namespace fendeVel.EVipManager
                 dgvVipInfo["colChoose", i].Value = value;
                 // The cell and the bound item are kept in step by index, so row i must be
                 // ListVipInfo[i].
-                ListVipInfo[i].IsChoose = value ? "1" : "0";
+                ListVipInfo[i].IsChoose = value;
             }
         }
         /// <summary>

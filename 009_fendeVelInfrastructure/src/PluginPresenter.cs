@@ -10,7 +10,7 @@ namespace fendeVel.Infrastructure
     {
         private IPluginView view;
         private Dictionary<string, string> _plugins;
-        private string pluginsPath = System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "\\plugins";
+        private string pluginsPath = System.IO.Path.Combine(System.AppDomain.CurrentDomain.SetupInformation.ApplicationBase, "plugins");
         public PluginPresenter(IPluginView view)
         {
             this.view = view;

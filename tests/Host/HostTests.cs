@@ -15,7 +15,8 @@ namespace fendeVel.Tests.Host
     public class HostTests
     {
         /// <summary>
-        /// Builds a one-class plug-in into the plugins folder the presenter scans.
+        /// Builds a one-class plug-in into the plugins folder the presenter scans. Like 008's, it calls the card
+        /// reader through the dllmap of its own .plg.config (Mono reads that file beside the path the plug-in was loaded from).
         /// </summary>
         private static void WriteProbePlugin()
         {
@@ -25,9 +26,13 @@ namespace fendeVel.Tests.Host
             options.ReferencedAssemblies.Add(typeof(IPlugin).Assembly.Location);
             var result = new CSharpCodeProvider().CompileAssemblyFromSource(options,
                 "public class Probe : fendeVel.Infrastructure.IPlugin {" +
+                " [System.Runtime.InteropServices.DllImport(\"mwrf32.dll\")] static extern short rf_beep(int icdev, int msec);" +
                 " public string PluginName { get { return \"探针\"; } }" +
-                " public void LoadPlugin() { System.AppDomain.CurrentDomain.SetData(\"probe\", \"loaded\"); } }");
+                " public void LoadPlugin() { try { rf_beep(0, 10); System.AppDomain.CurrentDomain.SetData(\"probe\", \"loaded\"); }" +
+                " catch (System.Exception e) { System.AppDomain.CurrentDomain.SetData(\"probe\", e.Message); } } }");
             Assert.False(result.Errors.HasErrors);
+            File.WriteAllText(Path.Combine(dir, "HostProbe.plg.config"), "<configuration><dllmap dll=\"mwrf32.dll\" target=\"libcardreader.so\" /></configuration>");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin", "plugins", "libcardreader.so"), Path.Combine(dir, "libcardreader.so"), true);
         }
 
         private static object Call(Form form, string name, params object[] args)

@@ -37,16 +37,21 @@ namespace fendeVel.Tests.Vip
             return Gfunc.DecryptMoney(SIString.TryStr(VipDriver.Sql("select residual_amt from t_rm_vip_info where card_id = @c", "@c", id)));
         }
 
-        /// <summary>Lists the members found by the keyword (all types) and ticks the one with card_id id.</summary>
-        static List<t_rm_vip_info> Search(VipDriver d, string key, string tick = null)
+        /// <summary>查询 with the keyword (the tree's root, all types, as the form starts), then a click on the 选择 box
+        /// of each member given and on its 会员ID cell (leaving the box commits the tick).</summary>
+        static List<t_rm_vip_info> Search(VipDriver d, string key, params string[] tick)
         {
-            TreeView tree = d.Get<TreeView>("tvVipType");
-            tree.SelectedNode = tree.Nodes[0];
             d.Get<TextBox>("txtKeyWord").Text = key;
             d.Click("btnSearch_Click");
             List<t_rm_vip_info> list = d.Get<List<t_rm_vip_info>>("_listVipInfo");
             Assert.True(list != null, string.Join(" | ", d.Messages));
-            if (tick != null) list.Single(v => v.card_id.Trim() == tick).IsChoose = "1";
+            DataGridView grid = d.Get<DataGridView>("dgvVipInfo");
+            foreach (string id in tick)
+            {
+                int row = list.FindIndex(v => v.card_id.Trim() == id);
+                GridMouse.Click(grid, grid.Columns["colChoose"].Index, row);
+                GridMouse.Click(grid, grid.Columns["colCardId"].Index, row);
+            }
             return list;
         }
 
@@ -57,19 +62,49 @@ namespace fendeVel.Tests.Vip
             d.Until(() => d.Messages.Count > before && d.Get<Control>("pnOperater").Enabled);
         }
 
+        /// <summary>Two ticked members are written in turn on the card on the reader (the second asks to overwrite
+        /// the first) and both are marked issued; 全选 ticks every row, and with nothing ticked 写卡 says so.</summary>
         [Fact]
-        public void IssueCard_WritesMemberIdOnBlankCardAndMarksIssued()
+        public void IssueCard_TickedRowsAreWrittenAndMarkedIssued_SelectAllTicksEveryRow()
         {
-            string id = Member(0);
+            string first = Member(0), second = Member(1);
             VipDriver.PutCard(null);
             using (var d = new VipDriver("会员发卡"))
             {
-                Search(d, id, id);
+                Search(d, "", first, second);
                 WriteCards(d);
-                Assert.Contains(d.Messages, m => m.Contains("写卡成功"));
+                d.Until(() => d.Messages.Count(m => m.Contains("写卡成功")) == 2 && d.Get<Control>("pnOperater").Enabled);
+                Assert.StartsWith("当前卡已被使用，卡号是：" + second, d.Messages.Single(m => m.StartsWith("当前卡已被使用")));
+
+                CheckBox all = d.Get<CheckBox>("chkAll");
+                all.Checked = true;
+                Assert.All(d.Get<List<t_rm_vip_info>>("_listVipInfo"), v => Assert.True(v.IsChoose));
+                all.Checked = false;
+                d.Messages.Clear();
+                d.Click("btnWriteMuch_Click");
+                Assert.Equal(new[] { "请选择需要写卡的卡号。" }, d.Messages);
             }
-            Assert.Equal(id, VipDriver.CardId());
-            Assert.Equal("1", ComFlag(id));
+            Assert.Equal(second, VipDriver.CardId());
+            Assert.Equal("1", ComFlag(first));
+            Assert.Equal("1", ComFlag(second));
+        }
+
+        /// <summary>A card type chosen in the tree lists its members (loaded on the form's worker thread).</summary>
+        [Fact]
+        public void CardTypeChosenInTheTreeListsItsMembers()
+        {
+            using (var d = new VipDriver("会员发卡"))
+            {
+                TreeView tree = d.Get<TreeView>("tvVipType");
+                TreeNode type = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "储值卡");
+                tree.SelectedNode = type;
+                // the load ends by enabling the grid (it holds the form's lock until then)
+                d.Until(() => d.Get<List<t_rm_vip_info>>("_listVipInfo") != null && d.Get<Control>("dgvVipInfo").Enabled);
+                List<t_rm_vip_info> list = d.Get<List<t_rm_vip_info>>("_listVipInfo");
+                Assert.NotEmpty(list);
+                Assert.All(list, v => Assert.Equal(type.Name, v.card_type.Trim()));
+                Assert.Equal(list.Count, d.Get<DataGridView>("dgvVipInfo").Rows.Count);
+            }
         }
 
         [Fact]
@@ -96,28 +131,43 @@ namespace fendeVel.Tests.Vip
             Assert.Equal("1", ComFlag(id));
         }
 
+        /// <summary>
+        /// A stored-value card with no balance yet, written with the member's id: 读卡 reads it, two top-ups each show
+        /// 充值成功 and are recorded once, with their bonus and payment, under the logged-in operator's branch.
+        /// </summary>
         [Fact]
-        public void TopUp_ReadsCardAndSavesAmountBonusAndPayment()
+        public void TopUp_ReadsCard_TwoTopUpsAreEachRecordedOnceForTheOperatorsBranch()
         {
-            string id = Member(0);
-            decimal before = Balance(id);
+            const string id = "88000077";
+            VipDriver.Sql("delete from t_rm_vip_savelist where card_id = @c", "@c", id);
+            VipDriver.Sql("delete from t_rm_vip_info where card_id = @c", "@c", id);
+            VipDriver.Sql("insert into t_rm_vip_info (card_id, card_no, card_type, vip_name, card_status, vip_start_date, vip_end_date, save_amt, " +
+                "acc_num, dec_num, consum_amt, consum_count, use_num, com_flag, branch_no, bth_flag) values (@c, @c, '02', '测试储值', '0', getdate(), " +
+                "dateadd(day, 365, getdate()), 0, 0, 0, 0, 0, 0, '1', '000101', '0')", "@c", id);
             VipDriver.PutCard(id);
             using (var d = new VipDriver("储值卡充值"))
             {
-                d.Click("btnRead_Click");
-                Assert.True(id == d.Get<Label>("lbCardNo").Text.Trim(), string.Join(" | ", d.Messages));
-                d.Get<TextBox>("txtStorMoney").Text = "100";
-                d.Click("txtStorMoney_Leave");
-                d.Get<ComboBox>("cbPayName").SelectedValue = "RMB";
-                d.Click("btnStorMoney_Click");
-                Assert.Contains("充值成功！", d.Messages);
+                TestConfig.LogIn("1002");
+                foreach (string amount in new[] { "100", "50" })
+                {
+                    d.Click("btnRead_Click");
+                    Assert.True(id == d.Get<Label>("lbCardNo").Text.Trim(), string.Join(" | ", d.Messages));
+                    d.Get<TextBox>("txtStorMoney").Text = amount;
+                    d.Click("txtStorMoney_Leave");
+                    d.Get<ComboBox>("cbPayName").SelectedValue = "RMB";
+                    d.Messages.Clear();
+                    d.Click("btnStorMoney_Click");
+                    Assert.Equal(new[] { "充值成功！" }, d.Messages);
+                    Assert.Equal("", d.Get<Label>("lbCardNo").Text);   // reset for the next card
+                }
             }
-            // The seed's bonus band for 100 (none when vip_sav_favouramt is "0") is added to the balance.
+            // The seed's bonus bands (none when vip_sav_favouramt is "0") are added to the balance.
             bool favour = SIString.TryStr(VipDriver.Sql("select sys_var_value from t_sys_system where sys_var_id = 'vip_sav_favouramt'")).Trim() != "0";
-            decimal bonus = favour ? SIString.TryDec(VipDriver.Sql("select favourable_amt from t_rm_vip_amt_set where low_amt <= 100 and high_amt >= 100")) : 0;
-            Assert.Equal(before + 100 + bonus, Balance(id));
-            string flow = VipDriver.Sql("select max(flow_no) from t_rm_vip_savelist where card_id = @c", "@c", id).ToString();
-            Assert.Equal(bonus, SIString.TryDec(VipDriver.Sql("select fav_amt from t_rm_vip_savelist where flow_no = @f", "@f", flow)));
+            Func<int, decimal> bonus = amt => favour ? SIString.TryDec(VipDriver.Sql("select favourable_amt from t_rm_vip_amt_set where low_amt <= @a and high_amt >= @a", "@a", amt)) : 0;
+            Assert.Equal(150 + bonus(100) + bonus(50), Balance(id));
+            Assert.Equal(2, Convert.ToInt32(VipDriver.Sql("select count(*) from t_rm_vip_savelist where card_id = @c and branch_no = '000101' and oper_id = '1002'", "@c", id)));
+            string flow = VipDriver.Sql("select min(flow_no) from t_rm_vip_savelist where card_id = @c", "@c", id).ToString();
+            Assert.Equal(bonus(100), SIString.TryDec(VipDriver.Sql("select fav_amt from t_rm_vip_savelist where flow_no = @f", "@f", flow)));
             Assert.Equal("RMB", VipDriver.Sql("select pay_way from t_rm_payflow where flow_no = @f", "@f", flow).ToString().Trim());
             Assert.Equal(100m, SIString.TryDec(VipDriver.Sql("select pay_amount from t_rm_payflow where flow_no = @f", "@f", flow)));
         }

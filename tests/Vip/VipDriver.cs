@@ -52,7 +52,9 @@ namespace fendeVel.Tests.Vip
                 if (!File.Exists(Path.Combine(loaded, "libcardreader.so")))
                     File.Copy(Path.Combine(bin, "libcardreader.so"), Path.Combine(loaded, "libcardreader.so"));
             }
-            Form = form ?? (Form)PluginManage.Resolve(plugins[pluginName]);
+            // A new window of the plug-in's registered type each time: the container hands out its last window while that
+            // is still referenced, and these drivers dispose theirs.
+            Form = form ?? (Form)Activator.CreateInstance(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(plugins[pluginName])).First(t => t != null));
             timer.Tick += delegate { Answer(); };
             timer.Start();
             Form.Show();

@@ -110,15 +110,15 @@ namespace fendeVel.EVipManager.MOD
         private bool _isNew;
 
         /// <summary>
-        /// Selection marker kept as "0" or another string rather than a bool.
+        /// Selection marker, a bool as the grid's check box cell commits it under Mono.
         /// </summary>
-        private string isChoose = "0";
+        private bool isChoose;
         /// <summary>
         /// Not nullable, so an unset value reads as DateTime.MinValue rather than null.
         /// </summary>
         private DateTime dtMakeTime;
 
-        public string IsChoose
+        public bool IsChoose
         {
             get
             {
