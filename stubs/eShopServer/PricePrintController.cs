@@ -88,11 +88,11 @@ namespace eShopServer
         {
             request = request ?? new LoginRequest();
             DataTable dt = Db.Query("t_sys_operator", "select oper_id, oper_name, oper_pw, branch_no, oper_status from t_sys_operator where oper_id = @id", "@id", request.oper_id ?? "");
-            if (dt.Rows.Count == 0 || (dt.Rows[0]["oper_pw"] as string ?? "") != (request.oper_pwd ?? ""))
+            DataRow row = dt.Rows.Count == 0 ? null : dt.Rows[0];
+            if (row == null || (row["oper_pw"] as string ?? "") != (request.oper_pwd ?? ""))
                 return new { success = false, message = "操作员编号或密码错误", data = (object)null };
-            if (dt.Rows[0]["oper_status"] as string != "1")
+            if (row["oper_status"] as string != "1")
                 return new { success = false, message = "操作员已停用", data = (object)null };
-            DataRow row = dt.Rows[0];
             return new { success = true, message = "", data = new LoginDTO { oper_id = (string)row["oper_id"], oper_name = row["oper_name"] as string, branch_no = row["branch_no"] as string } };
         }
         public object Logout(LogoutRequest request) { return Done(() => Proxy().Logout(request ?? new LogoutRequest())); }
