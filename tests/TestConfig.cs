@@ -9,6 +9,10 @@ using fendeVel.Infrastructure;
 using JalviNo.eShop.FrameWorkLib.Autofac;
 using JalviNo.eShop.FrameWorkLib.JsonNet;
 
+// One test at a time: Mono's System.Drawing and Windows Forms are not safe to use from two threads at once,
+// and the tests share the stand-ins' settings files.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace fendeVel.Tests
 {
     /// <summary>
