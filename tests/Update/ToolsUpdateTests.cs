@@ -13,7 +13,7 @@ using Xunit;
 namespace fendeVel.Tests.Update
 {
     /// <summary>
-    /// The updater stops every running fendeVel.Main, so these run alone, after the parallel tests.
+    /// The updater stops every running fendeVel.Main, so these run alone.
     /// </summary>
     [CollectionDefinition("ToolsUpdate", DisableParallelization = true)]
     public class ToolsUpdateCollection { }
