@@ -323,6 +323,41 @@ namespace fendeVel.Tests.Print
         }
 
         /// <summary>
+        /// In sub-code mode on the default edition, whose lists carry no barcodes: a typed item number's 选择子码
+        /// row has an empty 条码, and 确定 fills the row from the item's barcode.
+        /// </summary>
+        [Fact]
+        public void TypedItemNumberTakesItsBarcodeOnTheDefaultEdition()
+        {
+            ItemInput.ItemInputDriver.Sql("insert into t_bd_item_info (item_no, item_name, item_subno, item_clsno, main_supcust, sale_flag, status, sale_price, unit_no, build_date) values ('UT991', '测试条码', 'UT991', '0101', 'S001', '0', '1', 3.6, '件', getdate())");
+            ItemInput.ItemInputDriver.Sql("insert into t_bd_item_barcode (item_no, item_barcode) values ('UT991', '6990033000062')");
+            string[] rows = null, chooser = null;
+            List<string> messages = null;
+            try
+            {
+                messages = OnMain((main, grid) =>
+                {
+                    Field<CheckBox>(main, "checkIsColor").Checked = true;
+                    When("frmSelItemCode", frm =>
+                    {
+                        chooser = Rows(Field<DataGridView>(frm, "dgvCode"), "款号", "条码");
+                        Call(frm, "btnOk_Click", frm, EventArgs.Empty);
+                    });
+                    Type(main, grid, "UT991");
+                    rows = Rows(grid, "款号", "商品名称", "条码", "零售价");
+                });
+            }
+            finally
+            {
+                ItemInput.ItemInputDriver.Sql("delete from t_bd_item_barcode where item_no = 'UT991'");
+                ItemInput.ItemInputDriver.Sql("delete from t_bd_item_info where item_no = 'UT991'");
+            }
+            Assert.Empty(messages);
+            Assert.Equal(new[] { "UT991|" }, chooser);
+            Assert.Equal(new[] { "UT991|测试条码|6990033000062|3.60" }, rows);
+        }
+
+        /// <summary>
         /// 从商品档案 in sub-code mode: the rows of a class come with their barcodes; 增加 then opens no chooser
         /// for them; 导出款号 and 导入 give the same rows back.
         /// </summary>

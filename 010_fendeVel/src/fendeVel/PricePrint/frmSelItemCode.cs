@@ -77,6 +77,12 @@ namespace fendeVel.PricePrint
             string barcode = row.Table.Columns.Contains("item_barcode") ? row["item_barcode"].ToString().Trim() : "";
             if (mmode == "BARCODE")
             {
+                if (barcode == "" && itemNo != "")
+                {
+                    // 列表行不带条码时（非服装版），按款号取该商品的条码
+                    DataTable codes = new GetItemInfoBll().itemBarcode(itemNo);
+                    barcode = (codes != null && codes.Rows.Count > 0) ? codes.Rows[0]["item_barcode"].ToString().Trim() : "";
+                }
                 retStr = barcode;
             }
             else if (IsBarcodeList && barcode != "")
