@@ -49,7 +49,7 @@ namespace fendeVel.Infrastructure.ApiService
                 StringBuilder sb = new StringBuilder();
                 foreach (var k in p)
                 {
-                    sb.Append(string.Format("{0}={1}&", k.Key, k.Value));
+                    sb.Append(string.Format("{0}={1}&", Uri.EscapeDataString(k.Key), Uri.EscapeDataString(k.Value ?? "")));
                 }
                 return sb.ToString().TrimEnd('&');
             }
