@@ -56,7 +56,7 @@ namespace fendeVel.NordeVel.DataAccess
                             // Compares only the first four characters. A sheet whose branch starts
                             // with '0000' matches any store, and a caller passing a '0000' branch
                             // sees every sheet.
-                            strSql += " and (left(branch_no,4) = left(@branch_no,4) or '0000'=left(@branch_no,4))";
+                            strSql += " and (left(branch_no,4) = left(@branch_no,4) or '0000'=left(branch_no,4) or '0000'=left(@branch_no,4))";
                             command.Parameters.AddWithValue("@branch_no", request.branch_no);
                         }
                         //使用标志
