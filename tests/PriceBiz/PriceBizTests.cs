@@ -163,6 +163,10 @@ namespace fendeVel.Tests.PriceBiz
             var kw = ItemInfoQuery.ItemInfoQueryByKeyWord("", false, "6901", Branch, false); // barcode part
             Assert.Equal(new[] { "1001", "1002" }, Col(kw, "item_no").OrderBy(x => x));
             Assert.Equal(2, Load(kw).Count);
+            // the clothing edition's item-level text: b is the supplier there, barcodes are ba
+            string clothing = TestConfig.EditionName("006_fendeVelNordeVel/src/DataAccess/ItemInfoAppService.cs");
+            if (api) TestConfig.SetForServer("version", clothing); else TestConfig.Set("version", clothing);
+            Assert.Equal(new[] { "1001", "1002" }, Col(ItemInfoQuery.ItemInfoQueryByKeyWord("", false, "6901", Branch, false), "item_no").OrderBy(x => x));
         }
 
         [Theory, InlineData(false), InlineData(true)]
@@ -187,10 +191,10 @@ namespace fendeVel.Tests.PriceBiz
         public void NewItemsAndDefaultDateWindow(bool api)
         {
             Use(api);
-            // bi_auto_new_set "1/30": built within 1 day (2001; 2002 is 2 days old, 1001 3 days)
+            // bi_auto_new_set "1/30": built within 30 days (1002 is 40 days old)
             var items = NewItemInfoQuery.GetItemInfos(Branch);
-            Assert.Equal(new[] { "2001" }, Col(items, "item_no"));
-            Assert.Single(Load(items));
+            Assert.Equal(new[] { "1001", "2001", "2002" }, Col(items, "item_no").OrderBy(x => x));
+            Assert.Equal(3, Load(items).Count);
             Assert.Equal(30, GetQueryDay.GetQueryDayCommand());
         }
 

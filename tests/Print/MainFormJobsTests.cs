@@ -117,7 +117,7 @@ namespace fendeVel.Tests.Print
             Assert.Equal(items.Split(','), found);
         }
 
-        /// <summary>新品: the items built within the seed's new-item days (2001, built yesterday) reach the grid, older ones don't.</summary>
+        /// <summary>新品: the items built within the seed's new-item days (30: 2001 and 1001) reach the grid, older ones (1002) don't.</summary>
         [Fact]
         public void NewItemsReachTheGrid()
         {
@@ -129,7 +129,7 @@ namespace fendeVel.Tests.Print
             });
             Assert.Empty(messages);
             Assert.Contains("2001", found);
-            Assert.DoesNotContain("1001", found);
+            Assert.Contains("1001", found);
             Assert.DoesNotContain("1002", found);
         }
 

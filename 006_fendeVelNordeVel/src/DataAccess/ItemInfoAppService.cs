@@ -163,14 +163,14 @@ where sys_var_id='bi_auto_new_set_pi'
                             throw new Exception("没有定义新品参数!");
                         }
                         string[] newItemsDefines = null;
-                        // index picks both which SQL variant runs and which element of the split
-                        // setting is sent as @daynum. For a setting "7/30", index 0 runs the
-                        // build-date query with 7 days.
+                        // index picks which SQL variant runs, and the second element of the split
+                        // setting is sent as @daynum. For a setting "1/30", index 0 runs the
+                        // build-date query with 30 days.
                         int index = -1;
                         for (int i = 0; i < newItemDefinesDt.Rows.Count; i++)
                         {
-                            newItemsDefines = GetNewItemDefine(newItemDefinesDt.Rows[0]["sys_var_value"]);
-                            if (newItemsDefines != null || newItemsDefines.Length > 1)
+                            newItemsDefines = GetNewItemDefine(newItemDefinesDt.Rows[i]["sys_var_value"]);
+                            if (newItemsDefines != null && newItemsDefines.Length > 1)
                             {
                                 index = i;
                                 break;
@@ -251,7 +251,6 @@ convert(varchar(10),getdate(),121) as print_date,a.memo
 	       		 a.item_no,
 	      		 a.item_subno,
 			base_price = dbo.fn_get_item_price(a.item_no,'base_price',@branch_no,'0'),
-a.item_brandname,
 a.item_subname,
 a.status,
 a.item_rem,
@@ -264,7 +263,6 @@ a.shipment_spec,
 					 vip_price = dbo.fn_get_item_price(a.item_no,'vip_price',@branch_no,'0'),
                      price = dbo.fn_get_item_price(a.item_no,'price',@branch_no,'0'),   
                      sale_price = dbo.fn_get_item_price(a.item_no,'sale_price',@branch_no,'0'),
-                    a.item_brand,
                     item_brandname=(select s.item_brandname from  t_bd_item_brand s where s.item_brand=a.item_brand),
 	     		    (select top 1 m.work_date from t_pm_sheet_master m,t_pm_sheet_detail d where m.sheet_no = d.sheet_no and
 	     		    m.trans_no = 'PI' and 
@@ -278,16 +276,15 @@ a.shipment_spec,
                      c.sub_no as sub_no,
                     convert(varchar(10),a.build_date,121) as build_date,
                     convert(varchar(10),getdate(),121) as print_date,a.memo
-                     getdate() as print_date,a.memo
 			FROM   t_bd_item_info a,t_bd_supcust_info c
 	     		
-			WHERE  a.item_no = b.item_no  and a.main_supcust=c.supcust_no and supcust_flag='S') t
+			WHERE  a.main_supcust=c.supcust_no and supcust_flag='S') t
 where  DATEDIFF( day, IsNull(t.work_date,'1900-01-01'), GetDate() ) <= @daynum";
                         }
                         // The day count is passed as the string taken from the setting, and SQL
                         // Server converts it for the DATEDIFF comparison. A non-numeric value
                         // fails at Fill.
-                        cmd.Parameters.AddWithValue("@daynum", newItemsDefines[index]);
+                        cmd.Parameters.AddWithValue("@daynum", newItemsDefines[1]);
                         cmd.Parameters.AddWithValue("@branch_no", branchNo);
                         cmd.CommandText = sql;
                         result = new DataTable();
@@ -445,6 +442,7 @@ where b1.approve_flag = '1' and b1.start_date <= GETDATE() and b1.end_date >= GE
 LEFT JOIN (SELECT item_no as item_no1, SUM(isnull(min_qty,0))min_qty,SUM(isnull(max_qty,0))max_qty  FROM t_im_stock_target 
  WHERE branch_no LIKE @branch_no+'%'  GROUP BY item_no) d
 ON a.item_no=d.item_no1
+LEFT JOIN t_pc_branch_price k with(nolock) ON branch_no = @branch_no AND k.item_no = a.item_no 
  left join (SELECT m.supcust_no,sup_name,m.item_no AS item_no1 FROM t_bd_branch_mainsup m left join t_bd_supcust_info i on i.supcust_no = m.supcust_no 
  where branch_no=@branch_no) x  on a.item_no=x.item_no1
 ,t_bd_supcust_info b
@@ -877,6 +875,8 @@ where b1.approve_flag = '1' and b1.start_date <= GETDATE() and b1.end_date >= GE
 
                         if (!string.IsNullOrEmpty(request.keyword))
                         {
+                            // The colour text for ProductType 6 joins barcodes as b, the other texts join them as ba.
+                            string barcodeAlias = (request.is_color.HasValue && request.is_color.Value.Equals(true) && fendeVel.Infrastructure.RetailGlobal.ProductType == 6) ? "b" : "ba";
                             // Keyword narrowing for ProductType 7 follows the same rules as
                             // QueryItemNo. A 13-character keyword without Chinese is an exact code
                             // match. Chinese text searches the names. Other text searches codes.
@@ -919,15 +919,15 @@ where b1.approve_flag = '1' and b1.start_date <= GETDATE() and b1.end_date >= GE
                             }
                             else if (version == "思迅eShop服装管理系统5")
                             {
-                                // The version-5 text joins barcodes as b, so the barcode condition
-                                // must use b here and ba in the other branch.
+                                // The barcode condition uses the alias under which the chosen
+                                // text joins barcodes.
                                 sql +=
                                 "AND (a.item_no LIKE @keyWord" +
                                 " OR a.item_subno LIKE @keyWord" +
                                 " OR a.item_name LIKE @keyWord" +
                                 " or a.item_subname like @keyWord" +
                                 " or a.item_rem like @keyWord" +
-                                "  or b.item_barcode LIKE @keyWord)";
+                                "  or " + barcodeAlias + ".item_barcode LIKE @keyWord)";
                                 cmd.Parameters.AddWithValue("@keyWord", "%" + request.keyword + "%");
                             }
                             else
@@ -938,7 +938,7 @@ where b1.approve_flag = '1' and b1.start_date <= GETDATE() and b1.end_date >= GE
                                 " OR a.item_name LIKE @keyWord" +
                                 " or a.item_subname like @keyWord" +
                                 " or a.item_rem like @keyWord" +
-                                "  or ba.item_barcode LIKE @keyWord)";
+                                "  or " + barcodeAlias + ".item_barcode LIKE @keyWord)";
                                 cmd.Parameters.AddWithValue("@keyWord", "%" + request.keyword + "%");
                             }
                         }
