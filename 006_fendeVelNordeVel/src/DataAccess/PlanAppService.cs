@@ -111,7 +111,7 @@ namespace fendeVel.NordeVel.DataAccess
                                 {
                                     cmd.Parameters.Add(new SqlParameter("@usedate", SqlDbType.DateTime));
                                     cmd.Parameters["@usedate"].SqlValue = usedate;
-                                    cmd.Parameters["@usedate"].Value = usedate;
+                                    cmd.Parameters["@usedate"].Value = usedate.HasValue ? (object)usedate.Value : DBNull.Value;
                                 }
 
                                 cmd.CommandText = sql;
@@ -405,7 +405,7 @@ where a.RowId=1";
                                 {
                                     cmd.Parameters.Add(new SqlParameter("@usedate", SqlDbType.DateTime));
                                     cmd.Parameters["@usedate"].SqlValue = usedate;
-                                    cmd.Parameters["@usedate"].Value = usedate;
+                                    cmd.Parameters["@usedate"].Value = usedate.HasValue ? (object)usedate.Value : DBNull.Value;
                                 }
 
                                 cmd.CommandText = sql;
