@@ -44,7 +44,7 @@ namespace fendeVel.NordeVel.DataAccess
     /// </summary>
     public string QuerySysValById(string sysVarId, string defaultVal=null,string branchNo=null)
     {
-      DataTable dt = this.QuerySettings( String.Empty,sysVarId);
+      DataTable dt = this.QuerySettings( branchNo,sysVarId);
       if (dt == null || dt.Rows.Count==0)
       {
         return defaultVal;
