@@ -56,7 +56,7 @@ namespace fendeVel.NordeVel
             // An empty or null branch is sent as "ALL".
             _branch_no = string.IsNullOrEmpty(branch_no) ? "ALL" : branch_no;
             // When no date is given, the current time is used as use_date.
-            _spec_dt = string.IsNullOrEmpty(spec_dt) ? DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") : spec_dt;
+            _spec_dt = string.IsNullOrEmpty(spec_dt) ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : spec_dt;
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace fendeVel.NordeVel
             _isgetcolor = isGetColor;
             _branch_no = string.IsNullOrEmpty(branch_no) ? "ALL" : branch_no;
             _type = type;
-            _spec_dt = string.IsNullOrEmpty(spec_dt) ? DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") : spec_dt;
+            _spec_dt = string.IsNullOrEmpty(spec_dt) ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : spec_dt;
             _showeliminate = showeliminate;
         }
 
@@ -81,7 +81,7 @@ namespace fendeVel.NordeVel
             _isgetcolor = isGetColor;
             _keyWord = keyWord;
             _branch_no = string.IsNullOrEmpty(branch_no) ? "ALL" : branch_no;
-            _spec_dt = string.IsNullOrEmpty(spec_dt) ? DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") : spec_dt;
+            _spec_dt = string.IsNullOrEmpty(spec_dt) ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : spec_dt;
             _showeliminate = showeliminate;
         }
         /// <summary>
@@ -106,7 +106,7 @@ namespace fendeVel.NordeVel
             : this(className, isGetColor, branch_no, showeliminate, "")
         {
             itemno = itemnos;
-            _spec_dt = string.IsNullOrEmpty(spec_dt) ? DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") : spec_dt;
+            _spec_dt = string.IsNullOrEmpty(spec_dt) ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : spec_dt;
             _showeliminate = showeliminate;
         }
 
