@@ -61,8 +61,8 @@ namespace fendeVel.EVipManager.BLL
                 {
                     ShowVipInfoCountHandle(dt);
                 }
-                // GetListByTableView catches its own errors and returns the rows it converted
-                // before the failure, so this list can be partial.
+                // GetListByTableView logs a row conversion error and returns an empty list,
+                // never a partial one.
                 list = GetListByTableView(dt);
             }
             catch (Exception ex)
@@ -473,6 +473,7 @@ namespace fendeVel.EVipManager.BLL
             catch (Exception ex)
             {
                 LogHelper.GetLogger("Vip").Error(ex);
+                list.Clear();
             }
             return list;
         }
