@@ -102,8 +102,9 @@ namespace fendeVel.EVipManager.BLL
                 msg = resultDTO.message;
                 return resultDTO.Result;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                msg = ex.Message;
                 return new string[] { "" };
             }
         }
