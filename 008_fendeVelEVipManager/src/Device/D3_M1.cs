@@ -251,7 +251,7 @@ namespace fendeVel.EVipManager.Device
             }
             else
             {
-                if (dc_load_key(_hDev, 0, 2, _DevRwPass) != 0)
+                if (dc_load_key(_hDev, 0, 2, keyPass ?? _DevRwPass) != 0)
                 {
                     throw new ApplicationException("载入密码失败");
                 }
@@ -434,7 +434,10 @@ namespace fendeVel.EVipManager.Device
                 int result = -1;
                 PrepareRwCard();
 
-                string sdata = string.Empty;
+                StringBuilder sbuf = new StringBuilder(64);
+                // 读取绝对块地址9的数据，金额
+                result = dc_read(_hDev, 9, sbuf);
+                string sdata = sbuf.ToString();
 
                 if (result != 0)
                 {
@@ -475,7 +478,10 @@ namespace fendeVel.EVipManager.Device
                 string amountData = null;
                 PrepareRwCard();
 
-                string cars = string.Empty;
+                StringBuilder sbuf = new StringBuilder(64);
+                // 读取绝对块地址8的数据，卡号
+                result = dc_read(_hDev, 8, sbuf);
+                string cars = sbuf.ToString().Trim();
 
                 if (result != 0)
                 {
