@@ -90,9 +90,9 @@ namespace fendeVel.EVipManager.Device
             }
             catch(Exception )
             {
+                lngstat = -1;
             }
-            // A native exception is swallowed and the last status is returned, which may be 0 when
-            // HCE300_Open itself threw.
+            // A native exception is reported as -1; otherwise the last status is returned.
             return lngstat;
         }
 
