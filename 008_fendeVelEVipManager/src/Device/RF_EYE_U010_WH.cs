@@ -615,14 +615,19 @@ namespace fendeVel.EVipManager.Device
                 }
                 else
                 {
+                    nResult = rf_changeb3(_hDev, 2, _KeyPassNull, 0x00, 0x00, 0x00, 0x1, 0x00, _KeyPassNull);
                     if (nResult != 0)
                     {
                         throw new ApplicationException("还原出厂读写密码失败!");
                     }
                     data = new byte[16];
                     nResult = rf_write(_hDev, 8, data);
-                    nResult = rf_write(_hDev, 9, data);
-                    nResult = rf_write(_hDev, 10, data);
+                    if (nResult == 0) nResult = rf_write(_hDev, 9, data);
+                    if (nResult == 0) nResult = rf_write(_hDev, 10, data);
+                    if (nResult != 0)
+                    {
+                        throw new ApplicationException("清空卡数据失败!");
+                    }
                 }
                 rf_beep(_hDev, 10);
             }
