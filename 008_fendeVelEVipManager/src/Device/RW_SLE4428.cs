@@ -131,7 +131,7 @@ namespace fendeVel.EVipManager.Device
         {
             int icdev = getcardInfo();
 
-            System.Text.StringBuilder buf = new System.Text.StringBuilder();
+            System.Text.StringBuilder buf = new System.Text.StringBuilder(33);
 
             string msg;
             if (srd_4428(icdev, Convert.ToInt16("20", 16), Convert.ToInt16("20", 16), buf) != 0)
@@ -327,7 +327,6 @@ namespace fendeVel.EVipManager.Device
                 ic_exit(icdev);
                 throw new ApplicationException("写卡失败!");
             }
-            ic_exit(icdev);
             return true;
         }
 
@@ -352,7 +351,7 @@ namespace fendeVel.EVipManager.Device
         public string GetCardPass()
         {
             int icdev = getcardInfo();
-            System.Text.StringBuilder ReadBuf = new System.Text.StringBuilder();
+            System.Text.StringBuilder ReadBuf = new System.Text.StringBuilder(33);
             if (srd_4428(icdev, Convert.ToInt16("40", 16), Convert.ToInt16("20", 16), ReadBuf) != 0)
             {
                 dv_beep(icdev, 20);
@@ -381,7 +380,7 @@ namespace fendeVel.EVipManager.Device
         public void SetCardPass(string cardId, string password)
         {
             int icdev = getcardInfo();
-            System.Text.StringBuilder stCardId = new System.Text.StringBuilder();
+            System.Text.StringBuilder stCardId = new System.Text.StringBuilder(33);
             if (srd_4428(icdev, Convert.ToInt16("20", 16), Convert.ToInt16("20", 16), stCardId) != 0)
             {
                 dv_beep(icdev, 20);
@@ -431,7 +430,7 @@ namespace fendeVel.EVipManager.Device
         {
             int icdev = getcardInfo();
 
-            System.Text.StringBuilder ReadBuf = new System.Text.StringBuilder();
+            System.Text.StringBuilder ReadBuf = new System.Text.StringBuilder(33);
             if (srd_4428(icdev, Convert.ToInt16("60", 16), Convert.ToInt16("20", 16), ReadBuf) != 0)
             {
                 dv_beep(icdev, 20);
@@ -478,7 +477,7 @@ namespace fendeVel.EVipManager.Device
                 return;
             }
 
-            System.Text.StringBuilder stCardId = new System.Text.StringBuilder();
+            System.Text.StringBuilder stCardId = new System.Text.StringBuilder(33);
             if (srd_4428(icdev, Convert.ToInt16("20", 16), Convert.ToInt16("20", 16), stCardId) != 0)
             {
                 dv_beep(icdev, 20);
@@ -514,7 +513,7 @@ namespace fendeVel.EVipManager.Device
             {
                 dv_beep(icdev, 20);
                 ic_exit(icdev);
-                return;
+                throw new ApplicationException("写卡失败!");
             }
             ic_exit(icdev);
         }
@@ -650,7 +649,7 @@ namespace fendeVel.EVipManager.Device
                     return false;
                 }
 
-                System.Text.StringBuilder stCardId = new System.Text.StringBuilder();
+                System.Text.StringBuilder stCardId = new System.Text.StringBuilder(33);
                 if (srd_4428(icdev, Convert.ToInt16("20", 16), Convert.ToInt16("20", 16), stCardId) != 0)
                 {
                     throw new ApplicationException("读卡号失败!不能写卡!");
@@ -682,9 +681,6 @@ namespace fendeVel.EVipManager.Device
                 {
                     return false;
                 }
-            }
-            catch (Exception)
-            {
             }
             finally
             {
