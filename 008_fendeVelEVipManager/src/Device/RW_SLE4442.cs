@@ -221,7 +221,7 @@ namespace fendeVel.EVipManager.Device
             Int32 icDev = this.getcardInfo();
 
             #region 读卡号
-            StringBuilder readMsg = new StringBuilder();
+            StringBuilder readMsg = new StringBuilder(33);
             //读取卡号信息
             if (srd_4442(icDev, 0x20, 32, readMsg) != 0)
             {
@@ -414,7 +414,7 @@ namespace fendeVel.EVipManager.Device
             Int32 icdev = this.getcardInfo();
 
             #region 读卡密码
-            StringBuilder readMsg = new StringBuilder();
+            StringBuilder readMsg = new StringBuilder(33);
 
             if (srd_4442(icdev, 0x40, 32, readMsg) != 0)
             {
@@ -462,7 +462,7 @@ namespace fendeVel.EVipManager.Device
             try
             {
                 #region 读卡号
-                StringBuilder readMsg = new StringBuilder();
+                StringBuilder readMsg = new StringBuilder(33);
                 string sKey;
                 //读取卡号信息
                 if (srd_4442(icdev, 0x20, 32, readMsg) != 0)
@@ -540,7 +540,7 @@ namespace fendeVel.EVipManager.Device
             Int32 icDev = this.getcardInfo();
 
             #region 读余额
-            StringBuilder readMsg = new StringBuilder();
+            StringBuilder readMsg = new StringBuilder(33);
 
             //读取卡余额
             if (srd_4442(icDev, 0x60, 32, readMsg) != 0)
@@ -617,7 +617,7 @@ namespace fendeVel.EVipManager.Device
             }
 
             #region 读卡号
-            StringBuilder readMsg = new StringBuilder();
+            StringBuilder readMsg = new StringBuilder(33);
 
             //读取卡号信息
             if (srd_4442(icdev, 0x20, 32, readMsg) != 0)
@@ -674,7 +674,7 @@ namespace fendeVel.EVipManager.Device
                 dv_beep(icdev, 20);
 
                 ic_exit(icdev);
-                return;
+                throw new ApplicationException("写卡余额失败!");
             }
             #endregion	
 
@@ -772,7 +772,7 @@ namespace fendeVel.EVipManager.Device
             passRw.Append(s1);
             StringBuilder hexRwPass = new StringBuilder();
             asc_hex(passRw, hexRwPass, 3);
-            byte[] rwPass = System.Text.ASCIIEncoding.Default.GetBytes(hexRwPass.ToString());
+            byte[] rwPass = new byte[] { 0xFF, 0xFF, 0xFF };
 
             //校验密码
             if (csc_4442(icdev, (3), rwPass) != 0)
@@ -813,7 +813,6 @@ namespace fendeVel.EVipManager.Device
             }
             #endregion
 
-            ic_exit(icdev);
             return true;
         }
 
@@ -981,7 +980,7 @@ namespace fendeVel.EVipManager.Device
                 }
 
                 #region 读卡内卡号，用于验证操作卡与卡内信息是否一致
-                StringBuilder readMsg = new StringBuilder();
+                StringBuilder readMsg = new StringBuilder(33);
                 //读取卡号信息
                 if (srd_4442(icdev, 0x20, 32, readMsg) != 0)
                 {
