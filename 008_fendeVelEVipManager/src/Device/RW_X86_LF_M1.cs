@@ -43,6 +43,8 @@ namespace fendeVel.EVipManager.Device
                 byte[] buffer = new byte[0x10];
                 string str = null;
                 this.PrepareRwCard();
+                lf_exit(this._hDev);
+                this._hDev = -1;
                 str = this.GetCardId();
                 if (!str.Equals(cardId.Trim(), StringComparison.InvariantCultureIgnoreCase))
                 {
@@ -222,7 +224,7 @@ namespace fendeVel.EVipManager.Device
                     lf_exit(num);
                     throw new ApplicationException("初始化读卡器接口失败!");
                 }
-                this._PortNum = port2;
+                this._PortNum = Convert.ToInt16((int) (port2 + 1));
                 this._BaudRate = baudrate;
                 this._DevRwPass = new byte[] { 0xff, 0xff, 0xff, 0xff, 0xff, 0xff };
                 if (!string.IsNullOrEmpty(devRwPass))
