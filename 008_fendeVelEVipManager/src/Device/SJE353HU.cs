@@ -75,12 +75,12 @@ namespace fendeVel.EVipManager.Device
         }
 
         /// <summary>
-        /// Does not call close_com, so the serial port opened by Init_com stays open after this
-        /// call.
+        /// Calls close_com to release the serial port opened by Init_com.
         /// </summary>
         public Int64 CloseMag()
         {
             Int64 lngstat = 1;
+            close_com();
             return lngstat;
         }
          
