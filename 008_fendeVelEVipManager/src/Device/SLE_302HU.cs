@@ -42,9 +42,9 @@ namespace fendeVel.EVipManager.Device
             Int64 lngstat = 1;
             try
             {
-                // The builder starts with its default capacity, which bounds how much track data
+                // The builder is given a capacity that bounds how much track data
                 // the driver can return through it.
-                StringBuilder rdata = new StringBuilder();
+                StringBuilder rdata = new StringBuilder(1024);
                 lngstat = Rcard(rdata, fendeVel.Infrastructure.SIString.TryInt(track));
                 data = rdata.ToString();
             }
