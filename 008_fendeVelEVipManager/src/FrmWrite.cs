@@ -186,6 +186,10 @@ namespace fendeVel.EVipManager
                 catch (Exception exc)
                 {
                     LogHelper.GetLogger("Vip").Error(exc);
+                    SetControlVisible(false);
+                    SetControlEnable("pnCondition", true);
+                    SetControlEnable("pnOperater", true);
+                    SetControlEnable("dgvVipInfo", true);
                     MessageBox.Show(exc.Message);
                 }
                 finally
