@@ -76,8 +76,11 @@ namespace fendeVel.Infrastructure
                 if (hw != null)
                 {
                     StringBuilder result = new StringBuilder();
-                    StreamReader respStream = new StreamReader(hw.GetResponseStream(), Encoding.UTF8);
-                    result.Append(respStream.ReadToEnd());
+                    using (hw)
+                    using (StreamReader respStream = new StreamReader(hw.GetResponseStream(), Encoding.UTF8))
+                    {
+                        result.Append(respStream.ReadToEnd());
+                    }
                     throw new Exception(result.ToString());
                 }
                 else
