@@ -439,30 +439,16 @@ namespace fendeVel.Infrastructure
 
             if (directory.Exists)
             {
-                var files = directory.GetFiles();
+                var files = directory.GetFiles("*", SearchOption.AllDirectories);
 
                 if (files.Length < MaxLogCount)
                     return;
 
-                List<int> filenames = new List<int>();
-
-                for (int i = 0; i < files.Length; i++)
-                {
-                    var str = Path.GetFileNameWithoutExtension(files[i].Name);
-
-                    int value;
-                    if (int.TryParse(str, out value))
-                    {
-                        filenames.Add(value);
-                    }
-                }
-
-                filenames.Sort();
+                List<FileInfo> filenames = files.OrderBy(f => f.LastWriteTime).ToList();
 
                 for (int i = 0; i < filenames.Count - MaxLogCount; i++)
                 {
-                    var path = Path.Combine(LogDirectory, filenames[i].ToString() + ".txt");
-                    File.Delete(path);
+                    filenames[i].Delete();
                 }
             }
         }
