@@ -188,7 +188,7 @@ namespace fendeVel.PricePrint
             columnList.Add(CreateNewColumn("item_name", "商品名称", "商品名称", true, 180, false));
             columnList.Add(CreateNewColumn("item_barcode", "条码", "条码", true, 130, false));
             columnList.Add(CreateNewColumn("color_name", "花色", "花色", true, 100, false));
-            columnList.Add(CreateNewColumn("print_date", "尺码", "尺码", true, 100, false));
+            columnList.Add(CreateNewColumn("size_code", "尺码", "尺码", true, 100, false));
             return columnList.ToArray();
         }
 
