@@ -62,8 +62,8 @@ where sys_var_id='bi_auto_new_set_pi'
                         int flagIndex = -1;
                         for (int i = 0; i < t.Rows.Count; i++)
                         {
-                            defines = GetNewItemDefine(t.Rows[0]["sys_var_value"]);
-                            if (defines != null || defines.Length > 1)
+                            defines = GetNewItemDefine(t.Rows[i]["sys_var_value"]);
+                            if (defines != null && defines.Length > 1)
                             {
                                 flagIndex = i;
                                 break;
@@ -78,7 +78,7 @@ where sys_var_id='bi_auto_new_set_pi'
                         }
 
                         string sql = "";
-                        // flagIndex picks both the SQL text and the element of defines used as
+                        // flagIndex picks the SQL text, and the second element of defines is used as
                         // @daynum. At index 0 an item is new when its build_date is within @daynum
                         // days of today. Otherwise it is new when its first approved PI sheet
                         // falls within that window.
@@ -199,13 +199,13 @@ a.shipment_spec,
 			FROM   t_bd_item_info a,
 	     			 t_bd_item_barcode b
 			WHERE  a.item_no = b.item_no ) t,t_bd_item_barcode t2
-where  DATEDIFF( day, IsNull(t.work_date,'1900-01-01'), GetDate() ) <= @daynum";
+where  t.item_no = t2.item_no and DATEDIFF( day, IsNull(t.work_date,'1900-01-01'), GetDate() ) <= @daynum";
                         }
 
                         // @daynum goes in as the text of one setting piece, and SQL Server
                         // converts it for the comparison with DATEDIFF. For example, "1/30" splits
                         // into {"1","30"}, so index 1 gives 30 days.
-                        cmm.Parameters.AddWithValue("@daynum", defines[flagIndex]);
+                        cmm.Parameters.AddWithValue("@daynum", defines[1]);
                         cmm.Parameters.AddWithValue("@branch_no", _branch_no);
                         cmm.CommandText = sql;
                         _iteminfos = new DataTable();
