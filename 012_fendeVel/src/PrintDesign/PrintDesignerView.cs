@@ -136,7 +136,7 @@ namespace fendeVel.PrintDesign
                        // This encode is only run to set b.EncodedValue, whose length becomes the
                        // bitmap width of the real encode below. b is a shared field, so without
                        // this call the width would come from whichever barcode was encoded last.
-                       using (Image image = b.Encode(BarcodeLib.TYPE.CODE128, s))
+                       using (Image image = b.Encode(item.Style.BarcodeType, s))
                        {
                        }
 
@@ -193,7 +193,7 @@ namespace fendeVel.PrintDesign
                                     {
                                         eGraphics.DrawString(s.ToCharArray()[xx].ToString(), titleFont, brush,
                                             new RectangleF(
-                                                ShareConver.pxTopx(eGraphics.DpiX, x + item.Style.Left + itemWidth * xx + fixLeft),
+                                                ShareConver.pxTopx(eGraphics.DpiX, item.Style.Left + itemWidth * xx + fixLeft),
                                                  (int)(ShareConver.pxTopx(eGraphics.DpiY, item.Style.Top + item.Style.Height) - titleH.Height + 2),
                                                 ShareConver.pxTopx(eGraphics.DpiX,itemWidth),
                                                 ShareConver.pxTopx(eGraphics.DpiY,item.Style.Height))
