@@ -98,15 +98,15 @@ namespace fendeVel.PrintDesign
             //取出第一个实体的所有Propertie
             Type entityType = entitys[0].GetType();
             // Columns come from the first element's runtime type. Every later element must have
-            // the same properties, or GetValue fails. A Nullable property type is rejected by
-            // DataColumn.
+            // the same properties, or GetValue fails. A Nullable property type becomes a column
+            // of its underlying type.
             PropertyInfo[] entityProperties = entityType.GetProperties();
 
             //生成DataTable的structure
             DataTable dt = new DataTable();
             for (int i = 0; i < entityProperties.Length; i++)
             {
-                dt.Columns.Add(entityProperties[i].Name, entityProperties[i].PropertyType);
+                dt.Columns.Add(entityProperties[i].Name, Nullable.GetUnderlyingType(entityProperties[i].PropertyType) ?? entityProperties[i].PropertyType);
             }
             //将所有entity添加到DataTable中
             foreach (object entity in entitys)
