@@ -81,14 +81,16 @@ namespace fendeVel.PrintDesign
                     // line. A narrower one is drawn at its own size.
                     if (newImage.Width > this.Width)
                     {
-                        Bitmap scaled = new Bitmap(this.Width, this.Height);
-                        Graphics scaledGraphics = Graphics.FromImage(scaled);
-                        newImage.SetResolution(scaledGraphics.DpiX, scaledGraphics.DpiY);
-                        scaledGraphics.DrawImage(newImage,
-                            new Rectangle(0, 0, this.Width, this.Height - (int)size.Height),
-                            new Rectangle(0, 0, newImage.Width, newImage.Height),
-                            GraphicsUnit.Pixel);
-                        e.Graphics.DrawImage(scaled, 0, 0);
+                        using (Bitmap scaled = new Bitmap(this.Width, this.Height))
+                        using (Graphics scaledGraphics = Graphics.FromImage(scaled))
+                        {
+                            newImage.SetResolution(scaledGraphics.DpiX, scaledGraphics.DpiY);
+                            scaledGraphics.DrawImage(newImage,
+                                new Rectangle(0, 0, this.Width, this.Height - (int)size.Height),
+                                new Rectangle(0, 0, newImage.Width, newImage.Height),
+                                GraphicsUnit.Pixel);
+                            e.Graphics.DrawImage(scaled, 0, 0);
+                        }
                     }
                     else
                     {
@@ -130,8 +132,10 @@ namespace fendeVel.PrintDesign
                     {
                         if (File.Exists(ShareConver.PrintContent(EditValue.Value??"")))
                         {
-                            Bitmap im = (Bitmap)Bitmap.FromFile(ShareConver.PrintContent(EditValue.Value));
-                            newImage = new Bitmap(im,this.Width, this.Height);
+                            using (Bitmap im = (Bitmap)Bitmap.FromFile(ShareConver.PrintContent(EditValue.Value)))
+                            {
+                                newImage = new Bitmap(im,this.Width, this.Height);
+                            }
                         }
                     }
                 }
@@ -215,8 +219,13 @@ namespace fendeVel.PrintDesign
                 options.Height = this.Height;//这些数据参考本机情况
                 options.Margin = 1;
                 writer.Options = options;
-                Bitmap bitmap = writer.Write(EditValue.Value);
-                e.Graphics.DrawImage(bitmap, 0, 0);
+                if (!string.IsNullOrEmpty(EditValue.Value))
+                {
+                    using (Bitmap bitmap = writer.Write(EditValue.Value))
+                    {
+                        e.Graphics.DrawImage(bitmap, 0, 0);
+                    }
+                }
 
             }
             if (EditValue.repeatItemType == RepeatItemType.Line)
