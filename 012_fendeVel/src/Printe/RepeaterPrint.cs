@@ -119,7 +119,7 @@ namespace fendeVel.Printe
             }
             else if(angle==270)
             {
-                eGraphics.TranslateTransform(0, ShareConver.pxTopx(eGraphics.DpiX,newprintLines.MaxWidth) * rows);
+                eGraphics.TranslateTransform(0, ShareConver.pxTopx(eGraphics.DpiX,newprintLines.MaxWidth) * columns);
                 eGraphics.RotateTransform(angle);
             }
             else if (angle == 180)
@@ -642,7 +642,7 @@ namespace fendeVel.Printe
                                     float wordWidthInterval = (int)(width / ShareConver.pxTopx(eGraphics.DpiX, code.Length));
                                     for (int i = 0; i < code.Length; i++)
                                     {
-                                        eGraphics.DrawString(code.ToCharArray()[i] + "", fontToUse, brushToUse, new RectangleF(ShareConver.pxTopx(eGraphics.DpiX, x + item.Style.Left + wordWidthInterval * i + fixLeft), ShareConver.pxTopx(eGraphics.DpiY, item.Style.Top + item.Style.Height + y) - wordSize.Height, ShareConver.pxTopx(eGraphics.DpiX, wordWidthInterval), ShareConver.pxTopx(eGraphics.DpiY, item.Style.Height)), drawFormat);
+                                        eGraphics.DrawString(code.ToCharArray()[i] + "", fontToUse, brushToUse, new RectangleF(ShareConver.pxTopx(eGraphics.DpiX, x + item.Style.Left + wordWidthInterval * i), ShareConver.pxTopx(eGraphics.DpiY, item.Style.Top + item.Style.Height + y) - wordSize.Height, ShareConver.pxTopx(eGraphics.DpiX, wordWidthInterval), ShareConver.pxTopx(eGraphics.DpiY, item.Style.Height)), drawFormat);
                                     }
                                 }
 
