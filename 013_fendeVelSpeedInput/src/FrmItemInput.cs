@@ -833,10 +833,8 @@ namespace fendeVel.SpeedInput {
 
         private string ValidateSizeSelAll() {
             if(cmbCodeType.SelectedValue.ToString().Equals(4.ToString())) {
-                if(ucdmSize.DtSelected.Rows.Count > 0) {
-                    return "在[款号+花色]子码规则下只能添加一种尺码!";
-                }
-            } else if(cmbCodeType.SelectedValue.ToString().Equals(3.ToString()) && ucdmSize.DtSelected.Rows.Count > 0) {
+                return "在[款号+花色]子码规则下只能添加一种尺码!";
+            } else if(cmbCodeType.SelectedValue.ToString().Equals(3.ToString())) {
                 return "在[款号]子码规则下只能添加一种尺码!";
             }
 
