@@ -593,6 +593,7 @@ namespace fendeVel.VipManager.BLL
             errMsg = string.Empty;
             
             decimal mResidualAmt = 0;
+            string mOldResidualAmt = string.Empty;
             string  mFlowNo=string.Empty;
             // One timestamp is shared by the model, the save-list row and the pay-flow row, so all
             // three show the same time.
@@ -612,7 +613,8 @@ namespace fendeVel.VipManager.BLL
                 {
                     // residual_amt is stored encrypted, so it has to be decrypted before any
                     // arithmetic. The update below encrypts the new value again before writing it.
-                    mResidualAmt = ComFunc.DecryptMoney(sdr["residual_amt"].ToString());
+                    mOldResidualAmt = sdr["residual_amt"].ToString();
+                    mResidualAmt = ComFunc.DecryptMoney(mOldResidualAmt);
                 }
                 else
                 {
@@ -648,11 +650,12 @@ namespace fendeVel.VipManager.BLL
             
             #region 语句1--更新t_rm_vip_info.save_amt & residual_amt
 
-            strSql = @"update t_rm_vip_info set save_amt = isnull(save_amt,0) + @save_amt, residual_amt = @residual_amt where card_id = @card_id ";
+            strSql = @"update t_rm_vip_info set save_amt = isnull(save_amt,0) + @save_amt, residual_amt = @residual_amt where card_id = @card_id and isnull(residual_amt,'') = @old_residual_amt ";
 
             CommandInfo cmdUpInfo = new CommandInfo(strSql, new SqlParameter[] {
                 new SqlParameter("@save_amt", saveMoney),
                 new SqlParameter("@residual_amt", ComFunc.EncryptMoney(mResidualAmt.ToString())),
+                new SqlParameter("@old_residual_amt", mOldResidualAmt),
                 new SqlParameter("@card_id", model.card_id) },
                 EffentNextType.SqlNoClearAndNoExecuteEqualZero);
              
