@@ -325,11 +325,22 @@ namespace fendeVel.VipManager
                 return false;
             }
 
-            Key = ComFunc.GetSysParm("M1", "").Trim();
+            if (icType == "M1")
+            {
+                Key = ComFunc.GetSysParm("M1", "").Trim();
+            }
 
             try
             {
                 Device.IReadWriter rw = new fendeVel.VipManager.Device.RW_X86_MW_RF35LT_M1();
+                if (icType == "SLE4442")
+                {
+                    rw = new fendeVel.VipManager.Device.RW_SLE4442();
+                }
+                else if (icType == "SLE4428")
+                {
+                    rw = new fendeVel.VipManager.Device.RW_SLE4428();
+                }
                 rw.Init(rdcom, rdbaud, Key);
                 rw.BlankOut(cardNo);
             }
@@ -384,6 +395,7 @@ namespace fendeVel.VipManager
                     strSql = "insert into t_sys_sheetno_flow(sheet_id,branch_no,sheet_value,temp_value,last_time)";
                     strSql += "values('" + sheetId + "','" + branchID + "','1','0',getdate())";
                     DbHelper.Instance.GetSingle(strSql.ToString());
+                    strSql = string.Empty;
                     sheetno = sheetId + branchID + DateTime.Now.ToString("yyMMdd") + "0001";
                     seqvaluetemp = "1";
                 }
@@ -442,7 +454,10 @@ namespace fendeVel.VipManager
                     seqvaluetemp = maxvalue.ToString();
                 }
 
-                DbHelper.Instance.ExecuteSql(strSql);
+                if (strSql != string.Empty)
+                {
+                    DbHelper.Instance.ExecuteSql(strSql);
+                }
             }
 
             return seqvaluetemp;
