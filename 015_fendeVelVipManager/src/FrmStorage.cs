@@ -126,7 +126,7 @@ namespace fendeVel.VipManager
                     return;
                 }
                 txtYh.Text = decJfFavMoney.ToString("#0.00");
-                txtSj.Text = decStorMoney.ToString("#0.00");
+                txtStorMoney.Text = decStorMoney.ToString("#0.00");
                 _model.FavMoney = decJfFavMoney;//充值优惠金额
                 _model.RealMoney = decSj;//充值金额
                 _model.memo = txtMemo.Text.Trim();//充值备注
