@@ -285,6 +285,7 @@ namespace PubAutoPosLib.WebApi
                     var bytes = Convert.FromBase64String(rstIn64);
 
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter b = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();//序列化 
+                    b.Binder = new DataTypeBinder();
                     using (var stream = new System.IO.MemoryStream(bytes))
                     {
                         var obj = b.Deserialize(stream);
@@ -299,6 +300,30 @@ namespace PubAutoPosLib.WebApi
 
             var o = serizer.Deserialize(rst, typeof(T));
             return (T)o;
+        }
+
+        /// <summary>
+        /// 只允许反序列化数据表相关的类型
+        /// </summary>
+        private sealed class DataTypeBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(string.Format("{0}, {1}", typeName, assemblyName), false);
+                if (type == null)
+                    throw new System.Runtime.Serialization.SerializationException(typeName);
+                var element = type;
+                while (element.HasElementType)
+                    element = element.GetElementType();
+                if (element.Assembly == typeof(System.Data.DataSet).Assembly)
+                    return type;
+                if (element.Assembly == typeof(object).Assembly
+                    && (element.Namespace == "System" || element.Namespace == "System.Collections" || element.Namespace == "System.Globalization")
+                    && !typeof(Delegate).IsAssignableFrom(element)
+                    && element.Name != "DelegateSerializationHolder")
+                    return type;
+                throw new System.Runtime.Serialization.SerializationException(typeName);
+            }
         }
 
         public T DeserializeUsingBinary<T>(string rst)
