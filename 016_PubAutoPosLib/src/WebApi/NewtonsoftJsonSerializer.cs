@@ -42,7 +42,7 @@ namespace PubAutoPosLib.WebApi
         public T Deserialize<T>(string value)
             where T : class
         {
-            return JsonConvert.DeserializeObject<T>(JObject.Parse(value).ToString(), Settings);
+            return JsonConvert.DeserializeObject<T>(value, Settings);
         }
 
         /// <summary>
