@@ -69,7 +69,7 @@ namespace JalviNo.eShop.Pos.ApiServiceClient
             StringBuilder sb = new StringBuilder();
             foreach (var item in p)
             {
-                sb.Append(string.Format("{0}={1}&", item.Key, item.Value));
+                sb.Append(string.Format("{0}={1}&", Uri.EscapeDataString(item.Key), Uri.EscapeDataString(item.Value ?? "")));
             }
             return sb.ToString().TrimEnd('&');
         }
