@@ -444,11 +444,11 @@ namespace fendeVel.Infrastructure
                 if (files.Length < MaxLogCount)
                     return;
 
-                List<FileInfo> filenames = files.OrderBy(f => f.LastWriteTime).ToList();
+                List<FileInfo> logFiles = files.OrderBy(f => f.LastWriteTime).ToList();
 
-                for (int i = 0; i < filenames.Count - MaxLogCount; i++)
+                for (int i = 0; i < logFiles.Count - MaxLogCount; i++)
                 {
-                    filenames[i].Delete();
+                    logFiles[i].Delete();
                 }
             }
         }
