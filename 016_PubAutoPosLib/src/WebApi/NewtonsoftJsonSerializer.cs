@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
 using PubAutoPosLib.InterFace;
 using System.Collections.Generic;
