@@ -333,6 +333,7 @@ namespace PubAutoPosLib.WebApi
                 var bytes = Convert.FromBase64String(rst);
 
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter b = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();//序列化 
+                b.Binder = new DataTypeBinder();
                 using (var stream = new System.IO.MemoryStream(bytes))
                 {
                     var obj = b.Deserialize(stream);
