@@ -186,6 +186,12 @@ namespace fendeVel.Infrastructure.ApiService
                 {
                     type = type.GetElementType();
                 }
+                // SerializationFormat comes only with the binary remoting form, whose tables a
+                // DataSet reads with a BinaryFormatter of its own that no binder checks.
+                if (type == typeof(System.Data.SerializationFormat))
+                {
+                    return false;
+                }
                 if (type.Assembly == typeof(System.Data.DataSet).Assembly)
                 {
                     return true;

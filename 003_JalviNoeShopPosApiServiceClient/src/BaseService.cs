@@ -183,7 +183,9 @@ namespace JalviNo.eShop.Pos.ApiServiceClient
                 var element = type;
                 while (element.HasElementType)
                     element = element.GetElementType();
-                if (element.Assembly == typeof(DataSet).Assembly)
+                // SerializationFormat comes only with the binary remoting form, whose tables a
+                // DataSet reads with a BinaryFormatter of its own that no binder checks.
+                if (element.Assembly == typeof(DataSet).Assembly && element != typeof(SerializationFormat))
                     return type;
                 if (element.Assembly == typeof(object).Assembly
                     && (element.Namespace == "System" || element.Namespace == "System.Collections" || element.Namespace == "System.Globalization")

@@ -104,6 +104,13 @@ namespace fendeVel.Tests.WebApi
             var binary = Assert.IsType<DataTable>(result);
             Assert.Equal("金卡", binary.Rows[0]["type_name"]);
 
+            // The binary remoting form is refused: a DataSet reads its tables with an unchecked formatter of its own.
+            var set = new DataSet();
+            set.Tables.Add(table.Copy());
+            set.RemotingFormat = SerializationFormat.Binary;
+            Exchange(api => api.Create("GetVipType").Result<DataSet>(), "\"" + set.ToBinaryString() + "\"", 200, out result);
+            Assert.IsNotType<DataSet>(result);
+
             Exchange(api => api.Create("GetVipType").Result<DataTable>(), "[{\"type_id\":\"02\",\"type_name\":\"银卡\"}]", 200, out result);
             var rows = Assert.IsType<DataTable>(result);
             Assert.Equal("银卡", rows.Rows[0]["type_name"]);

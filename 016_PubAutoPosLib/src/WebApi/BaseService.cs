@@ -315,7 +315,9 @@ namespace PubAutoPosLib.WebApi
                 var element = type;
                 while (element.HasElementType)
                     element = element.GetElementType();
-                if (element.Assembly == typeof(System.Data.DataSet).Assembly)
+                // SerializationFormat comes only with the binary remoting form, whose tables a
+                // DataSet reads with a BinaryFormatter of its own that no binder checks.
+                if (element.Assembly == typeof(System.Data.DataSet).Assembly && element != typeof(System.Data.SerializationFormat))
                     return type;
                 if (element.Assembly == typeof(object).Assembly
                     && (element.Namespace == "System" || element.Namespace == "System.Collections" || element.Namespace == "System.Globalization")
