@@ -67,6 +67,7 @@ namespace fendeVel.NordeVel
         DataTable _iteminfos;
         bool _isgetcolor = false;
         string _branch_no = ""; 
+        bool _iseliminate;
         public DataTable ItemInfos
         {
             get { return this._iteminfos; }
@@ -81,6 +82,7 @@ namespace fendeVel.NordeVel
             _sheetNos = 单号;
             _isgetcolor = isGetColor;
             _branch_no = branch_no;
+            _iseliminate = showeliminate;
         }
         /// <summary>
         /// Fetches the lines of the transfer-in sheets named in _sheetNos for the given branch.
@@ -91,6 +93,7 @@ namespace fendeVel.NordeVel
             request.sheet_no = _sheetNos;
             request.branch_no = _branch_no;
             request.is_color = _isgetcolor;
+            request.is_eliminate = _iseliminate;
             request.trans = SheetTypeEnum.MI;
             _iteminfos = AppServiceFactory.CreateProxy().QuerySheetDetails(request);
            
