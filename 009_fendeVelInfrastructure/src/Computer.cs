@@ -374,9 +374,9 @@ namespace fendeVel.Infrastructure
                 int SPI_SETSCREENSAVETIMEOUT = 36;
                 int SPI_SETSCREENSAVERRUNNING = 97;//锁屏
                 /*SW_HIDE：隐藏SW_SHOW:显示*/
-                if (isDisable)
+                if (!isDisable)
                 {
-                    /*如果参数为真*/
+                    /*如果参数为假*/
                     handle = FindWindowA(shellClass, string.Empty);
                     ShowWindow(handle, SW_RESTORE);
                     handle = FindWindowA(shellClass, string.Empty);
@@ -395,7 +395,7 @@ namespace fendeVel.Infrastructure
                 }
                 else
                 {
-                    /*如果参数为假*/
+                    /*如果参数为真*/
                     handle = FindWindowA(shellClass, string.Empty);
                     ShowWindow(handle, SW_HIDE);
                     handle = FindWindowA(shellClass, string.Empty);
