@@ -353,7 +353,7 @@ namespace fendeVel.ToolsUpdate
         private void ShowMessageProg(string message, int value)
         {
             fendeVel.Infrastructure.LogHelper.WriteLog(message);
-            this.lbTips.Text = message;
+            this.Invoke(new Action(() => this.lbTips.Text = message));
 
         }
 
