@@ -311,8 +311,8 @@ where a.RowId=1";
                         cmd.Parameters.AddWithValue("@item_no", string.Join(",", request.item_no));
                         cmd.Parameters.AddWithValue("@branch_no", request.branch_no);
                         // use_date is passed as text, so SQL Server converts it when comparing
-                        // against the datetime columns.
-                        cmd.Parameters.AddWithValue("@usedate", request.use_date);
+                        // against the datetime columns. A null use_date is sent as NULL.
+                        cmd.Parameters.AddWithValue("@usedate", (object)request.use_date ?? DBNull.Value);
 
                         da.Fill(dt);
                     }
