@@ -392,7 +392,10 @@ namespace fendeVel.EVipManager.Device
                 int result = -1;
                 PrepareRwCard();
 
-                string Pass = string.Empty;
+                StringBuilder sbuf = new StringBuilder(64);
+                // 读取绝对块地址10的数据，卡密码
+                result = dc_read(_hDev, 10, sbuf);
+                string Pass = sbuf.ToString();
 
                 if (result != 0)
                 {
